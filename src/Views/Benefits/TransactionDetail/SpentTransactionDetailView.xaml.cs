@@ -1,0 +1,13 @@
+namespace LanmeLia.Views.Benefits.TransactionDetail;
+
+public partial class SpentTransactionDetailView : ContentView
+{
+	/// <summary>
+	/// Bindings find their source through a TransactionDetailPage ancestor, so it must sit inside
+	/// one.
+	/// </summary>
+	public SpentTransactionDetailView()
+	{
+		InitializeComponent();
+	}
+}
