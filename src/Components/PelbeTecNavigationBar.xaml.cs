@@ -10,7 +10,7 @@ public partial class PelbeTecNavigationBar : ContentView
 
     public static readonly BindableProperty ThemeColorProperty =
         BindableProperty.Create(nameof(ThemeColor), typeof(Color), typeof(PelbeTecNavigationBar),
-            Utils.GetAppColor(Enums.EAppColor.nMediumGray), propertyChanged: OnColorChanged);
+            Utils.GetAppColor(Helpers.Enums.EAppColor.nMediumGray), propertyChanged: OnColorChanged);
 
     public static readonly BindableProperty ShowBackButtonProperty =
         BindableProperty.Create(nameof(ShowBackButton), typeof(bool), typeof(PelbeTecNavigationBar), true);

@@ -1,6 +1,5 @@
-using LanmeLia.Platforms.Android;
 using LanmeLia.Helpers;
-using static LanmeLia.Helpers.Enums;
+using LanmeLia.Helpers.Enums;
 using Microsoft.Maui.Layouts;
 using Microsoft.Maui.Graphics.Text;
 using Microsoft.Maui.Devices;
@@ -23,6 +22,7 @@ public partial class PelbeTecTimePicker : ContentView
     public Color BackgroundCutoutColor { get => (Color)GetValue(BackgroundCutoutColorProperty); set => SetValue(BackgroundCutoutColorProperty, value); }
     public Color TextColor { get => (Color)GetValue(TextColorProperty); set => SetValue(TextColorProperty, value); }
     public string Title { get => (string)GetValue(TitleProperty); set => SetValue(TitleProperty, value); }
+    public bool IsRequired { get => (bool)GetValue(IsRequiredProperty); set => SetValue(IsRequiredProperty, value); }
     /// <summary>
     /// Midnight (TimeSpan.Zero) counts as no value, so a time of 00:00 shows the same as an empty
     /// field.

@@ -1,12 +1,17 @@
 using LanmeLia.Models;
 
-using static LanmeLia.Enums;
+using LanmeLia.Helpers.Enums;
 using static LanmeLia.WhiteLabelSettings;
 namespace LanmeLia.Helpers
 {
 	public static class Settings
 	{
 		public const int TAP_DELAY = 3000;
+
+		/// <summary>
+		/// The default length of a period, one hour.
+		/// </summary>
+		public static TimeSpan DefaultTimeSpan = TimeSpan.FromHours(1);
 
 		#region Setting Keys
 

@@ -941,6 +941,12 @@ namespace LanmeLia.Resources {
             }
         }
         
+        public static string Ok {
+            get {
+                return ResourceManager.GetString("Ok", resourceCulture);
+            }
+        }
+        
         public static string FacialRecognition {
             get {
                 return ResourceManager.GetString("FacialRecognition", resourceCulture);

@@ -4,10 +4,6 @@ using Microsoft.Maui.Storage;
 
 using CommunityToolkit.Mvvm.Messaging;
 
-using LanmeLia.Messages.Messages;
-using LanmeLia.Messages;
-using LanmeLia.Constants.Enums;
-using LanmeLia.Constants;
 using LanmeLia.Components;
 
 

@@ -1,0 +1,9 @@
+namespace LanmeLia.Components.StateViews;
+
+public partial class EmptyStateView : ContentView
+{
+    public EmptyStateView()
+    {
+        InitializeComponent();
+    }
+}

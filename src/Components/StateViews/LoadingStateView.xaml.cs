@@ -1,0 +1,9 @@
+namespace LanmeLia.Components.StateViews;
+
+public partial class LoadingStateView : ContentView
+{
+    public LoadingStateView()
+    {
+        InitializeComponent();
+    }
+}

@@ -1,0 +1,15 @@
+using SQLite;
+
+namespace LanmeLia.Database.Entities;
+
+/// <summary>
+/// A clock-in or clock-out kept on the phone until the server has it.
+/// </summary>
+public class PointEntity
+{
+	[PrimaryKey, AutoIncrement]
+	public int Id { get; set; }
+	public DateTime Date { get; set; }
+	public bool IsEntry { get; set; }
+	public bool Synced { get; set; }
+}

@@ -1,0 +1,44 @@
+// Stands in for CommunityToolkit.Maui (CommunityToolkit.Maui.Behaviors): holds the page's status bar colour and style.
+using CommunityToolkit.Maui.Core;
+
+namespace CommunityToolkit.Maui.Behaviors;
+
+/// <summary>
+/// Status bar colour and style for the page it is attached to. There is no device status bar here,
+/// so the behaviour only keeps the values for whoever hosts the page.
+/// </summary>
+public class StatusBarBehavior : Behavior<Page>
+{
+    public static readonly BindableProperty StatusBarColorProperty =
+        BindableProperty.Create(nameof(StatusBarColor), typeof(Color), typeof(StatusBarBehavior), Colors.Transparent);
+
+    public static readonly BindableProperty StatusBarStyleProperty =
+        BindableProperty.Create(nameof(StatusBarStyle), typeof(StatusBarStyle), typeof(StatusBarBehavior), StatusBarStyle.Default);
+
+    public Color StatusBarColor
+    {
+        get => (Color)GetValue(StatusBarColorProperty);
+        set => SetValue(StatusBarColorProperty, value);
+    }
+
+    public StatusBarStyle StatusBarStyle
+    {
+        get => (StatusBarStyle)GetValue(StatusBarStyleProperty);
+        set => SetValue(StatusBarStyleProperty, value);
+    }
+
+    /// <summary>The page this behaviour is attached to, if any.</summary>
+    public Page Page { get; private set; }
+
+    protected override void OnAttachedTo(Page bindable)
+    {
+        base.OnAttachedTo(bindable);
+        Page = bindable;
+    }
+
+    protected override void OnDetachingFrom(Page bindable)
+    {
+        Page = null;
+        base.OnDetachingFrom(bindable);
+    }
+}
