@@ -99,6 +99,10 @@ public partial class HomePage : ContentPage
 	/// </summary>
 	static Task OpenNotice(string type, string targetId) => type switch
 	{
+		"refund" => App.GoToAsync("RefundDetailPage", new Dictionary<string, object> { { "refundId", targetId } }),
+		"invite" => App.GoToAsync("SignatureDetailPage", new Dictionary<string, object> { { "inviteId", targetId } }),
+		"adjustment" => App.GoToAsync("AdjustmentRequestDetailPage", new Dictionary<string, object> { { "requestId", targetId } }),
+		"day" => App.GoToAsync("DayDetailPage", new Dictionary<string, object> { { "Date", targetId } }),
 		_ => Task.CompletedTask,
 	};
 
@@ -109,9 +113,16 @@ public partial class HomePage : ContentPage
 	{
 		if ((sender as BindableObject)?.BindingContext is not MenuItem item)
 			return;
-		switch (item.Tag)
+		var route = item.Tag switch
 		{
-		}
-		await Task.CompletedTask;
+			EMenuItem.Profile => "ProfilePage",
+			EMenuItem.Team => "TeamPage",
+			EMenuItem.Vacation => "VacationRequestPage",
+			EMenuItem.Benefits => "WalletPage",
+			EMenuItem.UsageLog => "UsageLogPage",
+			EMenuItem.PendingPoints => "SyncPointsPage",
+			_ => "OutOfBoundsRegisterPage",
+		};
+		await App.GoToAsync(route, new Dictionary<string, object> { { "userId", Settings.DisplayUserId } });
 	}
 }
