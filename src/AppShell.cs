@@ -15,5 +15,9 @@ public class AppShell : Shell
 		Items.Add(new ShellContent { Route = "home", ContentTemplate = new DataTemplate(typeof(HomePage)) });
 
 		Routing.RegisterRoute(nameof(ForgotPasswordPage), typeof(ForgotPasswordPage));
+		Routing.RegisterRoute(nameof(Views.Team.TeamPage), typeof(Views.Team.TeamPage));
+		Routing.RegisterRoute(nameof(Views.Profile.ProfilePage), typeof(Views.Profile.ProfilePage));
+		Routing.RegisterRoute(nameof(Views.AdjustmentRequest.AdjustmentRequestList), typeof(Views.AdjustmentRequest.AdjustmentRequestList));
+		Routing.RegisterRoute(nameof(Views.AdjustmentRequest.AdjustmentRequestDetailPage), typeof(Views.AdjustmentRequest.AdjustmentRequestDetailPage));
 	}
 }
