@@ -8,7 +8,7 @@ namespace LanmeLia.Views.AdjustmentRequest;
 /// <summary>
 /// The adjustment requests of the manager's team, or of one user (query "mode" and "userId").
 /// </summary>
-public partial class AdjustmentRequestList : ContentPage, IQueryAttributable, IReloadable
+public partial class AdjustmentRequestList : ContentPage, IQueryAttributable
 {
 	public enum EPageMode
 	{
@@ -36,17 +36,20 @@ public partial class AdjustmentRequestList : ContentPage, IQueryAttributable, IR
 	public static Task Open(EPageMode mode, string userId = null) =>
 		App.GoToAsync(nameof(AdjustmentRequestList), new Dictionary<string, object> { { "mode", mode }, { "userId", userId ?? Settings.DisplayUserId } });
 
-	public async void ApplyQueryAttributes(IDictionary<string, object> query)
+	public void ApplyQueryAttributes(IDictionary<string, object> query)
 	{
 		mode = query.TryGetValue("mode", out var value) && value is EPageMode pageMode ? pageMode : EPageMode.User;
 		userId = query.TryGetValue("userId", out var id) ? id as string : Settings.DisplayUserId;
 		navigationBar.Title = mode == EPageMode.Manager ? "Solicitações da equipe"
 			: userId == Settings.DisplayUserId ? "Minhas solicitações" : "Solicitações do colaborador";
-		await Reload();
 	}
 
-	public async Task Reload()
+	/// <summary>
+	/// Loads on every appearance, so a request answered on the detail page shows its new status here.
+	/// </summary>
+	protected override async void OnAppearing()
 	{
+		base.OnAppearing();
 		try
 		{
 			PageState = "Loading";
