@@ -1,0 +1,56 @@
+using Backend;
+using LanmeLia.Helpers;
+using LanmeLia.Helpers.Security;
+using Microsoft.AspNetCore.Builder;
+using PhoneStandIn;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace LanmeLia.Tests;
+
+/// <summary>
+/// A fresh server stand-in on 127.0.0.1 for a test class, and the app on the phone stand-in
+/// (one phone per process) pointed at it.
+/// </summary>
+public sealed class AppFixture : IDisposable
+{
+	public WebApplication Server { get; }
+	public Store Store => Server.Store();
+
+	public AppFixture()
+	{
+		Server = BackendServer.Start("http://127.0.0.1:0");
+		Phone.Echo = false;
+		PhoneHost.Start(Server.BaseUrl() + "/api/");
+	}
+
+	/// <summary>
+	/// Signs in through the app's AuthService and opens the home page, as the sign-in page does.
+	/// </summary>
+	public void SignIn(string email, string password)
+	{
+		GoTo("//login");
+		Phone.Run(() => ServiceHelper.GetService<AuthService>().SignInAsync(email, password)).GetAwaiter().GetResult();
+		Phone.Run(() => Shell.Current.GoToAsync("//home")).GetAwaiter().GetResult();
+		Phone.WaitIdle();
+	}
+
+	public void SignInAsManager() => SignIn("gestor@lanmelia.test", "Gestor@123");
+
+	public void SignInAsEmployee() => SignIn("ana@lanmelia.test", "Senha@123");
+
+	/// <summary>
+	/// Opens a route on the running app and waits until it settles.
+	/// </summary>
+	public void GoTo(string route, IDictionary<string, object> query = null)
+	{
+		Phone.Run(() => App.GoToAsync(route, query)).GetAwaiter().GetResult();
+		Phone.WaitIdle();
+	}
+
+	public void Dispose()
+	{
+		Phone.Answers.Clear();
+		Server.StopAsync().GetAwaiter().GetResult();
+	}
+}

@@ -1,0 +1,126 @@
+using CommunityToolkit.Maui.Layouts;
+using LanmeLia.Components;
+using LanmeLia.Helpers;
+using LanmeLia.Helpers.Enums;
+using PhoneStandIn;
+
+namespace LanmeLia.Tests;
+
+public class CoreTests : IClassFixture<AppFixture>
+{
+	public CoreTests(AppFixture fixture)
+	{
+	}
+
+	[Fact]
+	public void Settings_store_values_parse_enum_names_and_fall_back_to_defaults()
+	{
+		Settings.DisplayUserName = "Ana";
+		Settings.ModuleType = EModuleType.PelbeTecBeneflex;
+		Assert.Equal("Ana", Settings.DisplayUserName);
+		Assert.Equal("PelbeTecBeneflex", Preferences.Default.Get("module_type", ""));
+		Assert.True(Settings.HasBeneflex);
+
+		Preferences.Default.Remove("module_type");
+		Assert.Equal(EModuleType.LanmeLia, Settings.ModuleType);
+		Assert.Equal(EAppCameraType.Toolkit, Settings.AppCameraType);
+		Settings.CompanyLocale = ECompanyLocale.Portugal;
+		Assert.Equal(ECompanyLocale.Portugal, Settings.CompanyLocale);
+	}
+
+	[Fact]
+	public void Settings_clear_keeps_only_what_must_outlive_a_reset()
+	{
+		var api = Settings.DisplayUrlApi;
+		try
+		{
+			Settings.FirstRun = false;
+			Settings.AcceptedTermsOfUse = true;
+			Settings.EnableGlobalLogs = true;
+			Settings.LastUserLogin = "ana@lanmelia.test";
+			WhiteLabelSettings.WhiteLabel = "Outra";
+			EnvironmentSettings.CurrentEnvironment = "Staging";
+			Settings.DisplayUserToken = "token";
+			Settings.ModuleType = EModuleType.Both;
+
+			Settings.Clear();
+
+			Assert.False(Settings.FirstRun);
+			Assert.True(Settings.AcceptedTermsOfUse);
+			Assert.True(Settings.EnableGlobalLogs);
+			Assert.Equal("ana@lanmelia.test", Settings.LastUserLogin);
+			Assert.Equal("Outra", WhiteLabelSettings.WhiteLabel);
+			Assert.Equal("Staging", EnvironmentSettings.CurrentEnvironment);
+			Assert.Equal("", Settings.DisplayUserToken);
+			Assert.Equal(EModuleType.LanmeLia, Settings.ModuleType);
+			Assert.Equal("https://service.example/api/", Settings.DisplayUrlApi);
+		}
+		finally
+		{
+			Settings.DisplayUrlApi = api;
+		}
+	}
+
+	[Fact]
+	public void Dropdown_lists_enum_descriptions_and_reports_the_index_with_the_skipped_first()
+	{
+		var values = Phone.Run(() =>
+		{
+			var all = new PelbeTecDropdown { DropdownEnum = typeof(ELogPointStatus) };
+			return all.DropdownValues;
+		});
+		Assert.Equal(new[] { "Enviado", "Recusado pelo servidor", "Erro de conexão", "Pendente" }, values);
+
+		var dropdown = Phone.Run(() => new PelbeTecDropdown { Title = "Situação", SkipFirst = true, DropdownEnum = typeof(ELogPointStatus) });
+		Assert.Equal(3, dropdown.DropdownValues.Length);
+
+		Phone.Run(() => dropdown.SelectItem(1));
+		Assert.Equal("Recusado pelo servidor", dropdown.SelectedItem);
+		Phone.Run(() => dropdown.SelectItem(9));
+		Assert.Equal(1, dropdown.SelectedIndex);
+		Assert.Equal("Recusado pelo servidor", dropdown.SelectedItem);
+
+		(int index, string text) chosen = default;
+		dropdown.DropdownChanged += (index, text) => chosen = (index, text);
+		var page = Phone.Run(() => new ContentPage { Content = dropdown });
+		Phone.Run(() => Shell.Current.Navigation.PushAsync(page));
+		Phone.WaitIdle();
+		Phone.Answers.Enqueue("Pendente");
+		Screen.Tap("Situação");
+		Assert.Equal((3, "Pendente"), chosen);
+		Assert.Equal(3, dropdown.SelectedIndex);
+		Phone.Run(() => Shell.Current.Navigation.PopAsync());
+		Phone.WaitIdle();
+	}
+
+	[Theory]
+	[InlineData(PelbeTecNavigationBar.EActionType.None, "")]
+	[InlineData(PelbeTecNavigationBar.EActionType.Info, "nav_help")]
+	[InlineData(PelbeTecNavigationBar.EActionType.Filter, "nav_filter")]
+	[InlineData(PelbeTecNavigationBar.EActionType.Custom, "custom_icon")]
+	public void Navigation_bar_resolves_the_icon_of_its_action_type(PelbeTecNavigationBar.EActionType type, string icon)
+	{
+		var resolved = Phone.Run(() => new PelbeTecNavigationBar { ActionIcon = "custom_icon", ActionType = type }.ResolvedIcon);
+		Assert.Equal(icon, resolved);
+	}
+
+	[Fact]
+	public void State_container_shows_only_the_view_of_the_current_state()
+	{
+		var (grid, loading, success) = Phone.Run(() =>
+		{
+			var grid = new Grid();
+			var loading = new Label { Text = "Carregando" };
+			var success = new Label { Text = "Pronto" };
+			StateView.SetStateKey(loading, "Loading");
+			StateView.SetStateKey(success, "Success");
+			StateContainer.GetStateViews(grid).Add(loading);
+			StateContainer.GetStateViews(grid).Add(success);
+			StateContainer.SetCurrentState(grid, "Loading");
+			return (grid, loading, success);
+		});
+		Assert.Equal(new IView[] { loading }, Phone.Run(() => grid.Children.ToArray()));
+		Phone.Run(() => StateContainer.SetCurrentState(grid, "Success"));
+		Assert.Equal(new IView[] { success }, Phone.Run(() => grid.Children.ToArray()));
+	}
+}
