@@ -1,6 +1,9 @@
 using LanmeLia.Views.ForgotPassword;
 using LanmeLia.Views.Home;
+using LanmeLia.Views.Logging;
 using LanmeLia.Views.Login;
+using LanmeLia.Views.OutOfBoundsRegister;
+using LanmeLia.Views.SyncPoints;
 
 namespace LanmeLia;
 
@@ -15,5 +18,8 @@ public class AppShell : Shell
 		Items.Add(new ShellContent { Route = "home", ContentTemplate = new DataTemplate(typeof(HomePage)) });
 
 		Routing.RegisterRoute(nameof(ForgotPasswordPage), typeof(ForgotPasswordPage));
+		Routing.RegisterRoute(nameof(UsageLogPage), typeof(UsageLogPage));
+		Routing.RegisterRoute(nameof(SyncPointsPage), typeof(SyncPointsPage));
+		Routing.RegisterRoute(nameof(OutOfBoundsRegisterPage), typeof(OutOfBoundsRegisterPage));
 	}
 }

@@ -37,4 +37,18 @@ public class LocalDatabase : IDatabaseService
 	}
 
 	public async Task InsertUsageLogAsync(UsageLogEntity entry) => await (await Connection()).InsertAsync(entry);
+
+	/// <summary>
+	/// The usage log, newest first.
+	/// </summary>
+	public async Task<List<UsageLogEntity>> GetUsageLogsAsync() =>
+		await (await Connection()).Table<UsageLogEntity>().OrderByDescending(l => l.Date).ToListAsync();
+
+	/// <summary>
+	/// The points the server does not have yet, oldest first.
+	/// </summary>
+	public async Task<List<PointEntity>> GetPendingPointsAsync() =>
+		await (await Connection()).Table<PointEntity>().Where(p => !p.Synced).OrderBy(p => p.Date).ToListAsync();
+
+	public async Task UpdatePointAsync(PointEntity point) => await (await Connection()).UpdateAsync(point);
 }

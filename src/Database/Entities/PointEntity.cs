@@ -1,3 +1,4 @@
+using System.Globalization;
 using SQLite;
 
 namespace LanmeLia.Database.Entities;
@@ -12,4 +13,10 @@ public class PointEntity
 	public DateTime Date { get; set; }
 	public bool IsEntry { get; set; }
 	public bool Synced { get; set; }
+
+	[Ignore]
+	public string FormattedDayOfWeek => CultureInfo.GetCultureInfo("pt-BR").DateTimeFormat.GetDayName(Date.DayOfWeek);
+
+	[Ignore]
+	public string Hour => Date.ToString("HH:mm");
 }

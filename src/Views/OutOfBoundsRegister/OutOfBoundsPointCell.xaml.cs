@@ -9,7 +9,7 @@ public partial class OutOfBoundsPointCell : ContentView
     /// Defaults to true, so the map button shows unless a parent turns it off.
     /// </summary>
     public static readonly BindableProperty ShowButtonProperty =
-            BindableProperty.Create(nameof(ShowButton), typeof(bool), typeof(OutOfBoundsRegisterGroupCell), true, BindingMode.OneWay);
+            BindableProperty.Create(nameof(ShowButton), typeof(bool), typeof(OutOfBoundsPointCell), true, BindingMode.OneWay);
     public bool ShowButton
     {
         get => (bool)GetValue(ShowButtonProperty);
