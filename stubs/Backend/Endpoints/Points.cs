@@ -13,18 +13,17 @@ public static class Points
         {
             var body = await http.Body();
             var userId = http.UserId();
-            if (!DateTime.TryParseExact((string)body["date"], "yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture, DateTimeStyles.None, out var date))
+            if (ReadDate(body["date"]) is not DateTime date)
                 return Http.Message("Data do ponto inválida.", 400);
             if (date > DateTime.Now)
                 return Http.Message("O ponto não pode ser registrado no futuro.", 400);
-            var text = date.ToString("yyyy-MM-ddTHH:mm:ss");
-            var duplicate = http.Store().Lock(d => Store.Items(d, "points").OfUser(userId).Any(p => (string)p["date"] == text));
+            var duplicate = http.Store().Lock(d => Store.Items(d, "points").OfUser(userId).Any(p => ReadDate(p["date"]) == date));
             if (duplicate)
                 return Http.Message("Este ponto já foi registrado.", 400);
             var stored = http.Store().Add("points", new JObject
             {
                 ["userId"] = userId,
-                ["date"] = text,
+                ["date"] = date.ToString("yyyy-MM-ddTHH:mm:ss"),
                 ["type"] = (bool?)body["isEntry"] == true ? "Entrada" : "Saída",
             }, "p");
             return Http.Json(stored);
@@ -37,7 +36,7 @@ public static class Points
                 .ToDictionary(u => (string)u["id"]);
             var points = Store.Items(d, "outOfRangePoints").OfType<JObject>()
                 .Where(p => team.ContainsKey((string)p["userId"]))
-                .OrderByDescending(p => (string)p["date"])
+                .OrderByDescending(p => ReadDate(p["date"]))
                 .Select(p =>
                 {
                     var user = team[(string)p["userId"]];
@@ -50,7 +49,7 @@ public static class Points
                         photo = (string)user["photo"],
                         teamName = (string)p["teamName"],
                         areaName = (string)area["name"],
-                        date = (string)p["date"],
+                        date = ReadDate(p["date"])?.ToString("yyyy-MM-ddTHH:mm:ss"),
                         latitude = (double)p["latitude"],
                         longitude = (double)p["longitude"],
                         meters = (int)Math.Round(meters),
@@ -59,6 +58,11 @@ public static class Points
             return Http.Json(points.ToList());
         }));
     }
+
+    /// <summary>A "yyyy-MM-ddTHH:mm:ss" date, whether the JSON reader already made it a date or left it a string.</summary>
+    static DateTime? ReadDate(JToken token) =>
+        token?.Type == JTokenType.Date ? (DateTime)token
+        : DateTime.TryParseExact((string)token, "yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture, DateTimeStyles.None, out var date) ? date : null;
 
     /// <summary>Metres between two coordinates (haversine).</summary>
     public static double Distance(double lat1, double lon1, double lat2, double lon2)
