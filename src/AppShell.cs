@@ -1,6 +1,9 @@
 using LanmeLia.Views.ForgotPassword;
 using LanmeLia.Views.Home;
+using LanmeLia.Views.Logging;
 using LanmeLia.Views.Login;
+using LanmeLia.Views.OutOfBoundsRegister;
+using LanmeLia.Views.SyncPoints;
 
 namespace LanmeLia;
 
@@ -19,5 +22,8 @@ public class AppShell : Shell
 		Routing.RegisterRoute(nameof(Views.Profile.ProfilePage), typeof(Views.Profile.ProfilePage));
 		Routing.RegisterRoute(nameof(Views.AdjustmentRequest.AdjustmentRequestList), typeof(Views.AdjustmentRequest.AdjustmentRequestList));
 		Routing.RegisterRoute(nameof(Views.AdjustmentRequest.AdjustmentRequestDetailPage), typeof(Views.AdjustmentRequest.AdjustmentRequestDetailPage));
+		Routing.RegisterRoute(nameof(UsageLogPage), typeof(UsageLogPage));
+		Routing.RegisterRoute(nameof(SyncPointsPage), typeof(SyncPointsPage));
+		Routing.RegisterRoute(nameof(OutOfBoundsRegisterPage), typeof(OutOfBoundsRegisterPage));
 	}
 }
