@@ -1,5 +1,6 @@
 // Stand-in for the phone: the device services that the plain net10.0 build of MAUI leaves unimplemented,
 // installed where the platform build would install them.
+using System.Globalization;
 using System.Reflection;
 using System.Text.Json;
 using System.Text.Json.Nodes;
@@ -21,6 +22,8 @@ public static class DeviceServices
 	public static void Install(string dataDir)
 	{
 		Directory.CreateDirectory(dataDir);
+		// The phone's locale: Brazilian Portuguese, for the main thread and every other.
+		CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = CultureInfo.GetCultureInfo("pt-BR");
 		DispatcherProvider.SetCurrent(new PhoneDispatcher());
 		SetDefault(typeof(Preferences), new JsonPreferences(Path.Combine(dataDir, "preferences.json")));
 		SetDefault(typeof(FileSystem), new PhoneFileSystem(dataDir));
