@@ -1,3 +1,7 @@
+using LanmeLia.Views.Benefits;
+using LanmeLia.Views.Benefits.PixTransfer;
+using LanmeLia.Views.Benefits.TransactionDetail;
+using LanmeLia.Views.Benefits.Transfer;
 using LanmeLia.Views.ForgotPassword;
 using LanmeLia.Views.Home;
 using LanmeLia.Views.Login;
@@ -15,5 +19,12 @@ public class AppShell : Shell
 		Items.Add(new ShellContent { Route = "home", ContentTemplate = new DataTemplate(typeof(HomePage)) });
 
 		Routing.RegisterRoute(nameof(ForgotPasswordPage), typeof(ForgotPasswordPage));
+		Routing.RegisterRoute(nameof(WalletPage), typeof(WalletPage));
+		Routing.RegisterRoute("ExtractPage", typeof(Views.Benefits.ExtractPage.ExtractPage));
+		Routing.RegisterRoute(nameof(TransactionDetailPage), typeof(TransactionDetailPage));
+		Routing.RegisterRoute(nameof(CardDetailsPage), typeof(CardDetailsPage));
+		Routing.RegisterRoute(nameof(DetailsPage), typeof(DetailsPage));
+		Routing.RegisterRoute(nameof(PixTransferPage), typeof(PixTransferPage));
+		Routing.RegisterRoute(nameof(BenefitTransfer), typeof(BenefitTransfer));
 	}
 }

@@ -11,6 +11,15 @@ public class User
 	public string CompanyId { get; set; }
 	public string CompanyName { get; set; }
 	public UserPermissions Permissions { get; set; } = new();
+	public UserProfile Profile { get; set; }
+}
+
+/// <summary>
+/// The user's benefit side: the bags of the benefit wallet.
+/// </summary>
+public class UserProfile
+{
+	public IList<BenefitBag> Benefits { get; set; }
 }
 
 /// <summary>

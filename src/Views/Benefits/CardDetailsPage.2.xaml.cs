@@ -5,7 +5,9 @@ using CommunityToolkit.Maui.Core;
 using CommunityToolkit.Maui.Views;
 using LanmeLia.Helpers;
 using LanmeLia.Helpers.Security;
+using LanmeLia.Data;
 using LanmeLia.Models;
+using LanmeLia.ViewModels.Benefits;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Maui.Devices;
 using Microsoft.Maui.Networking;
@@ -23,6 +25,7 @@ public partial class CardDetailsPage : ContentPage, IQueryAttributable
     private readonly IPopupService _popupService;
     private readonly IRegionSettingsService _regionService;
     private readonly IUserDialogs _userDialogs;
+    private MyBenefitsModel _benefitItem;
 
     #endregion
 
@@ -30,6 +33,8 @@ public partial class CardDetailsPage : ContentPage, IQueryAttributable
 
     public CardDetailsPage()
     {
+        // The item templates must exist before the XAML binds the category lists to them.
+        InitializeCategoryTemplates();
         InitializeComponent();
 
         // GetRequiredService throws if a service is not registered, so this page cannot be
@@ -62,6 +67,12 @@ public partial class CardDetailsPage : ContentPage, IQueryAttributable
             [nameof(CardDetailsPage)] = nameof(_benefitItem),
             [nameof(_benefitItem)] = _benefitItem
         });
+
+    /// <summary>
+    /// The card has loaded: the benefit it belongs to is what "Detalhes" shows.
+    /// </summary>
+    void OnCardCompleted(object sender, EventArgs e) =>
+        _benefitItem = (BindingContext as CardDetailsViewModel)?.SelectedHealthWalletCard;
 
     #endregion
 }

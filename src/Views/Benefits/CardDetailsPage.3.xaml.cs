@@ -11,9 +11,8 @@ public partial class CardDetailsPage : ContentPage, IQueryAttributable
     /// <summary>
     /// Construtor da página de detalhes do cartão.
     /// </summary>
-    public CardDetailsPage(CardDetailsViewModel viewModel)
+    public CardDetailsPage(CardDetailsViewModel viewModel) : this()
 	{
-		InitializeComponent();
         BindingContext = viewModel;
     }
 
@@ -21,7 +20,7 @@ public partial class CardDetailsPage : ContentPage, IQueryAttributable
     /// Recebe parâmetros de consulta e passa para o ViewModel.
     /// </summary>
     /// <param name="query">Parâmetros de consulta.</param>
-    public void ApplyQueryAttributes(IDictionary<string, object> query)
+    private void ApplyBenefitCardQuery(IDictionary<string, object> query)
     {
         // Without the "BenefitCard" key the query is ignored and the view model never loads a
         // card.

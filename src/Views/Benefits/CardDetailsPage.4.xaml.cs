@@ -19,6 +19,7 @@ public partial class CardDetailsPage : ContentPage, IQueryAttributable
     {
         try
         {
+            ApplyBenefitCardQuery(query);
             // A missing "benefit" key or a non-string value leaves the page unchanged, with no
             // alert.
             if (query.TryGetValue("benefit", out object benefitparam) && benefitparam is string benefitData)

@@ -2,11 +2,12 @@ namespace LanmeLia.Views.Benefits;
 
 public partial class CardDetailsPage : ContentPage, IQueryAttributable
 {
-    public CardDetailsPage()
-    {
-        InitializeComponent();
-        BindingContext = this;
+    public DataTemplate CategoryIconItemTemplate { get; private set; }
+    public DataTemplate CategoryTitleItemTemplate { get; private set; }
+    public DataTemplate CategoryPointsItemTemplate { get; private set; }
 
+    private void InitializeCategoryTemplates()
+    {
         // The factory runs once per rendered item, so each item gets its own badge and image,
         // bound to that item's Color and Icon.
         CategoryIconItemTemplate = new DataTemplate(() =>

@@ -136,14 +136,14 @@ public partial class ExtractPage : ContentPage, IQueryAttributable
         set => SetValue(SelectedFilterProperty, value);
     }
     /// <summary>
-    /// Choosing "Personalizado" opens the date filter through the main thread, since the property
-    /// can change from a binding.
+    /// Choosing "Personalizado" opens the date filter through the page's dispatcher, since the
+    /// property can change from a binding.
     /// </summary>
     private static void OnIsSelectedFilterPropertyChanged(BindableObject bindable, object oldValue, object newValue)
     {
         if (bindable is ExtractPage page) {
             if (page.SelectedFilter == "Personalizado") {
-                MainThread.InvokeOnMainThreadAsync(() => page.OpenDateFilter());
+                page.Dispatcher.DispatchAsync(() => page.OpenDateFilter());
             }
         }
     }
@@ -287,14 +287,14 @@ public partial class ExtractPage : ContentPage, IQueryAttributable
     public ExtractPage()
     {
         // Commands
-        ToggleFilter = new Command<string>(OnToggleFilter);
+        ToggleFilter = new Command<string>(OnFilterTapped);
 
         InitializeComponent();
         
         // Page Bindings
         statusBarEffect.StatusBarColor = Colors.White;
         statusBarEffect.StatusBarStyle = CommunityToolkit.Maui.Core.StatusBarStyle.DarkContent;
-        BackgroundColor = Constants.nWhiteSmoke;
+        BackgroundColor = Colors.WhiteSmoke;
         
         // Buttons Events
         dateSheet.CloseButton.Clicked += CloseDateSheet_Clicked;
@@ -330,6 +330,9 @@ public partial class ExtractPage : ContentPage, IQueryAttributable
         await CurrentBag.FetchExtracts();
         
         this.List = CurrentBag.Extract;
+        this.Deposits = CurrentBag.Extract.FirstOrDefault(e => e.Type == "Deposit");
+        SetValue(ShowDepositsProperty, Deposits != null);
+        transferButton.IsVisible = CurrentBag.Enabled;
         this.State = "Success";
     }
     #endregion
