@@ -16,7 +16,7 @@ public static class Benefits
             if (bag == null) return Http.Message("Benefício não encontrado", 404);
             var copy = (JObject)bag.DeepClone();
             copy["extract"] = new JArray(Store.Items(d, "statements").OfType<JObject>().Where(s => (string)s["bagId"] == id)
-                .OrderByDescending(s => DateTimeOffset.Parse((string)s["date"])).Select(Entry));
+                .OrderByDescending(s => (DateTimeOffset)s["date"]).Select(Entry));
             return Http.Json(copy);
         }));
 
@@ -152,7 +152,7 @@ public static class Benefits
             ["operationId"] = "OP" + (2000 + statements.Count + 1),
             ["type"] = type,
             ["service"] = service,
-            ["date"] = DateTimeOffset.Now.ToString("yyyy-MM-ddTHH:mm:sszzz"),
+            ["date"] = DateTimeOffset.Now,
             ["price"] = price,
             ["benefit"] = bag["flexibleCategory"],
             ["sendingUserName"] = sendingUserName,

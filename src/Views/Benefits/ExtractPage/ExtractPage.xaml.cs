@@ -290,6 +290,7 @@ public partial class ExtractPage : ContentPage, IQueryAttributable
         ToggleFilter = new Command<string>(OnFilterTapped);
 
         InitializeComponent();
+        BindingContext = this;
         
         // Page Bindings
         statusBarEffect.StatusBarColor = Colors.White;
