@@ -136,14 +136,14 @@ public partial class ExtractPage : ContentPage, IQueryAttributable
         set => SetValue(SelectedFilterProperty, value);
     }
     /// <summary>
-    /// Choosing "Personalizado" opens the date filter through the page's dispatcher, since the
-    /// property can change from a binding.
+    /// Choosing "Personalizado" opens the date filter through the main thread, since the property
+    /// can change from a binding.
     /// </summary>
     private static void OnIsSelectedFilterPropertyChanged(BindableObject bindable, object oldValue, object newValue)
     {
         if (bindable is ExtractPage page) {
             if (page.SelectedFilter == "Personalizado") {
-                page.Dispatcher.DispatchAsync(() => page.OpenDateFilter());
+                MainThread.InvokeOnMainThreadAsync(() => page.OpenDateFilter());
             }
         }
     }
