@@ -4,7 +4,10 @@ using LanmeLia.Views.Benefits.TransactionDetail;
 using LanmeLia.Views.Benefits.Transfer;
 using LanmeLia.Views.ForgotPassword;
 using LanmeLia.Views.Home;
+using LanmeLia.Views.Logging;
 using LanmeLia.Views.Login;
+using LanmeLia.Views.OutOfBoundsRegister;
+using LanmeLia.Views.SyncPoints;
 
 namespace LanmeLia;
 
@@ -26,5 +29,8 @@ public class AppShell : Shell
 		Routing.RegisterRoute(nameof(DetailsPage), typeof(DetailsPage));
 		Routing.RegisterRoute(nameof(PixTransferPage), typeof(PixTransferPage));
 		Routing.RegisterRoute(nameof(BenefitTransfer), typeof(BenefitTransfer));
+		Routing.RegisterRoute(nameof(UsageLogPage), typeof(UsageLogPage));
+		Routing.RegisterRoute(nameof(SyncPointsPage), typeof(SyncPointsPage));
+		Routing.RegisterRoute(nameof(OutOfBoundsRegisterPage), typeof(OutOfBoundsRegisterPage));
 	}
 }
