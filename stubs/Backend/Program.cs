@@ -29,11 +29,8 @@ namespace Backend
             app.UseTokenAuth();
             app.MapAuth();
             app.MapHome();
-<<<<<<< HEAD
             app.MapBenefits();
-=======
             app.MapPoints();
->>>>>>> main
             app.StartAsync().GetAwaiter().GetResult();
             return app;
         }
