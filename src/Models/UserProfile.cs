@@ -4,7 +4,7 @@ using LanmeLia.Helpers.Enums;
 namespace LanmeLia.Models;
 
 /// <summary>
-/// A member's profile as the server sends it (v1/user/{id}/profile).
+/// A member's profile as the server sends it (v1/user/{id}/profile; the signed-in user's also in v1/user/me).
 /// </summary>
 public class UserProfile
 {
@@ -14,6 +14,10 @@ public class UserProfile
 	public string Email { get; set; }
 	public string CompanyName { get; set; }
 	public ProfileOverview OverviewData { get; set; } = new();
+	/// <summary>
+	/// The bags of the benefit wallet.
+	/// </summary>
+	public IList<BenefitBag> Benefits { get; set; }
 }
 
 /// <summary>
