@@ -1,6 +1,9 @@
 using LanmeLia.Views.ForgotPassword;
 using LanmeLia.Views.Home;
 using LanmeLia.Views.Login;
+using LanmeLia.Views.Documents;
+using LanmeLia.Views.Refund;
+using LanmeLia.Views.Vacations;
 
 namespace LanmeLia;
 
@@ -15,5 +18,8 @@ public class AppShell : Shell
 		Items.Add(new ShellContent { Route = "home", ContentTemplate = new DataTemplate(typeof(HomePage)) });
 
 		Routing.RegisterRoute(nameof(ForgotPasswordPage), typeof(ForgotPasswordPage));
+		Routing.RegisterRoute(nameof(VacationRequestPage), typeof(VacationRequestPage));
+		Routing.RegisterRoute(nameof(RefundDetailPage), typeof(RefundDetailPage));
+		Routing.RegisterRoute(nameof(SignatureDetailPage), typeof(SignatureDetailPage));
 	}
 }

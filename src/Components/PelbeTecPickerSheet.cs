@@ -1,3 +1,5 @@
+using LanmeLia.Views.General;
+
 namespace LanmeLia.Components;
 
 /// <summary>
@@ -106,6 +108,18 @@ public class PelbeTecPickerSheet : ContentView
 
     async Task TakePhoto()
     {
+        // A page holding its own camera view takes the photo there.
+        Element host = Parent;
+        while (host != null && host is not ICameraViewHost)
+            host = host.Parent;
+        if (host is ICameraViewHost cameraHost)
+        {
+            var bytes = await cameraHost.ShowAsync();
+            if (bytes != null)
+                OnImageAvailable?.Invoke(bytes);
+            return;
+        }
+
         var photo = await MediaPicker.Default.CapturePhotoAsync();
         if (photo is null)
             return;

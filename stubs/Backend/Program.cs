@@ -29,6 +29,7 @@ namespace Backend
             app.UseTokenAuth();
             app.MapAuth();
             app.MapHome();
+            app.MapAbsenceRefundDocuments();
             app.StartAsync().GetAwaiter().GetResult();
             return app;
         }

@@ -46,6 +46,8 @@ public class AuthService
 		Settings.DisplayRefund = user.Permissions.DisplayRefund;
 		Settings.DisplayDocument = user.Permissions.DisplayDocument;
 		Settings.UseSporadic = user.Permissions.UseSporadic;
+		if (Settings.UseSporadic)
+			await Cache.RefreshPointSporadicAsync();
 		Settings.DisplayOutOfRangePoints = user.Permissions.DisplayOutOfRangePoints;
 		if (Enum.TryParse<EModuleType>(user.Permissions.ModuleType, out var module))
 			Settings.ModuleType = module;

@@ -1,13 +1,114 @@
 using LanmeLia.Components;
 using LanmeLia.Helpers.Enums;
+using LanmeLia.Service;
 using LanmeLia.Services;
+using LanmeLia.Services.Exceptions;
 using LanmeLia.Views.Shared;
+using Newtonsoft.Json;
 
 namespace LanmeLia.Views.Documents;
 
 [QueryProperty(nameof(Invite), nameof(Invite))]
 public partial class SignatureDetailPage : ContentPage, IQueryAttributable
 {
+    Invite invite;
+
+    /// <summary>
+    /// The invitation shown; the page binds to it.
+    /// </summary>
+    public Invite Invite
+    {
+        get => invite;
+        set { invite = value; BindingContext = value; }
+    }
+
+    public SignatureDetailPage()
+    {
+        InitializeComponent();
+        ExceptionHandler.View = this;
+    }
+
+    /// <summary>
+    /// Builds the view in code: the document card, then one row per signer.
+    /// </summary>
+    private void InitializeComponent()
+    {
+        Title = "Assinatura de documento";
+
+        var rootGrid = new Grid
+        {
+            RowDefinitions = new RowDefinitionCollection(new RowDefinition(GridLength.Auto), new RowDefinition(GridLength.Star)),
+            RowSpacing = 0d
+        };
+
+        rootGrid.Children.Add(new PelbeTecNavigationBar());
+
+        var scrollView = new ScrollView();
+        Grid.SetRow(scrollView, 1);
+
+        var mainStack = new StackLayout
+        {
+            Spacing = 16d,
+            Padding = new Thickness(8d, 16d)
+        };
+
+        // Document
+        var documentCard = new Border { Style = (Style)FindResource("Card") };
+        var documentStack = new VerticalStackLayout { Spacing = 8d };
+        documentStack.Children.Add(new Label { Text = "Documento", Style = (Style)FindResource("SectionTitle") });
+
+        var nameLabel = new Label { FontSize = Device.GetNamedSize(NamedSize.Medium, typeof(Label)) };
+        nameLabel.SetBinding(Label.TextProperty, new Binding(nameof(Invite.DocumentName)));
+        documentStack.Children.Add(nameLabel);
+
+        var descriptionLabel = new Label { TextColor = (Color)FindResource("nMediumGray") };
+        descriptionLabel.SetBinding(Label.TextProperty, new Binding(nameof(Invite.Description)));
+        documentStack.Children.Add(descriptionLabel);
+
+        var sentLabel = new Label { TextColor = (Color)FindResource("nMediumGray") };
+        sentLabel.SetBinding(Label.TextProperty, new Binding(nameof(Invite.SentAt), stringFormat: "Enviado em {0:dd/MM/yyyy}"));
+        documentStack.Children.Add(sentLabel);
+
+        documentCard.Content = documentStack;
+        mainStack.Children.Add(documentCard);
+
+        // Signers
+        var signersCard = new Border { Style = (Style)FindResource("Card") };
+        var signersStack = new VerticalStackLayout { Spacing = 16d };
+        signersStack.Children.Add(new Label { Text = "Assinaturas", Style = (Style)FindResource("SectionTitle") });
+
+        var signerList = new VerticalStackLayout { Spacing = 16d };
+        signerList.SetBinding(BindableLayout.ItemsSourceProperty, new Binding(nameof(Invite.Signers)));
+        BindableLayout.SetItemTemplate(signerList, CreateSignatureTemplate());
+        signersStack.Children.Add(signerList);
+
+        signersCard.Content = signersStack;
+        mainStack.Children.Add(signersCard);
+
+        scrollView.Content = mainStack;
+        rootGrid.Children.Add(scrollView);
+
+        Content = rootGrid;
+    }
+
+    /// <summary>
+    /// An "inviteId" query loads that invitation from the server; an Invite object is set
+    /// through the query property.
+    /// </summary>
+    public async void ApplyQueryAttributes(IDictionary<string, object> query)
+    {
+        if (!query.TryGetValue("inviteId", out object? id))
+            return;
+        try
+        {
+            Invite = JsonConvert.DeserializeObject<Invite>(await ApiService.GetAsync($"v1/document/invite/{id}", false));
+        }
+        catch (Exception ex)
+        {
+            await ExceptionHandler.Handle(ex);
+        }
+    }
+
     private DataTemplate CreateSignatureTemplate()
     {
         // The factory runs for each item, so every signer gets its own views, and the relative

@@ -1,12 +1,43 @@
-using LanmeLia.Api;
-using LanmeLia.Components.Refund;
+using System.Windows.Input;
 using LanmeLia.Models;
+using LanmeLia.Service;
+using LanmeLia.Services.Exceptions;
+using Newtonsoft.Json;
 
 namespace LanmeLia.Views.Refund;
 
 [QueryProperty(nameof(RefundId), "refundId")]
 public partial class RefundDetailPage : ContentPage, IQueryAttributable
 {
+    string refundId;
+
+    /// <summary>
+    /// Loads the refund with this id from the server and shows it.
+    /// </summary>
+    public string RefundId
+    {
+        get => refundId;
+        set { refundId = value; _ = LoadRefund(value); }
+    }
+
+    async Task LoadRefund(string id)
+    {
+        try
+        {
+            var model = JsonConvert.DeserializeObject<RefundRequestModelForDetail>(await ApiService.GetAsync($"v1/refund/{id}", false));
+            ApplyQueryAttributes(new Dictionary<string, object> { { nameof(RefundRequestModelForDetail), model } });
+        }
+        catch (Exception ex)
+        {
+            await ExceptionHandler.Handle(ex);
+        }
+    }
+
+    /// <summary>
+    /// Opens the tapped attachment in the phone's viewer.
+    /// </summary>
+    public ICommand PreviewFile => new Command<AttachmentInfo>(async file => await Launcher.Default.OpenAsync(new Uri(file.Url)));
+
     private DataTemplate CreateAttachmentItemTemplate()
     {
         return new DataTemplate(() =>

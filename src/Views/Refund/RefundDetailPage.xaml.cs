@@ -1,15 +1,9 @@
 using LanmeLia.Components;
 using LanmeLia.Models;
-using LanmeLia.Resources.Strings;
 using LanmeLia.Services;
-using LanmeLia.Services.Data;
 using LanmeLia.Services.Exceptions;
-using LanmeLia.Services.Extensions;
-using LanmeLia.Services.Interfaces;
-using LanmeLia.Services.Util;
 using LanmeLia.ViewModels.Refund;
 using Microsoft.Extensions.Logging;
-using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
 
 namespace LanmeLia.Views.Refund;
@@ -170,7 +164,7 @@ public partial class RefundDetailPage : ContentPage, IQueryAttributable
         attachmentList.SetBinding(BindableLayout.ItemsSourceProperty, new Binding("Request.RenamedAttachments"));
         attachmentList.Spacing = 16d;
         attachmentList.SetBinding(VisualElement.IsVisibleProperty, new Binding("Request.HasAttachments"));
-        BindableLayout.SetItemTemplate(attachmentList, new DataTemplate(CreateAttachmentTemplate));
+        BindableLayout.SetItemTemplate(attachmentList, CreateAttachmentItemTemplate());
         attachmentsStack.Children.Add(attachmentList);
 
         attachmentsCard.Content = attachmentsStack;

@@ -9,7 +9,6 @@ using LanmeLia.Helpers.Enums;
 using LanmeLia.Models;
 using LanmeLia.Services;
 using LanmeLia.Service;
-using LanmeLia.Views.AdjustmentRequest;
 using LanmeLia.Views.General;
 using Microsoft.Maui.Controls;
 using Newtonsoft.Json;
@@ -131,7 +130,7 @@ public partial class VacationRequestPage : ICameraViewHost
 
                 await ApiService.PostAsync(stringData, $"{url}v1/absence/request", true);
 
-                await DisplayAlert(Resources.AppResources.Alert, "Sua solicitação foi enviada com sucesso!", "OK");
+                await DisplayAlert(LanmeLia.Resources.AppResources.Alert, "Sua solicitação foi enviada com sucesso!", "OK");
 
                 // Navigation back happens only after a successful post; on error the page keeps
                 // its inputs.
@@ -139,7 +138,7 @@ public partial class VacationRequestPage : ICameraViewHost
             }
             catch (Exception ex)
             {
-                await DisplayAlert(Resources.AppResources.Error, ex.Message, "OK");
+                await DisplayAlert(LanmeLia.Resources.AppResources.Error, ex.Message, "OK");
             }
         }
     }

@@ -1,0 +1,35 @@
+namespace LanmeLia.Views.General;
+
+/// <summary>
+/// Full-screen camera over the page: hidden until ShowAsync, which takes one photo with the
+/// device camera and hides again.
+/// </summary>
+public class PelbeTecCameraView : ContentView
+{
+	public PelbeTecCameraView()
+	{
+		IsVisible = false;
+		BackgroundColor = Colors.Black;
+	}
+
+	public async Task<byte[]?> ShowAsync()
+	{
+		IsVisible = true;
+		try
+		{
+			var photo = await MediaPicker.Default.CapturePhotoAsync();
+			if (photo is null)
+				return null;
+			if (File.Exists(photo.FullPath))
+				return await File.ReadAllBytesAsync(photo.FullPath);
+			using var stream = await photo.OpenReadAsync();
+			using var memory = new MemoryStream();
+			await stream.CopyToAsync(memory);
+			return memory.ToArray();
+		}
+		finally
+		{
+			IsVisible = false;
+		}
+	}
+}
