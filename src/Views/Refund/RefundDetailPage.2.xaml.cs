@@ -17,7 +17,13 @@ public partial class RefundDetailPage : ContentPage, IQueryAttributable
     public string RefundId
     {
         get => refundId;
-        set { refundId = value; _ = LoadRefund(value); }
+        set
+        {
+            if (value == null || value == refundId)
+                return;
+            refundId = value;
+            _ = LoadRefund(value);
+        }
     }
 
     async Task LoadRefund(string id)
