@@ -153,8 +153,9 @@ public partial class PelbeTecDropdown : ContentView
     {
         base.OnBindingContextChanged();
 
-        // Reapplies the selection once a new binding context has arrived.
-        SelectItem(SelectedIndex + (SkipFirst ? 1 : 0));
+        // Reapplies the selection once a new binding context has arrived; SelectedIndex already
+        // counts the SkipFirst offset.
+        SelectItem(SelectedIndex);
     }
 
     private void Refresh()
