@@ -1,9 +1,12 @@
 using LanmeLia.Views.ForgotPassword;
 using LanmeLia.Views.Home;
+using LanmeLia.Views.Logging;
 using LanmeLia.Views.Login;
 using LanmeLia.Views.Documents;
 using LanmeLia.Views.Refund;
 using LanmeLia.Views.Vacations;
+using LanmeLia.Views.OutOfBoundsRegister;
+using LanmeLia.Views.SyncPoints;
 
 namespace LanmeLia;
 
@@ -21,5 +24,8 @@ public class AppShell : Shell
 		Routing.RegisterRoute(nameof(VacationRequestPage), typeof(VacationRequestPage));
 		Routing.RegisterRoute(nameof(RefundDetailPage), typeof(RefundDetailPage));
 		Routing.RegisterRoute(nameof(SignatureDetailPage), typeof(SignatureDetailPage));
+		Routing.RegisterRoute(nameof(UsageLogPage), typeof(UsageLogPage));
+		Routing.RegisterRoute(nameof(SyncPointsPage), typeof(SyncPointsPage));
+		Routing.RegisterRoute(nameof(OutOfBoundsRegisterPage), typeof(OutOfBoundsRegisterPage));
 	}
 }

@@ -30,6 +30,7 @@ namespace Backend
             app.MapAuth();
             app.MapHome();
             app.MapAbsenceRefundDocuments();
+            app.MapPoints();
             app.StartAsync().GetAwaiter().GetResult();
             return app;
         }
