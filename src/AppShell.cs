@@ -24,6 +24,10 @@ public class AppShell : Shell
 		Routing.RegisterRoute(nameof(VacationRequestPage), typeof(VacationRequestPage));
 		Routing.RegisterRoute(nameof(RefundDetailPage), typeof(RefundDetailPage));
 		Routing.RegisterRoute(nameof(SignatureDetailPage), typeof(SignatureDetailPage));
+		Routing.RegisterRoute(nameof(Views.Team.TeamPage), typeof(Views.Team.TeamPage));
+		Routing.RegisterRoute(nameof(Views.Profile.ProfilePage), typeof(Views.Profile.ProfilePage));
+		Routing.RegisterRoute(nameof(Views.AdjustmentRequest.AdjustmentRequestList), typeof(Views.AdjustmentRequest.AdjustmentRequestList));
+		Routing.RegisterRoute(nameof(Views.AdjustmentRequest.AdjustmentRequestDetailPage), typeof(Views.AdjustmentRequest.AdjustmentRequestDetailPage));
 		Routing.RegisterRoute(nameof(UsageLogPage), typeof(UsageLogPage));
 		Routing.RegisterRoute(nameof(SyncPointsPage), typeof(SyncPointsPage));
 		Routing.RegisterRoute(nameof(OutOfBoundsRegisterPage), typeof(OutOfBoundsRegisterPage));
