@@ -110,7 +110,7 @@ public class RequestsDocumentsTests : IClassFixture<AppFixture>
 	}
 
 	[Fact]
-	public void Manager_refuses_with_a_reason_then_pays_and_the_receipt_opens()
+	public void Manager_refuses_with_a_reason_then_pays_and_opens_the_receipt_and_the_requester()
 	{
 		app.SignInAsManager();
 		app.GoTo("RefundDetailPage", new Dictionary<string, object> { { "refundId", "r3" } });
@@ -141,6 +141,11 @@ public class RequestsDocumentsTests : IClassFixture<AppFixture>
 		Assert.DoesNotContain("Atualizar solicitação", Screen.Render());
 		Screen.Tap("Ver extrato");
 		Assert.Contains("/comprovante.txt", Phone.Log[^1]);
+
+		Phone.Run(() => page.ViewUserProfile_Tapped(page, EventArgs.Empty));
+		Phone.WaitIdle();
+		Assert.Equal("ProfilePage", Screen.CurrentPage.GetType().Name);
+		Assert.Contains("bruno@lanmelia.test", Screen.Render());
 	}
 
 	[Fact]
