@@ -6,6 +6,9 @@ using LanmeLia.Views.ForgotPassword;
 using LanmeLia.Views.Home;
 using LanmeLia.Views.Logging;
 using LanmeLia.Views.Login;
+using LanmeLia.Views.Documents;
+using LanmeLia.Views.Refund;
+using LanmeLia.Views.Vacations;
 using LanmeLia.Views.OutOfBoundsRegister;
 using LanmeLia.Views.SyncPoints;
 
@@ -22,6 +25,9 @@ public class AppShell : Shell
 		Items.Add(new ShellContent { Route = "home", ContentTemplate = new DataTemplate(typeof(HomePage)) });
 
 		Routing.RegisterRoute(nameof(ForgotPasswordPage), typeof(ForgotPasswordPage));
+		Routing.RegisterRoute(nameof(VacationRequestPage), typeof(VacationRequestPage));
+		Routing.RegisterRoute(nameof(RefundDetailPage), typeof(RefundDetailPage));
+		Routing.RegisterRoute(nameof(SignatureDetailPage), typeof(SignatureDetailPage));
 		Routing.RegisterRoute(nameof(Views.Team.TeamPage), typeof(Views.Team.TeamPage));
 		Routing.RegisterRoute(nameof(Views.Profile.ProfilePage), typeof(Views.Profile.ProfilePage));
 		Routing.RegisterRoute(nameof(Views.AdjustmentRequest.AdjustmentRequestList), typeof(Views.AdjustmentRequest.AdjustmentRequestList));
