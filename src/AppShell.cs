@@ -1,3 +1,6 @@
+using LanmeLia.Views.AdjustmentAbonoRequest;
+using LanmeLia.Views.Checkin;
+using LanmeLia.Views.DayDetail;
 using LanmeLia.Views.ForgotPassword;
 using LanmeLia.Views.Home;
 using LanmeLia.Views.Login;
@@ -15,5 +18,8 @@ public class AppShell : Shell
 		Items.Add(new ShellContent { Route = "home", ContentTemplate = new DataTemplate(typeof(HomePage)) });
 
 		Routing.RegisterRoute(nameof(ForgotPasswordPage), typeof(ForgotPasswordPage));
+		Routing.RegisterRoute(nameof(DayDetailPage), typeof(DayDetailPage));
+		Routing.RegisterRoute(nameof(CheckinDayDetailPage), typeof(CheckinDayDetailPage));
+		Routing.RegisterRoute(nameof(AdjustmentAbonoRequestPage), typeof(AdjustmentAbonoRequestPage));
 	}
 }

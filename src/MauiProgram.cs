@@ -25,6 +25,7 @@ public static class MauiProgram
 		builder.Services.AddSingleton<IRegionSettingsService, RegionSettingsService>();
 		builder.Services.AddSingleton(_ => UserDialogs.Instance);
 		builder.Services.AddSingleton<IPopupService, PopupService>();
+		builder.Services.AddSingleton<LanmeLia.Services.Interfaces.IMediaTypeService, MediaTypeService>();
 
 		return builder.Build();
 	}

@@ -29,6 +29,7 @@ namespace Backend
             app.UseTokenAuth();
             app.MapAuth();
             app.MapHome();
+            app.MapDayDetail();
             app.StartAsync().GetAwaiter().GetResult();
             return app;
         }

@@ -1,15 +1,9 @@
-using SkiaSharp;
 using System.Collections.Immutable;
 
 using PermissionStatus = Microsoft.Maui.ApplicationModel.PermissionStatus;
-using LanmeLia.Views.AdjustmentRequest.Helpers;
 using LanmeLia.Components;
-using LanmeLia.Components.BaseComponents;
-using LanmeLia.Services.Core.Abstractions;
 using LanmeLia.Views.General;
-using LanmeLia.Views.AdjustmentRequest.Pipeline;
 using CommunityToolkit.Maui.Core;
-using LanmeLia.Utils;
 using System.Security.Cryptography;
 
 namespace LanmeLia.Views.AdjustmentRequest;
@@ -49,7 +43,7 @@ public partial class AdjustmentRequestPage : ContentPage, IQueryAttributable, IC
         dropRectangle.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsBeingDraggedOver"));
         itemRoot.Children.Add(dropRectangle);
 
-        var card = new Border();
+        var card = new BorderView();
         card.SetValue(VisualElement.StyleProperty, FindTemplateResource("Card"));
         card.SetValue(Grid.RowProperty, 1);
 

@@ -1,5 +1,6 @@
 using CommunityToolkit.Maui.Views;
 using LanmeLia.Helpers;
+using LanmeLia.Helpers.Enums;
 using LanmeLia.Models;
 using LanmeLia.Models.AdjustmentRequest;
 using LanmeLia.Models.Attendances;
@@ -13,11 +14,14 @@ using System.Windows.Input;
 namespace LanmeLia.Views.AdjustmentRequest;
 public partial class AdjustmentRequestPage : ContentPage, IQueryAttributable, ICameraViewHost
 {
-    private DayDetail? DayDetail { get; set; }
+    public LanmeLia.Models.DayDetail? DayDetail { get; set; }
     public ObservableListCollection<DraggableAdjustmentPoint> DraggablePointList { get; set; } = new();
     public ICommand ItemDropped { get; }
     public ICommand ItemDragLeave { get; }
     public ICommand ItemDraggedOver { get; }
+    public ICommand ItemDragged { get; }
+    public ICommand RemoveItemCommand { get; }
+    public bool CanDrag { get; set; } = true;
 
     public string[] AbonoTypes { get; set; }
     public string[] SporadicDropdownValues { get; set; }
@@ -30,9 +34,11 @@ public partial class AdjustmentRequestPage : ContentPage, IQueryAttributable, IC
     public TimeSpan EndTime { get; set; } = new TimeSpan(18, 0, 0);
 
 
-    public bool DisplayAbonoOptions { get; set; }
-    public bool DisplayAbonoPartialSettings { get; set; }
-    public bool DisplaySporadicOptions { get; set; }
+    public bool DisplayAdjustmentOptions { get; set; } = true;
+    public bool DisplayAbonoOptions { get; set; } = true;
+    public bool DisplayAbonoPartialSettings { get; set; } = true;
+    public bool DisplaySporadicOptions { get; set; } = Settings.UseSporadic;
+    public AbonoOptions AbonoOptions { get; set; } = new() { DisplayHoursBlock = true };
     public string PageTitle { get; set; }
     public string[] DropdownValues { get; set; }
     public int AbonoDropdownIndex { get; set; } = -1;
@@ -50,13 +56,14 @@ public partial class AdjustmentRequestPage : ContentPage, IQueryAttributable, IC
 
     public AdjustmentRequestPage()
     {
+        Resources.Add("AdjustmentPointTemplate", new DataTemplate(LoadAdjustmentPointTemplate));
         InitializeComponent();
         HideSoftInputOnTapped = true;
 
         AbonoTypes = [AppResources.CreateAdjusmentAbonoType,
-            AppResources.CreateAdjusmentAbonoType,
-            AppResources.CreateAdjusmentAbonoType,
-            AppResources.CreateAdjusmentAbonoType];
+            AppResources.CreateAdjustmentAbonoTotal,
+            AppResources.CreateAdjustmentAbonoRemainingTime,
+            AppResources.CreateAdjustmentAbonoPartial];
 
         DropdownValues = Enum.GetValues<AdjustmentRequestType>()
             .Select(t => t.GetResourceValue()).ToArray();
@@ -148,6 +155,15 @@ public partial class AdjustmentRequestPage : ContentPage, IQueryAttributable, IC
             }
         });
 
+        ItemDragged = new Command<DraggableAdjustmentPoint>(point => draggedObject = point);
+
+        RemoveItemCommand = new Command<DraggableAdjustmentPoint>(point =>
+        {
+            DraggablePointList.Remove(point);
+            for (int i = 0; i < DraggablePointList.Count; i++)
+                DraggablePointList[i].Index = i;
+        });
+
         AddNewItemCommand = new Command(async () =>
         {
             await InsertItem(DraggablePointList.Count);
@@ -219,6 +235,14 @@ public partial class AdjustmentRequestPage : ContentPage, IQueryAttributable, IC
         MainThread.BeginInvokeOnMainThread(() => lastRectangle.HeightRequest = 0);
     }
 
+    private void Element_DragStart(object? sender, DragStartingEventArgs e)
+    {
+        // Opens the bottom drop zone, which Event_ItemDropped closes again.
+        lastRectangle.HeightRequest = 100;
+    }
+
+    private void Element_Tapped(object? sender, TappedEventArgs e) => OnDownFocused(sender, e);
+
     private void ReasonEntry_TextChanged(object? sender, TextChangedEventArgs e)
     {
         if (DraggablePointList is not null)
@@ -241,20 +265,20 @@ public partial class AdjustmentRequestPage : ContentPage, IQueryAttributable, IC
     /// must match the enum order; the constructor builds it from Enum.GetValues to keep them in
     /// step.
     /// </summary>
-    private async void DropdownItem_Changed(DropdownIndexData e)
+    private async void DropdownItem_Changed(int index, string text)
     {
         var point = DraggablePointList[draggableGotFocusIndex];
-        var newType = (AdjustmentRequestType)e.CurrentIndex;
+        var newType = (AdjustmentRequestType)index;
         point.Type = newType;
 
 
         reasonDropdown.IsVisible = newType != AdjustmentRequestType.Sporadic;
         reasonEditor.IsVisible = newType == AdjustmentRequestType.Sporadic;
-        sporadicDropdown.IsVisible = e.CurrentIndex == 7;
+        sporadicDropdown.IsVisible = index == 7;
 
-        if (e.CurrentIndex == (int)AdjustmentRequestType.Sporadic)
+        if (index == (int)AdjustmentRequestType.Sporadic)
         {
-            point.ExceptionReason = (SporadicExceptionReasons)e.CurrentIndex;
+            point.ExceptionReason = (SporadicExceptionReasons)index;
             point.ReasonAdditionalInfo = string.Empty;
         }
 
@@ -410,7 +434,7 @@ public partial class AdjustmentRequestPage : ContentPage, IQueryAttributable, IC
             OnPropertyChanged(nameof(PageTitle));
         }
 
-        if (query.TryGetValue(nameof(DayDetail), out object detail) && detail is DayDetail dayDetail)
+        if (query.TryGetValue(nameof(DayDetail), out object detail) && detail is LanmeLia.Models.DayDetail dayDetail)
         {
             DayDetail = dayDetail;
             OnPropertyChanged(nameof(DayDetail));
@@ -433,10 +457,10 @@ public partial class AdjustmentRequestPage : ContentPage, IQueryAttributable, IC
         await parent.CloseResourcesRequest();
     }
 
-    private AdjustmentRequest? buildRequest()
+    private Models.AdjustmentRequest.AdjustmentRequest? buildRequest()
     {
         var abonoType = SelectedAbonoType;
-        AdjustmentRequest request = new()
+        Models.AdjustmentRequest.AdjustmentRequest request = new()
         {
             UserTime = null,
             DayDetail = DayDetail,
@@ -454,30 +478,18 @@ public partial class AdjustmentRequestPage : ContentPage, IQueryAttributable, IC
         request.Type = request.AbonoInfo is null ?
             AdjustmentRequestType.Sporadic :
             AdjustmentRequestType.Abono;
-        // Returns null only when there are no points and no abono option has been picked (index
-        // -1).
-        return DraggablePointList.Count != 0 || AbonoDropdownIndex != -1 ? request : null;
+        // Returns null only when there are no points and no abono option has been picked.
+        return DraggablePointList.Count != 0 || request.AbonoInfo is not null ? request : null;
     }
 
-    private async void Media_OnImageAvailable(ImageCaptureEventArgs e)
+    private void Media_OnImageAvailable(byte[] data)
     {
-        if (e.IsError)
+        // The picker sheet shows its own errors, so only a photo or picked image arrives here.
+        if (data is not null)
         {
-            // An error that carries no exception is ignored without any message to the user.
-            if (e.Exception == null)
-                return;
-
-            await CommunityToolkit.Maui.Alerts.Toast.Make(e.Exception.Message).Show();
-        }
-        else
-        {
-            if (e.Data is not null)
-            {
-                // The stream factory hands back the same e.Data stream every time, so the image
-                // source relies on that one stream.
-                AttachmentImageSource = ImageSource.FromStream(() => e.Data);
-                OnPropertyChanged(nameof(AttachmentImageSource));
-            }
+            // Each read of the source gets a fresh stream over the same bytes.
+            AttachmentImageSource = ImageSource.FromStream(() => new MemoryStream(data));
+            OnPropertyChanged(nameof(AttachmentImageSource));
         }
     }
 }
@@ -499,4 +511,25 @@ public class DraggableAdjustmentPoint : Observable
     /// because Index changes every time the list is renumbered.
     /// </summary>
     public string Id { get; } = Guid.NewGuid().ToString();
+
+    public bool IsBeingDraggedOver { get; set; }
+    public string Prefix => $"{Index + 1}. ";
+    public string Title => Type?.GetResourceValue() ?? "Marcação registrada";
+    public Color TitleColor => Utils.GetAppColor(IsNewItem ? EAppColor.nMainBlue : EAppColor.nMediumGray);
+    public DateTime Date { get; set; } = DateTime.Today;
+
+    /// <summary>
+    /// The row's clock time: the start of its WorkPeriod, or of the College slot of a new row.
+    /// </summary>
+    public TimeSpan Hour
+    {
+        get => Period.As<WorkPeriod>()?.StartTime ?? Period.As<CollegialPeriod>()?.College?.StartTime ?? default;
+        set
+        {
+            if (Period.As<WorkPeriod>() is { } work)
+                work.StartTime = work.EndTime = value;
+            else if (Period.As<CollegialPeriod>()?.College is { } college)
+                college.StartTime = value;
+        }
+    }
 }

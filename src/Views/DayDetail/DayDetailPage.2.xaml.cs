@@ -1,14 +1,9 @@
 namespace LanmeLia.Views.DayDetail;
 
 using System.Diagnostics;
-using global::LanmeLia.Controls;
+using CommunityToolkit.Mvvm.Messaging;
+using CommunityToolkit.Mvvm.Messaging.Messages;
 using global::LanmeLia.Models;
-using global::LanmeLia.Utils.Exif;
-using global::LanmeLia.Utils.PictureValidation;
-using global::LanmeLia.Views.Camera;
-using global::LanmeLia.Services.QRCode;
-using global::LanmeLia.Utils.Animations;
-using global::LanmeLia.Utils.Gamification;
 using global::LanmeLia.ViewModels.DayDetail;
 
 public partial class DayDetailPage
@@ -27,7 +22,7 @@ public partial class DayDetailPage
         ((DayDetailViewModel)BindingContext).RefreshCommand.Execute(null);
         // Emitir evento para recargar el listado
 
-        MessagingCenter.Instance.Send(this, "DayDetailScanView-RegisterCreated_" + date.ToShortDateString());
+        WeakReferenceMessenger.Default.Send(new ValueChangedMessage<DateTime>(date), "DayDetailScanView-RegisterCreated_" + date.ToShortDateString());
 
         // The check runs only for today, and only if the parsed date has no time part; otherwise
         // the equality never holds.

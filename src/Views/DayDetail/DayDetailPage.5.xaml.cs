@@ -1,16 +1,4 @@
-using LanmeLia.Core.Enums;
-using LanmeLia.Core.Models;
-using LanmeLia.Shared.Controls;
-using LanmeLia.Shared.Controls.Enums;
-using LanmeLia.Shared.Controls.EventArgs;
-using LanmeLia.Shared.Enums;
-using LanmeLia.Shared.Helpers;
-using LanmeLia.Shared.Managers;
-using LanmeLia.Shared.Models.Helpers;
-using LanmeLia.Shared.ViewModels;
-using LanmeLia.Shared.Views.DayDetail;
 using LanmeLia.ViewModels;
-using LanmeLia.Views.Timeline;
 
 
 #if ANDROID
@@ -19,8 +7,6 @@ using Android.Graphics.Drawables;
 
 namespace LanmeLia.Views.DayDetail;
 
-[QueryProperty(nameof(Arguments), PelbeTecPropertyQueryParameter)]
-[QueryProperty(nameof(RefreshOnce), PelbeTecRefreshOnce)]
 public partial class DayDetailPage : ContentPage, IQueryAttributable
 {
     public DayDetailPage()
