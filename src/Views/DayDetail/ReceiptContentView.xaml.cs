@@ -37,6 +37,10 @@ public partial class ReceiptContentView : ContentView
 
     public async void RequestShare()
     {
+        if (BindingContext is not ReceiptRoot receipt)
+            return;
+
+        await Share.Default.RequestAsync(new ShareTextRequest { Title = receipt.Header, Text = receipt.ToString() });
     }
 
     public async Task RequestEmail()
