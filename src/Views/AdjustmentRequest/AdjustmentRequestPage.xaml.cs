@@ -73,16 +73,18 @@ public partial class AdjustmentRequestPage : ContentPage, IQueryAttributable, IC
 
         // Dropping on an item puts the dragged point at that item's index and sends the element
         // that was pushed to idx + 1 to the end. A null parameter or an unmatched item appends
-        // instead. Afterwards every Index is renumbered to match its position.
+        // instead. The dragged point's earlier entry is removed first, so the list keeps one entry
+        // per Id. Afterwards every Index is renumbered to match its position.
         ItemDropped = new Command<DraggableAdjustmentPoint>(point =>
         {
             Task.Run(async () =>
             {
+                DraggablePointList.Remove(draggedObject);
                 int? idx = point is null
                     ? null
                     : DraggablePointList.FindIndex(p => p == point);
 
-                if (idx is not null)
+                if (idx >= 0)
                 {
                     DraggablePointList.InsertAt((int)idx, draggedObject);
                     DraggablePointList.MoveLast((int)idx + 1);
@@ -202,10 +204,11 @@ public partial class AdjustmentRequestPage : ContentPage, IQueryAttributable, IC
             {
                 if (DraggablePointList.FirstOrDefault(p => p.Id == draggedObject.Id) is DraggableAdjustmentPoint existing)
                 {
+                    var foundInAnotherIndex = DraggablePointList.FindIndex(p => p == existing);
                     DraggablePointList.InsertAt((int)idx, draggedObject);
 
-                    var foundInAnotherIndex = DraggablePointList.FindIndex(p => p == existing);
-                    DraggablePointList.RemoveAt(foundInAnotherIndex);
+                    // The insert shifts the old entry one place on when it was at or after idx.
+                    DraggablePointList.RemoveAt(foundInAnotherIndex < idx ? foundInAnotherIndex : foundInAnotherIndex + 1);
                 }
                 else
                 {
@@ -241,7 +244,14 @@ public partial class AdjustmentRequestPage : ContentPage, IQueryAttributable, IC
         lastRectangle.HeightRequest = 100;
     }
 
-    private void Element_Tapped(object? sender, TappedEventArgs e) => OnDownFocused(sender, e);
+    /// <summary>
+    /// A tapped row becomes the dragged point too, so focusing it renews it in place.
+    /// </summary>
+    private void Element_Tapped(object? sender, TappedEventArgs e)
+    {
+        draggedObject = (sender as BindableObject)?.BindingContext as DraggableAdjustmentPoint;
+        OnDownFocused(sender, e);
+    }
 
     private void ReasonEntry_TextChanged(object? sender, TextChangedEventArgs e)
     {
