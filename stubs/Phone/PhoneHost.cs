@@ -43,6 +43,7 @@ public static class PhoneHost
 		foreach (var service in mauiApp.Services.GetServices<IMauiInitializeService>())
 			service.Initialize(mauiApp.Services); // among others, bridges MainThread.* to the dispatcher
 		var app = mauiApp.Services.GetRequiredService<IApplication>();
+		IPlatformApplication.Current = new PlatformApplication(mauiApp.Services, app); // as Android's MauiApplication does
 		((Element)app).Handler = new PhoneHandler(new MauiContext(mauiApp.Services));
 
 		var context = new MauiContext(mauiApp.Services.CreateScope().ServiceProvider);
@@ -135,4 +136,13 @@ public sealed class PhoneHandler(IMauiContext context) : IViewHandler
 				break;
 		}
 	}
+}
+
+/// <summary>
+/// What the app reaches through IPlatformApplication.Current: the app's services and application.
+/// </summary>
+sealed class PlatformApplication(IServiceProvider services, IApplication application) : IPlatformApplication
+{
+	public IServiceProvider Services { get; } = services;
+	public IApplication Application { get; } = application;
 }

@@ -510,7 +510,8 @@ public class DraggableAdjustmentPoint : Observable
     {
 
     }
-    public long Index { get; set; }
+    private long index;
+    public long Index { get => index; set { index = value; OnPropertyChanged(nameof(Prefix)); } }
     public AdjustmentRequestType? Type { get; set; }
     public SporadicExceptionReasons? ExceptionReason { get; set; }
     public string ReasonAdditionalInfo { get; set; }
@@ -526,7 +527,8 @@ public class DraggableAdjustmentPoint : Observable
     public string Prefix => $"{Index + 1}. ";
     public string Title => Type?.GetResourceValue() ?? "Marcação registrada";
     public Color TitleColor => Utils.GetAppColor(IsNewItem ? EAppColor.nMainBlue : EAppColor.nMediumGray);
-    public DateTime Date { get; set; } = DateTime.Today;
+    private DateTime date = DateTime.Today;
+    public DateTime Date { get => date; set { date = value; OnPropertyChanged(); } }
 
     /// <summary>
     /// The row's clock time: the start of its WorkPeriod, or of the College slot of a new row.

@@ -19,6 +19,7 @@ public partial class DayDetailPage
     /// </summary>
     private void InitializeComponent()
     {
+        Title = AppResources.DayDetailTitle;
         var root = new Grid { RowDefinitions = new RowDefinitionCollection(new RowDefinition(GridLength.Auto), new RowDefinition(GridLength.Star)) };
         root.Children.Add(new PelbeTecNavigationBar { Title = AppResources.DayDetailTitle });
 
