@@ -60,7 +60,7 @@ public partial class CheckinDayDetailPage : ContentPage, IQueryAttributable
         }
     }
 
-    public void ApplyQueryAttributes(IDictionary<string, object> query)
+    public async void ApplyQueryAttributes(IDictionary<string, object> query)
     {
         // Key must match the one Open passes; a missing or non-list value alerts the user and
         // navigates back.
@@ -71,8 +71,8 @@ public partial class CheckinDayDetailPage : ContentPage, IQueryAttributable
         else
         {
             // Tratar caso o detalhe não seja passado corretamente
-            Shell.Current.DisplayAlert("Erro", "Detalhes do checkin não encontrados.", "OK");
-            Shell.Current.GoToAsync(".."); // Voltar para a página anterior
+            await Shell.Current.DisplayAlert("Erro", "Detalhes do checkin não encontrados.", "OK");
+            await Shell.Current.GoToAsync(".."); // Voltar para a página anterior
         }
     }
 
