@@ -3,7 +3,10 @@ using LanmeLia.Views.Checkin;
 using LanmeLia.Views.DayDetail;
 using LanmeLia.Views.ForgotPassword;
 using LanmeLia.Views.Home;
+using LanmeLia.Views.Logging;
 using LanmeLia.Views.Login;
+using LanmeLia.Views.OutOfBoundsRegister;
+using LanmeLia.Views.SyncPoints;
 
 namespace LanmeLia;
 
@@ -21,5 +24,8 @@ public class AppShell : Shell
 		Routing.RegisterRoute(nameof(DayDetailPage), typeof(DayDetailPage));
 		Routing.RegisterRoute(nameof(CheckinDayDetailPage), typeof(CheckinDayDetailPage));
 		Routing.RegisterRoute(nameof(AdjustmentAbonoRequestPage), typeof(AdjustmentAbonoRequestPage));
+		Routing.RegisterRoute(nameof(UsageLogPage), typeof(UsageLogPage));
+		Routing.RegisterRoute(nameof(SyncPointsPage), typeof(SyncPointsPage));
+		Routing.RegisterRoute(nameof(OutOfBoundsRegisterPage), typeof(OutOfBoundsRegisterPage));
 	}
 }
