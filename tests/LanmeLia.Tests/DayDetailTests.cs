@@ -107,11 +107,12 @@ public class DayDetailTests : IClassFixture<AppFixture>
 	}
 
 	[Fact]
-	public void Adjustment_request_is_built_from_the_day_and_stored_as_pending()
+	public async Task Adjustment_request_is_built_from_the_day_and_stored_as_pending()
 	{
 		OpenDay("bruno@lanmelia.test", "2026-12-09");
 		Screen.Tap("Solicitar ajuste");
 		var page = Assert.IsType<AdjustmentRequestPage>(Screen.CurrentPage);
+		var count = app.Store.Items("adjustmentRequests").Count;
 		Screen.Tap("Adicionar período");
 		Until(() => page.DraggablePointList.Count == 3);
 
@@ -122,15 +123,18 @@ public class DayDetailTests : IClassFixture<AppFixture>
 		Screen.Tap("Adicionar anexo");
 		Screen.Tap("Enviar solicitação de ajuste");
 
-		var request = (JObject)Assert.Single(app.Store.Items("adjustmentRequests"), r => (string)r["date"] == "2026-12-09" && (string)r["userId"] == "u3");
-		Assert.Equal("Bruno Lima", (string)request["userName"]);
+		var requests = app.Store.Items("adjustmentRequests");
+		Assert.Equal(count + 1, requests.Count);
+		var request = requests[^1];
+		Assert.Equal(("u3", "Bruno Lima", "2026-12-09"), ((string)request["userId"], (string)request["userName"], (string)request["date"]));
 		Assert.Equal("Pendente", (string)request["status"]);
 		Assert.Equal("Ponto por exceção", (string)request["type"]);
 		Assert.Equal(["07:00", "08:00", "12:00"], request["after"].Select(p => (string)p["time"]));
 		Assert.Equal(["Entrada", "Saída", "Entrada"], request["after"].Select(p => (string)p["type"]));
 		Assert.Equal(2, request["before"].Count());
 		Assert.Equal(60, (int)request["totalMinutes"]);
-		Assert.Equal("data:image/jpeg;base64,AQIDBA==", (string)request["attachmentUrl"]);
+		var file = await new HttpClient().GetByteArrayAsync((string)request["attachmentUrl"]);
+		Assert.Equal(new byte[] { 1, 2, 3, 4 }, file);
 		Assert.IsType<DayDetailPage>(Screen.CurrentPage);
 	}
 
