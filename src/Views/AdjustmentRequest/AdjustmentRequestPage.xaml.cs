@@ -353,6 +353,7 @@ public partial class AdjustmentRequestPage : ContentPage, IQueryAttributable, IC
             DraggablePointList.InsertAt(index, new()
             {
                 Index = index,
+                Date = DayDetail?.Date ?? DateTime.Today,
                 Type = AdjustmentRequestType.Sporadic,
                 Period = (localScheduleTimeSpan.Item1, localScheduleTimeSpan.Item2) switch
                 {
