@@ -1,6 +1,10 @@
 using LanmeLia.Views.AdjustmentAbonoRequest;
 using LanmeLia.Views.Checkin;
 using LanmeLia.Views.DayDetail;
+using LanmeLia.Views.Benefits;
+using LanmeLia.Views.Benefits.PixTransfer;
+using LanmeLia.Views.Benefits.TransactionDetail;
+using LanmeLia.Views.Benefits.Transfer;
 using LanmeLia.Views.ForgotPassword;
 using LanmeLia.Views.Home;
 using LanmeLia.Views.Logging;
@@ -24,6 +28,17 @@ public class AppShell : Shell
 		Routing.RegisterRoute(nameof(DayDetailPage), typeof(DayDetailPage));
 		Routing.RegisterRoute(nameof(CheckinDayDetailPage), typeof(CheckinDayDetailPage));
 		Routing.RegisterRoute(nameof(AdjustmentAbonoRequestPage), typeof(AdjustmentAbonoRequestPage));
+		Routing.RegisterRoute(nameof(Views.Team.TeamPage), typeof(Views.Team.TeamPage));
+		Routing.RegisterRoute(nameof(Views.Profile.ProfilePage), typeof(Views.Profile.ProfilePage));
+		Routing.RegisterRoute(nameof(Views.AdjustmentRequest.AdjustmentRequestList), typeof(Views.AdjustmentRequest.AdjustmentRequestList));
+		Routing.RegisterRoute(nameof(Views.AdjustmentRequest.AdjustmentRequestDetailPage), typeof(Views.AdjustmentRequest.AdjustmentRequestDetailPage));
+		Routing.RegisterRoute(nameof(WalletPage), typeof(WalletPage));
+		Routing.RegisterRoute("ExtractPage", typeof(Views.Benefits.ExtractPage.ExtractPage));
+		Routing.RegisterRoute(nameof(TransactionDetailPage), typeof(TransactionDetailPage));
+		Routing.RegisterRoute(nameof(CardDetailsPage), typeof(CardDetailsPage));
+		Routing.RegisterRoute(nameof(DetailsPage), typeof(DetailsPage));
+		Routing.RegisterRoute(nameof(PixTransferPage), typeof(PixTransferPage));
+		Routing.RegisterRoute(nameof(BenefitTransfer), typeof(BenefitTransfer));
 		Routing.RegisterRoute(nameof(UsageLogPage), typeof(UsageLogPage));
 		Routing.RegisterRoute(nameof(SyncPointsPage), typeof(SyncPointsPage));
 		Routing.RegisterRoute(nameof(OutOfBoundsRegisterPage), typeof(OutOfBoundsRegisterPage));

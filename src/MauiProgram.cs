@@ -26,6 +26,7 @@ public static class MauiProgram
 		builder.Services.AddSingleton(_ => UserDialogs.Instance);
 		builder.Services.AddSingleton<IPopupService, PopupService>();
 		builder.Services.AddSingleton<LanmeLia.Services.Interfaces.IMediaTypeService, MediaTypeService>();
+		builder.Services.AddTransient<LanmeLia.ViewModels.Benefits.CardDetailsViewModel>();
 
 		return builder.Build();
 	}

@@ -11,6 +11,7 @@ public class User
 	public string CompanyId { get; set; }
 	public string CompanyName { get; set; }
 	public UserPermissions Permissions { get; set; } = new();
+	public UserProfile Profile { get; set; }
 }
 
 /// <summary>

@@ -30,6 +30,8 @@ namespace Backend
             app.MapAuth();
             app.MapHome();
             app.MapDayDetail();
+            app.MapTeamRequests();
+            app.MapBenefits();
             app.MapPoints();
             app.StartAsync().GetAwaiter().GetResult();
             return app;

@@ -287,14 +287,15 @@ public partial class ExtractPage : ContentPage, IQueryAttributable
     public ExtractPage()
     {
         // Commands
-        ToggleFilter = new Command<string>(OnToggleFilter);
+        ToggleFilter = new Command<string>(OnFilterTapped);
 
         InitializeComponent();
+        BindingContext = this;
         
         // Page Bindings
         statusBarEffect.StatusBarColor = Colors.White;
         statusBarEffect.StatusBarStyle = CommunityToolkit.Maui.Core.StatusBarStyle.DarkContent;
-        BackgroundColor = Constants.nWhiteSmoke;
+        BackgroundColor = Colors.WhiteSmoke;
         
         // Buttons Events
         dateSheet.CloseButton.Clicked += CloseDateSheet_Clicked;
@@ -330,6 +331,9 @@ public partial class ExtractPage : ContentPage, IQueryAttributable
         await CurrentBag.FetchExtracts();
         
         this.List = CurrentBag.Extract;
+        this.Deposits = CurrentBag.Extract.FirstOrDefault(e => e.Type == "Deposit");
+        SetValue(ShowDepositsProperty, Deposits != null);
+        transferButton.IsVisible = CurrentBag.Enabled;
         this.State = "Success";
     }
     #endregion
