@@ -1,3 +1,6 @@
+using LanmeLia.Views.AdjustmentAbonoRequest;
+using LanmeLia.Views.Checkin;
+using LanmeLia.Views.DayDetail;
 using LanmeLia.Views.Benefits;
 using LanmeLia.Views.Benefits.PixTransfer;
 using LanmeLia.Views.Benefits.TransactionDetail;
@@ -28,6 +31,9 @@ public class AppShell : Shell
 		Routing.RegisterRoute(nameof(VacationRequestPage), typeof(VacationRequestPage));
 		Routing.RegisterRoute(nameof(RefundDetailPage), typeof(RefundDetailPage));
 		Routing.RegisterRoute(nameof(SignatureDetailPage), typeof(SignatureDetailPage));
+		Routing.RegisterRoute(nameof(DayDetailPage), typeof(DayDetailPage));
+		Routing.RegisterRoute(nameof(CheckinDayDetailPage), typeof(CheckinDayDetailPage));
+		Routing.RegisterRoute(nameof(AdjustmentAbonoRequestPage), typeof(AdjustmentAbonoRequestPage));
 		Routing.RegisterRoute(nameof(Views.Team.TeamPage), typeof(Views.Team.TeamPage));
 		Routing.RegisterRoute(nameof(Views.Profile.ProfilePage), typeof(Views.Profile.ProfilePage));
 		Routing.RegisterRoute(nameof(Views.AdjustmentRequest.AdjustmentRequestList), typeof(Views.AdjustmentRequest.AdjustmentRequestList));

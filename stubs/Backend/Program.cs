@@ -30,6 +30,7 @@ namespace Backend
             app.MapAuth();
             app.MapHome();
             app.MapAbsenceRefundDocuments();
+            app.MapDayDetail();
             app.MapTeamRequests();
             app.MapBenefits();
             app.MapPoints();

@@ -4,7 +4,7 @@ namespace LanmeLia.Views.General;
 /// Full-screen camera over the page: hidden until ShowAsync, which takes one photo with the
 /// device camera and hides again.
 /// </summary>
-public class PelbeTecCameraView : ContentView
+public class PelbeTecCameraView : ContentView, ICameraController
 {
 	public PelbeTecCameraView()
 	{

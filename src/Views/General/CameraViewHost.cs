@@ -1,0 +1,19 @@
+namespace LanmeLia.Views.General;
+
+/// <summary>
+/// The camera overlay a host puts on top of its content (an IView).
+/// </summary>
+public interface ICameraController
+{
+	/// <summary>
+	/// The photo's JPEG bytes, or null when the user gives up.
+	/// </summary>
+	Task<byte[]?> ShowAsync();
+}
+
+/// <summary>
+/// A card whose BindingContext is the row it shows; taps on it focus that row.
+/// </summary>
+public class BorderView : Border
+{
+}
