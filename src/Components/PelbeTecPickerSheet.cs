@@ -157,7 +157,7 @@ public class PelbeTecPickerSheet : ContentView
     /// <summary>
     /// Reads the file straight from its path when there is one, otherwise through its stream.
     /// </summary>
-    static async Task<byte[]> ReadAllBytes(FileResult file)
+    internal static async Task<byte[]> ReadAllBytes(FileResult file)
     {
         if (!string.IsNullOrEmpty(file.FullPath) && File.Exists(file.FullPath))
             return await File.ReadAllBytesAsync(file.FullPath);

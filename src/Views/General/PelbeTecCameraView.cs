@@ -20,12 +20,7 @@ public class PelbeTecCameraView : ContentView, ICameraController
 			var photo = await MediaPicker.Default.CapturePhotoAsync();
 			if (photo is null)
 				return null;
-			if (File.Exists(photo.FullPath))
-				return await File.ReadAllBytesAsync(photo.FullPath);
-			using var stream = await photo.OpenReadAsync();
-			using var memory = new MemoryStream();
-			await stream.CopyToAsync(memory);
-			return memory.ToArray();
+			return await Components.PelbeTecPickerSheet.ReadAllBytes(photo);
 		}
 		finally
 		{
