@@ -27,7 +27,10 @@ while (true)
 		Phone.Answer(line);
 		continue;
 	}
-	Console.Write(Screen.Render());
+	var screen = Steady();
+	if (Phone.Pending != null)
+		continue;
+	Console.Write(screen);
 	if (!settled)
 		Console.WriteLine("(the app is still working)");
 	Console.Write("> ");
@@ -43,6 +46,25 @@ while (true)
 	}
 }
 return 0;
+
+// The screen once it has stopped changing for a moment (a page may still update after a timer),
+// as a person would look at it.
+static string Steady()
+{
+	var screen = Screen.Render();
+	var quiet = System.Diagnostics.Stopwatch.StartNew();
+	for (var clock = System.Diagnostics.Stopwatch.StartNew(); quiet.ElapsedMilliseconds < 1200 && clock.ElapsedMilliseconds < 10000 && Phone.Pending == null;)
+	{
+		Thread.Sleep(100);
+		var now = Screen.Render();
+		if (now != screen)
+		{
+			screen = now;
+			quiet.Restart();
+		}
+	}
+	return screen;
+}
 
 // A line from the user; echoed when the commands come from a pipe, so the transcript reads as a session.
 static string Read()
