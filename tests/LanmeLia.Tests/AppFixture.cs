@@ -48,6 +48,28 @@ public sealed class AppFixture : IDisposable
 		Phone.WaitIdle();
 	}
 
+	/// <summary>
+	/// Waits (up to 5 s) until the condition holds on the main thread, as a page may still update after
+	/// a timer or an animation.
+	/// </summary>
+	public static void Until(Func<bool> done)
+	{
+		for (int i = 0; i < 500 && !Phone.Run(done); i++)
+			Thread.Sleep(10);
+		Phone.WaitIdle();
+		Assert.True(Phone.Run(done));
+	}
+
+	/// <summary>
+	/// The screen once it shows <paramref name="text"/> (up to 5 s).
+	/// </summary>
+	public static string WaitFor(string text)
+	{
+		for (int i = 0; i < 50 && !Screen.Render().Contains(text); i++)
+			Thread.Sleep(100);
+		return Screen.Render();
+	}
+
 	public void Dispose()
 	{
 		Phone.Answers.Clear();

@@ -27,14 +27,6 @@ public class DayDetailTests : IClassFixture<AppFixture>
 		app.GoTo("DayDetailPage", new Dictionary<string, object> { { "Date", date } });
 	}
 
-	static void Until(Func<bool> done)
-	{
-		for (int i = 0; i < 200 && !Phone.Run(done); i++)
-			Thread.Sleep(10);
-		Phone.WaitIdle();
-		Assert.True(Phone.Run(done));
-	}
-
 	[Fact]
 	public void Day_detail_shows_the_seeded_day_hours_punches_and_receipt()
 	{
@@ -94,7 +86,7 @@ public class DayDetailTests : IClassFixture<AppFixture>
 		OpenDay("ana@lanmelia.test", "2026-12-09");
 		Screen.Tap("Visitas do dia");
 		Assert.IsType<CheckinDayDetailPage>(Screen.CurrentPage);
-		var screen = Screen.Render();
+		var screen = AppFixture.WaitFor("Fornecedor Beta");
 		Assert.Contains("Cliente Alfa\n     Entradas\n     09:00, 14:00\n     Saídas\n     10:30, 15:00", screen.Replace("\r", ""));
 		Assert.Contains("Fornecedor Beta", screen);
 
@@ -102,8 +94,8 @@ public class DayDetailTests : IClassFixture<AppFixture>
 		Assert.Equal("Erro: Detalhes do checkin não encontrados.", Phone.Alerts[^1]);
 		Phone.Answer("OK");
 		Phone.WaitIdle();
+		Assert.Contains("Fornecedor Beta", AppFixture.WaitFor("Fornecedor Beta"));
 		Assert.IsType<CheckinDayDetailPage>(Screen.CurrentPage);
-		Assert.Contains("Fornecedor Beta", Screen.Render());
 	}
 
 	[Fact]
@@ -114,7 +106,7 @@ public class DayDetailTests : IClassFixture<AppFixture>
 		var page = Assert.IsType<AdjustmentRequestPage>(Screen.CurrentPage);
 		var count = app.Store.Items("adjustmentRequests").Count;
 		Screen.Tap("Adicionar período");
-		Until(() => page.DraggablePointList.Count == 3);
+		AppFixture.Until(() => page.DraggablePointList.Count == 3);
 
 		var photo = Path.Combine(Path.GetTempPath(), "adjustment-photo.jpg");
 		File.WriteAllBytes(photo, [1, 2, 3, 4]);
@@ -169,7 +161,7 @@ public class DayDetailTests : IClassFixture<AppFixture>
 	{
 		var page = PageWith(new TimeSpan(h, m, 0));
 		Phone.Run(() => page.AddNewItemCommand.Execute(null));
-		Until(() => page.DraggablePointList.Count == 2);
+		AppFixture.Until(() => page.DraggablePointList.Count == 2);
 
 		var row = page.DraggablePointList[1];
 		var college = row.Period.As<CollegialPeriod>().College;
@@ -189,7 +181,7 @@ public class DayDetailTests : IClassFixture<AppFixture>
 			page.ItemDragged.Execute(d);
 			page.OnDownFocused(new BorderView { BindingContext = a }, EventArgs.Empty);
 		});
-		Until(() => page.DraggablePointList[0] == d);
+		AppFixture.Until(() => page.DraggablePointList[0] == d);
 		Assert.Equal([d, a, b], page.DraggablePointList);
 
 		Phone.Run(() =>
@@ -197,7 +189,7 @@ public class DayDetailTests : IClassFixture<AppFixture>
 			page.ItemDragged.Execute(b);
 			page.ItemDropped.Execute(d);
 		});
-		Until(() => page.DraggablePointList[0] == b);
+		AppFixture.Until(() => page.DraggablePointList[0] == b);
 		Assert.Equal([b, a, d], page.DraggablePointList);
 		Assert.Equal([0L, 1L, 2L], page.DraggablePointList.Select(p => p.Index));
 	}

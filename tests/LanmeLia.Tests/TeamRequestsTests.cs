@@ -13,21 +13,6 @@ public class TeamRequestsTests : IClassFixture<AppFixture>
 		app = fixture;
 	}
 
-	/// <summary>
-	/// The screen once it shows <paramref name="text"/>; the team page loads and filters after a delay.
-	/// </summary>
-	static string WaitFor(string text)
-	{
-		for (int i = 0; i < 50; i++)
-		{
-			var screen = Screen.Render();
-			if (screen.Contains(text))
-				return screen;
-			Thread.Sleep(100);
-		}
-		return Screen.Render();
-	}
-
 	/// <summary>The number of the last item on the screen that reads exactly this text.</summary>
 	static string Last(string text) =>
 		Screen.Render().Split('\n').Last(l => l.Contains($"\"{text}\"") || l.EndsWith(text)).Split(']')[0].TrimStart('[');
@@ -39,23 +24,23 @@ public class TeamRequestsTests : IClassFixture<AppFixture>
 	{
 		app.SignInAsManager();
 		app.GoTo(nameof(TeamPage), new Dictionary<string, object> { { "userId", "u1" } });
-		var screen = WaitFor("Atrasado | 50%");
+		var screen = AppFixture.WaitFor("Atrasado | 50%");
 		Assert.Contains("Trabalhando | 50%", screen);
 		Assert.Contains("Atrasado | 50%", screen);
 		Assert.Contains("Ana Souza | Trabalhando", screen);
 
 		Screen.Tap("Atrasado | 50%");
 		Thread.Sleep(100);
-		screen = WaitFor("Bruno Lima | Atrasado");
+		screen = AppFixture.WaitFor("Bruno Lima | Atrasado");
 		Assert.DoesNotContain("Ana Souza", screen);
 		var late = Assert.Single(((TeamPage)Screen.CurrentPage).DisplayEmployees);
 		Assert.Equal(Helpers.Utils.GetAppColor(Helpers.Enums.EAppColor.nMainYellow), late.StatusColor);
 
 		Screen.Tap("Atrasado | 50%");
-		Assert.Contains("Bruno Lima", WaitFor("Ana Souza"));
+		Assert.Contains("Bruno Lima", AppFixture.WaitFor("Ana Souza"));
 
 		Screen.Tap("Bruno Lima | Atrasado");
-		Assert.Contains("Bruno Lima", WaitFor("Saldo acumulado"));
+		Assert.Contains("Bruno Lima", AppFixture.WaitFor("Saldo acumulado"));
 	}
 
 	[Fact]
