@@ -72,6 +72,9 @@ public sealed class AppFixture : IDisposable
 
 	public void Dispose()
 	{
+		// Dialogs a test left open (e.g. a page that reloaded behind it) are dismissed with their first button.
+		for (int i = 0; i < 5 && Phone.WaitIdle() && Phone.Pending != null; i++)
+			Phone.Answer("1");
 		Phone.Answers.Clear();
 		Server.StopAsync().GetAwaiter().GetResult();
 	}

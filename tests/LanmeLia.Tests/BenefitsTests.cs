@@ -156,7 +156,7 @@ public class BenefitsTests : IClassFixture<AppFixture>, IDisposable
 		Assert.IsType<PixAmountView>(Phone.Run(() => pix.Content));
 		Screen.Type("1", "25,00");
 		Screen.Tap("Confirmar");
-		var overview = Screen.Render();
+		var overview = AppFixture.WaitFor("Valor da transferência: R$ 25,00");
 		Assert.Contains("Valor da transferência: R$ 25,00", overview);
 		Assert.Contains("Instituição: Banco Exemplo S.A.", overview);
 		Assert.Contains("Para: Padaria Pão Quente Ltda", overview);

@@ -90,12 +90,15 @@ public class DayDetailTests : IClassFixture<AppFixture>
 		Assert.Contains("Cliente Alfa\n     Entradas\n     09:00, 14:00\n     Saídas\n     10:30, 15:00", screen.Replace("\r", ""));
 		Assert.Contains("Fornecedor Beta", screen);
 
+		var visits = Screen.CurrentPage;
+		var depth = Phone.Run(() => Shell.Current.Navigation.NavigationStack.Count);
 		app.GoTo("CheckinDayDetailPage");
+		// The user answers once the page is open, as a person reading the alert would.
+		AppFixture.Until(() => Phone.Pending?.Contains("Detalhes do checkin não encontrados.") == true && Shell.Current.Navigation.NavigationStack.Count == depth + 1);
 		Assert.Equal("Erro: Detalhes do checkin não encontrados.", Phone.Alerts[^1]);
 		Phone.Answer("OK");
-		Phone.WaitIdle();
-		Assert.Contains("Fornecedor Beta", AppFixture.WaitFor("Fornecedor Beta"));
-		Assert.IsType<CheckinDayDetailPage>(Screen.CurrentPage);
+		AppFixture.Until(() => Shell.Current.CurrentPage == visits);
+		Assert.Contains("Fornecedor Beta", Screen.Render());
 	}
 
 	[Fact]
