@@ -54,4 +54,12 @@ public static class Http
     /// <summary>All items of a collection whose userId is <paramref name="userId"/> (call inside Lock).</summary>
     public static IEnumerable<JObject> OfUser(this JArray items, string userId) =>
         items.OfType<JObject>().Where(x => (string)x["userId"] == userId);
+
+    /// <summary>The users whose manager is <paramref name="managerId"/>, by name (call inside Lock).</summary>
+    public static IEnumerable<JObject> TeamOf(JObject doc, string managerId) =>
+        Backend.Store.Items(doc, "users").OfType<JObject>().Where(u => (string)u["managerId"] == managerId).OrderBy(u => (string)u["name"]);
+
+    /// <summary>Whether <paramref name="me"/> is this user or the user's manager: what the signed-in user may see.</summary>
+    public static bool OwnOrManaged(JObject user, string me) =>
+        user != null && ((string)user["id"] == me || (string)user["managerId"] == me);
 }

@@ -160,7 +160,7 @@ public static class AbsenceRefundDocuments
 
     /// <summary>The signed-in user sees their own items and those of the people they manage.</summary>
     static bool CanSee(HttpContext http, string ownerId) =>
-        ownerId == http.UserId() || (string)http.Store().Find("users", ownerId)?["managerId"] == http.UserId();
+        Http.OwnOrManaged(http.Store().Find("users", ownerId), http.UserId());
 
     /// <summary>Applies <paramref name="change"/> to the stored refund (it returns an error text, or null when done) and answers with the refund as the app sees it.</summary>
     static IResult ChangeRefund(HttpContext http, string id, Func<JObject, string> change)
@@ -201,7 +201,7 @@ public static class AbsenceRefundDocuments
         };
     }
 
-    static string UploadUri(HttpContext http, string uploadId)
+    public static string UploadUri(HttpContext http, string uploadId)
     {
         var name = (string)http.Store().Find("uploads", uploadId)?["fileName"];
         return $"{http.Request.Scheme}://{http.Request.Host}/uploads/{uploadId}/{name}";

@@ -57,10 +57,6 @@ public static class DayDetail
             return Http.Json(new { emailSucess = true });
         }));
 
-        // The stored attachments, by the address given when they were sent.
-        app.MapGet("/files/{id}.jpg", (HttpContext http, string id) =>
-            http.Store().Find("attachments", id) is { } file ? Results.Bytes(Convert.FromBase64String((string)file["data"]), "image/jpeg") : Results.NotFound());
-
         app.MapPost("/api/v1/point/adjustment", async (HttpContext http) =>
         {
             var body = await http.Body();
@@ -87,7 +83,8 @@ public static class DayDetail
                 ["before"] = day?["punches"] ?? new JArray(),
                 ["after"] = after,
                 ["totalMinutes"] = PairedMinutes(after) + AbonoMinutes(abono, day),
-                ["attachmentUrl"] = string.IsNullOrEmpty(attachment) ? null : $"{http.Request.Scheme}://{http.Request.Host}/files/{http.Store().Add("attachments", new JObject { ["data"] = attachment }, "f")["id"]}.jpg",
+                ["attachmentUrl"] = string.IsNullOrEmpty(attachment) ? null : AbsenceRefundDocuments.UploadUri(http, (string)http.Store().Add("uploads",
+                    new JObject { ["userId"] = http.UserId(), ["contentType"] = "image/jpeg", ["fileName"] = "anexo.jpg", ["data"] = attachment }, "up")["id"]),
                 ["createdAt"] = DateTime.Now.ToString("s"),
             };
             return Http.Json(http.Store().Add("adjustmentRequests", item, "a"), 201);

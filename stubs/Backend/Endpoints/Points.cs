@@ -32,8 +32,7 @@ public static class Points
         // The clock-ins of the signed-in manager's team made outside their area, newest first, with the distance to the area.
         app.MapGet("/api/v1/point/out-of-range", (HttpContext http) => http.Store().Lock(d =>
         {
-            var team = Store.Items(d, "users").OfType<JObject>().Where(u => (string)u["managerId"] == http.UserId())
-                .ToDictionary(u => (string)u["id"]);
+            var team = Http.TeamOf(d, http.UserId()).ToDictionary(u => (string)u["id"]);
             var points = Store.Items(d, "outOfRangePoints").OfType<JObject>()
                 .Where(p => team.ContainsKey((string)p["userId"]))
                 .OrderByDescending(p => ReadDate(p["date"]))

@@ -15,7 +15,7 @@ public static class TeamRequests
         {
             var qtd = Math.Max(pageQtd ?? 999, 1);
             var number = Math.Max(pageNumber ?? 1, 1);
-            var team = Team(d, http.UserId()).ToList();
+            var team = Http.TeamOf(d, http.UserId()).ToList();
             var today = DateTime.Today.ToString("yyyy-MM-dd");
             var users = team.Skip((number - 1) * qtd).Take(qtd).Select(u => new JObject
             {
@@ -58,7 +58,7 @@ public static class TeamRequests
 
         app.MapGet("/api/v1/adjustment-request/team", (HttpContext http) => http.Store().Lock(d =>
         {
-            var ids = Team(d, http.UserId()).Select(u => (string)u["id"]).ToHashSet();
+            var ids = Http.TeamOf(d, http.UserId()).Select(u => (string)u["id"]).ToHashSet();
             return Http.Json(Rows(d, r => ids.Contains((string)r["userId"])));
         }));
 
@@ -86,15 +86,11 @@ public static class TeamRequests
         });
     }
 
-    /// <summary>The users whose manager is <paramref name="managerId"/>, by name.</summary>
-    static IEnumerable<JObject> Team(JObject d, string managerId) =>
-        Store.Items(d, "users").OfType<JObject>().Where(u => (string)u["managerId"] == managerId).OrderBy(u => (string)u["name"]);
-
     /// <summary>The user <paramref name="id"/> if the signed-in user is that user or their manager, else null.</summary>
     static JObject Visible(JObject d, string me, string id)
     {
         var user = Store.Items(d, "users").OfType<JObject>().FirstOrDefault(u => (string)u["id"] == id);
-        return user != null && (id == me || (string)user["managerId"] == me) ? user : null;
+        return Http.OwnOrManaged(user, me) ? user : null;
     }
 
     static JObject Find(JObject d, string id) =>
