@@ -16,7 +16,7 @@ public partial class AdjustmentListItemView : ContentView
 
 	private void Content_Tapped(object sender, TappedEventArgs e)
 	{
-		LanmeLia.Helpers.Utils.AnimateBounceIn(sender);
+		Utils.AnimateBounceIn(sender);
 		// Sender is this view, not the tapped Grid; its BindingContext holds the row's data.
 		Tapped?.Invoke(this, EventArgs.Empty);
 	}

@@ -287,12 +287,12 @@ namespace LanmeLia.Views.AdjustmentRequest {
                 ColumnSpacing = 16,
             };
             var approveButton = new PelbeTecThinButton();
-            approveButton.SetValue(PelbeTecThinButton.TextProperty, AppResources.AdjustmentDetailApprove);
+            approveButton.SetValue(PelbeTecThinButton.TextProperty, AppResources.AdjustmentDetailRefuse);
             approveButton.SetValue(PelbeTecThinButton.ColorProperty, StaticResource("nMainRed"));
             approveButton.Clicked += RefuseRequest_Clicked;
             buttonsGrid.Children.Add(approveButton);
             var refuseButton = new PelbeTecThinButton();
-            refuseButton.SetValue(PelbeTecThinButton.TextProperty, AppResources.AdjustmentDetailRefuse);
+            refuseButton.SetValue(PelbeTecThinButton.TextProperty, AppResources.AdjustmentDetailApprove);
             Grid.SetColumn(refuseButton, 1);
             refuseButton.SetValue(PelbeTecThinButton.ColorProperty, StaticResource("nLightGreen"));
             refuseButton.Clicked += AcceptRequest_Clicked;
@@ -320,7 +320,7 @@ namespace LanmeLia.Views.AdjustmentRequest {
             refuseReasonEntry.Completed += RefuseReason_Completed;
             sheetStack.Children.Add(refuseReasonEntry);
             var submitRefusalButton = new PelbeTecThinButton();
-            submitRefusalButton.SetValue(PelbeTecThinButton.TextProperty, AppResources.AdjustmentDetailApprove);
+            submitRefusalButton.SetValue(PelbeTecThinButton.TextProperty, AppResources.AdjustmentDetailRefuse);
             submitRefusalButton.SetValue(PelbeTecThinButton.ColorProperty, StaticResource("nMainRed"));
             submitRefusalButton.Clicked += SubmitRefusal_Clicked;
             sheetStack.Children.Add(submitRefusalButton);

@@ -16,11 +16,11 @@ public record StatusRatio(float Percentage, string Status)
             // back to medium gray.
             return Status switch
             {
-                "Trabalhando" => Helpers.Utils.GetAppColor(EAppColor.nMainBlue),
-                "Sem registro" => Helpers.Utils.GetAppColor(EAppColor.nMediumGray),
+                "Trabalhando" => Utils.GetAppColor(EAppColor.nMainBlue),
+                "Sem registro" => Utils.GetAppColor(EAppColor.nMediumGray),
                 "Intervalo/Saida" => Colors.Cyan,
-                "Atrasado" => Helpers.Utils.GetAppColor(EAppColor.nMainYellow),
-                _ => Helpers.Utils.GetAppColor(EAppColor.nMediumGray),
+                "Atrasado" => Utils.GetAppColor(EAppColor.nMainYellow),
+                _ => Utils.GetAppColor(EAppColor.nMediumGray),
             };
         }
     }

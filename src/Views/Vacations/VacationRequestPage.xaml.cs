@@ -9,6 +9,7 @@ using LanmeLia.Helpers.Enums;
 using LanmeLia.Models;
 using LanmeLia.Services;
 using LanmeLia.Service;
+using LanmeLia.Views.AdjustmentRequest;
 using LanmeLia.Views.General;
 using Microsoft.Maui.Controls;
 using Newtonsoft.Json;
