@@ -25,10 +25,8 @@ public interface IDatabaseService
 /// </summary>
 public interface IRegionSettingsService
 {
-	string Region { get; }
 }
 
 public class RegionSettingsService : IRegionSettingsService
 {
-	public string Region => Settings.CompanyRegion;
 }

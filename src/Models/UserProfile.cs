@@ -4,7 +4,7 @@ using LanmeLia.Helpers.Enums;
 namespace LanmeLia.Models;
 
 /// <summary>
-/// A member's profile as the server sends it (v1/user/{id}/profile; the signed-in user's also in v1/user/me).
+/// A member's profile as the server sends it (v1/user/{id}/profile).
 /// </summary>
 public class UserProfile
 {

@@ -1,6 +1,4 @@
 using LanmeLia.Models;
-using LanmeLia.Service;
-using Newtonsoft.Json;
 
 namespace LanmeLia.Services;
 
@@ -10,10 +8,4 @@ namespace LanmeLia.Services;
 public class PelbeTecService
 {
 	public User LoggedUser { get; set; }
-
-	public async Task<User> LoadUserAsync()
-	{
-		LoggedUser = JsonConvert.DeserializeObject<User>(await ApiService.GetAsync("v1/user/me", false));
-		return LoggedUser;
-	}
 }

@@ -1,18 +1,9 @@
 // Stands in for Acr.UserDialogs: loading indicator and toast, handed to the phone stand-in.
 namespace Acr.UserDialogs;
 
-/// <summary>How the screen behind a loading indicator is masked.</summary>
-public enum MaskType
-{
-    Black,
-    Clear,
-    Gradient,
-    None
-}
-
 public interface IUserDialogs
 {
-    void ShowLoading(string title = null, MaskType? maskType = null);
+    void ShowLoading(string title = null);
 
     void HideLoading();
 
@@ -34,12 +25,12 @@ public class UserDialogsImplementation : IUserDialogs
     readonly object gate = new();
 
     /// <summary>Whether a loading indicator is up.</summary>
-    public bool IsLoading { get; private set; }
+    bool loading;
 
-    public void ShowLoading(string title = null, MaskType? maskType = null)
+    public void ShowLoading(string title = null)
     {
         lock (gate)
-            IsLoading = true;
+            loading = true;
         UserDialogs.Shown?.Invoke("[loading] " + title);
     }
 
@@ -47,9 +38,9 @@ public class UserDialogsImplementation : IUserDialogs
     {
         lock (gate)
         {
-            if (!IsLoading)
+            if (!loading)
                 return;
-            IsLoading = false;
+            loading = false;
         }
         UserDialogs.Shown?.Invoke("[loading done]");
     }

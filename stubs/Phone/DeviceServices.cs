@@ -16,7 +16,7 @@ public static class DeviceServices
 {
 	/// <summary>
 	/// Installs the phone's services: dispatcher, preferences (dataDir/preferences.json), app data folder
-	/// (dataDir/files, dataDir/cache), named font sizes, camera, file picker, share, map, launcher, network,
+	/// (dataDir/files, dataDir/cache), named font sizes, camera, file picker, share, map, launcher,
 	/// and sends toasts and UserDialogs to the phone's screen. MAUI keeps the setters internal: reflection.
 	/// </summary>
 	public static void Install(string dataDir)
@@ -28,7 +28,7 @@ public static class DeviceServices
 		SetDefault(typeof(Preferences), new JsonPreferences(Path.Combine(dataDir, "preferences.json")));
 		SetDefault(typeof(FileSystem), new PhoneFileSystem(dataDir));
 		var device = new PhoneDevice();
-		foreach (var facade in new[] { typeof(MediaPicker), typeof(FilePicker), typeof(Share), typeof(Map), typeof(Launcher), typeof(Connectivity) })
+		foreach (var facade in new[] { typeof(MediaPicker), typeof(FilePicker), typeof(Share), typeof(Map), typeof(Launcher) })
 			SetDefault(facade, device);
 		DependencyService.Register<IFontNamedSizeService, FontNamedSizes>();
 		CommunityToolkit.Maui.Alerts.Toast.Shown = text => Phone.Show("[toast] " + text);
@@ -159,9 +159,9 @@ public sealed class FontNamedSizes : IFontNamedSizeService
 
 /// <summary>
 /// Camera, gallery and file picker ask the user for the path of a file that stands for the photo or the
-/// document (empty answer: cancelled); share, map and launcher print what they would open; the network is up.
+/// document (empty answer: cancelled); share, map and launcher print what they would open.
 /// </summary>
-public sealed class PhoneDevice : IMediaPicker, IFilePicker, IShare, IMap, ILauncher, IConnectivity
+public sealed class PhoneDevice : IMediaPicker, IFilePicker, IShare, IMap, ILauncher
 {
 	static Task<FileResult> AskFile(string what, string title = null)
 	{
@@ -219,8 +219,4 @@ public sealed class PhoneDevice : IMediaPicker, IFilePicker, IShare, IMap, ILaun
 	public Task<bool> OpenAsync(Uri uri) => Open($"[open] {uri}");
 	public Task<bool> OpenAsync(OpenFileRequest request) => Open($"[open] {request.File?.FullPath}");
 	public Task<bool> TryOpenAsync(Uri uri) => OpenAsync(uri);
-
-	public IEnumerable<ConnectionProfile> ConnectionProfiles => [ConnectionProfile.WiFi];
-	public NetworkAccess NetworkAccess => NetworkAccess.Internet;
-	public event EventHandler<ConnectivityChangedEventArgs> ConnectivityChanged { add { } remove { } }
 }

@@ -32,8 +32,6 @@ public static class Auth
             });
             return known ? Http.Message($"Enviamos as instruções para {email}", 200) : Http.Message("E-mail não encontrado", 404);
         });
-
-        app.MapGet("/api/v1/user/me", (HttpContext http) => Http.Json(Public(http.Store(), http.UserId())));
     }
 
     /// <summary>The user as the app sees it: no password, with companyName and profile.benefits (the user's bags).</summary>

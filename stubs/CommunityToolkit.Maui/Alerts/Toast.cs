@@ -11,16 +11,10 @@ public class Toast : IToast
 
     public string Text { get; private init; } = string.Empty;
 
-    public ToastDuration Duration { get; private init; }
-
-    public double TextSize { get; private init; }
-
-    public static IToast Make(string text, ToastDuration duration = ToastDuration.Short, double textSize = 14)
+    public static IToast Make(string text)
     {
         ArgumentNullException.ThrowIfNull(text);
-        if (textSize <= 0)
-            throw new ArgumentOutOfRangeException(nameof(textSize), "Text size must be positive.");
-        return new Toast { Text = text, Duration = duration, TextSize = textSize };
+        return new Toast { Text = text };
     }
 
     public Task Show(CancellationToken token = default)

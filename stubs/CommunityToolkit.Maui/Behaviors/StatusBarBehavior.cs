@@ -26,19 +26,4 @@ public class StatusBarBehavior : Behavior<Page>
         get => (StatusBarStyle)GetValue(StatusBarStyleProperty);
         set => SetValue(StatusBarStyleProperty, value);
     }
-
-    /// <summary>The page this behaviour is attached to, if any.</summary>
-    public Page Page { get; private set; }
-
-    protected override void OnAttachedTo(Page bindable)
-    {
-        base.OnAttachedTo(bindable);
-        Page = bindable;
-    }
-
-    protected override void OnDetachingFrom(Page bindable)
-    {
-        Page = null;
-        base.OnDetachingFrom(bindable);
-    }
 }

@@ -7,13 +7,6 @@ public interface IToast
     Task Show(CancellationToken token = default);
 }
 
-/// <summary>How long a toast stays up.</summary>
-public enum ToastDuration
-{
-    Short,
-    Long
-}
-
 /// <summary>Style of the status bar's text and icons.</summary>
 public enum StatusBarStyle
 {
