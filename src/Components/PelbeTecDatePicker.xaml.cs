@@ -8,9 +8,7 @@ public partial class PelbeTecDatePicker : ContentView
     public static readonly BindableProperty TitleProperty =
         BindableProperty.Create(nameof(Title), typeof(string), typeof(PelbeTecDatePicker), "Data");
 
-    public static readonly BindableProperty DateProperty =
-        BindableProperty.Create(nameof(Date), typeof(DateTime), typeof(PelbeTecDatePicker), default(DateTime), BindingMode.TwoWay,
-            defaultValueCreator: _ => DateTime.Today);
+    public static readonly BindableProperty DateProperty = CreateDateProperty(nameof(Date), typeof(PelbeTecDatePicker));
 
     public string Title { get => (string)GetValue(TitleProperty); set => SetValue(TitleProperty, value); }
     public DateTime Date { get => (DateTime)GetValue(DateProperty); set => SetValue(DateProperty, value); }
@@ -20,4 +18,10 @@ public partial class PelbeTecDatePicker : ContentView
         InitializeComponent();
         Content.BindingContext = this;
     }
+
+    /// <summary>
+    /// A two-way date property that starts at today, for this field and the controls made of it.
+    /// </summary>
+    internal static BindableProperty CreateDateProperty(string name, Type owner) =>
+        BindableProperty.Create(name, typeof(DateTime), owner, default(DateTime), BindingMode.TwoWay, defaultValueCreator: _ => DateTime.Today);
 }

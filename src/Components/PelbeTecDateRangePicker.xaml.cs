@@ -5,13 +5,9 @@ namespace LanmeLia.Components;
 /// </summary>
 public partial class PelbeTecDateRangePicker : ContentView
 {
-    public static readonly BindableProperty StartDateProperty =
-        BindableProperty.Create(nameof(StartDate), typeof(DateTime), typeof(PelbeTecDateRangePicker), default(DateTime), BindingMode.TwoWay,
-            defaultValueCreator: _ => DateTime.Today);
+    public static readonly BindableProperty StartDateProperty = PelbeTecDatePicker.CreateDateProperty(nameof(StartDate), typeof(PelbeTecDateRangePicker));
 
-    public static readonly BindableProperty EndDateProperty =
-        BindableProperty.Create(nameof(EndDate), typeof(DateTime), typeof(PelbeTecDateRangePicker), default(DateTime), BindingMode.TwoWay,
-            defaultValueCreator: _ => DateTime.Today);
+    public static readonly BindableProperty EndDateProperty = PelbeTecDatePicker.CreateDateProperty(nameof(EndDate), typeof(PelbeTecDateRangePicker));
 
     public DateTime StartDate { get => (DateTime)GetValue(StartDateProperty); set => SetValue(StartDateProperty, value); }
     public DateTime EndDate { get => (DateTime)GetValue(EndDateProperty); set => SetValue(EndDateProperty, value); }

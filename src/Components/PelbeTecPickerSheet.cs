@@ -112,20 +112,16 @@ public class PelbeTecPickerSheet : ContentView
         Element host = Parent;
         while (host != null && host is not ICameraViewHost)
             host = host.Parent;
-        if (host is ICameraViewHost cameraHost)
-        {
-            var bytes = await cameraHost.ShowAsync();
-            if (bytes != null)
-                OnImageAvailable?.Invoke(bytes);
-            return;
-        }
-
-        var photo = await MediaPicker.Default.CapturePhotoAsync();
-        if (photo is null)
-            return;
-
-        OnImageAvailable?.Invoke(await ReadAllBytes(photo));
+        var bytes = host is ICameraViewHost cameraHost ? await cameraHost.ShowAsync() : await CapturePhoto();
+        if (bytes != null)
+            OnImageAvailable?.Invoke(bytes);
     }
+
+    /// <summary>
+    /// A photo from the device camera, or null when the user cancels.
+    /// </summary>
+    internal static async Task<byte[]> CapturePhoto() =>
+        await MediaPicker.Default.CapturePhotoAsync() is { } photo ? await ReadAllBytes(photo) : null;
 
     async Task PickFile()
     {

@@ -17,10 +17,7 @@ public class PelbeTecCameraView : ContentView, ICameraController
 		IsVisible = true;
 		try
 		{
-			var photo = await MediaPicker.Default.CapturePhotoAsync();
-			if (photo is null)
-				return null;
-			return await Components.PelbeTecPickerSheet.ReadAllBytes(photo);
+			return await Components.PelbeTecPickerSheet.CapturePhoto();
 		}
 		finally
 		{
