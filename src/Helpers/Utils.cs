@@ -36,15 +36,8 @@ public static class Utils
 	{
 		if (view is not VisualElement element || element.Handler == null)
 			return;
-		try
-		{
-			await element.ScaleToAsync(0.9, 50);
-			await element.ScaleToAsync(1, 50);
-		}
-		catch (Exception)
-		{
-			element.Scale = 1;
-		}
+		await element.ScaleToAsync(0.9, 50);
+		await element.ScaleToAsync(1, 50);
 	}
 
 	public static int DecimalDigits(decimal value) => (decimal.GetBits(value)[3] >> 16) & 0xFF;

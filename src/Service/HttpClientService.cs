@@ -2,6 +2,7 @@ using System.Net;
 using System.Net.Http.Headers;
 using System.Text;
 using LanmeLia.Helpers;
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
 namespace LanmeLia.Service;
@@ -37,7 +38,7 @@ public class HttpClientService : IHttpClientService
 			if (!string.IsNullOrEmpty(message))
 				return message;
 		}
-		catch (Exception)
+		catch (JsonReaderException)
 		{
 		}
 		return $"O servidor respondeu {(int)status}.";
