@@ -90,13 +90,15 @@ public class BenefitExtractBanner : ContentView
 }
 
 /// <summary>
-/// A list cell holding the entry banner; the cell's own Tapped opens the entry.
+/// A list cell holding the entry banner; a tap on the banner raises the cell's own Tapped, which opens the entry.
 /// </summary>
 public class BenefitExtractViewCell : ViewCell
 {
 	public BenefitExtractViewCell()
 	{
-		View = new BenefitExtractBanner();
+		var banner = new BenefitExtractBanner();
+		banner.Tapped += (s, e) => OnTapped();
+		View = banner;
 	}
 }
 

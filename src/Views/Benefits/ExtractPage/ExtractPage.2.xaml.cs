@@ -63,7 +63,7 @@ public partial class ExtractPage
     private void OpenDateFilter() => OnPropertyChanged(nameof(DisplayExtracts));
 
     private async void ExtractItem_Tapped(object sender, EventArgs e) =>
-        await OpenDetail((sender as BindableObject)?.BindingContext as BenefitExtract);
+        await OpenDetail((sender as ViewCell)?.View.BindingContext as BenefitExtract);
 
     private async void LastDeposit_Tapped(object sender, TappedEventArgs e) => await OpenDetail(Deposits);
 

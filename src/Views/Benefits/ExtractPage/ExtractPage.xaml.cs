@@ -291,6 +291,7 @@ public partial class ExtractPage : ContentPage, IQueryAttributable
 
         InitializeComponent();
         BindingContext = this;
+        extractsList.ItemTemplate = CreateExtractItemTemplate();
         
         // Page Bindings
         statusBarEffect.StatusBarColor = Colors.White;
