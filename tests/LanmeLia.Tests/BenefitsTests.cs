@@ -79,6 +79,19 @@ public class BenefitsTests : IClassFixture<AppFixture>, IDisposable
 			page.ToggleFilter.Execute("Transfer");
 			Assert.Equal("Personalizado", page.SelectedFilter);
 		});
+
+		// Each period applied through the sheet shows its own entries.
+		Screen.Tap("nav_filter");
+		Screen.Tap("Últimos 30 dias");
+		Phone.Run(() => { page.StartDate = new DateTime(2026, 12, 5); page.EndDate = new DateTime(2026, 12, 10); });
+		Screen.Tap("Aplicar filtro");
+		Assert.Contains("Empório Central", Screen.Render());
+		Screen.Tap("05/12/2026 - 10/12/2026");
+		Phone.Run(() => { page.StartDate = new DateTime(2026, 12, 1); page.EndDate = new DateTime(2026, 12, 3); });
+		Screen.Tap("Aplicar filtro");
+		var shown = Screen.Render();
+		Assert.Contains("Supermercado Bom Preço", shown);
+		Assert.DoesNotContain("Empório Central", shown);
 	}
 
 	[Fact]

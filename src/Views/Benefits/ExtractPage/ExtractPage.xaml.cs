@@ -363,6 +363,7 @@ public partial class ExtractPage : ContentPage, IQueryAttributable
         dateSheet.Close();
 
         this.SelectedFilter = "Personalizado";
+        OnPropertyChanged(nameof(DisplayExtracts));
     }
     
     /// <summary>
