@@ -45,6 +45,8 @@ public class BenefitsTests : IClassFixture<AppFixture>, IDisposable
 		Assert.Contains($"Saldo: {Balance("b4"):C2}", statement);
 		Assert.Contains("Padaria Pão Quente", statement);
 		Assert.Contains("terça-feira, 08/12/2026", statement);
+		Screen.Tap("Onde posso usar?");
+		Assert.Contains("Use o saldo de Alimentação nos estabelecimentos credenciados", Screen.Render());
 	}
 
 	[Fact]

@@ -335,6 +335,7 @@ public partial class ExtractPage : ContentPage, IQueryAttributable
         this.Deposits = CurrentBag.Extract.FirstOrDefault(e => e.Type == "Deposit");
         SetValue(ShowDepositsProperty, Deposits != null);
         transferButton.IsVisible = CurrentBag.Enabled;
+        ShowWhereToUse = CurrentBag.FlexibleCategory != EBenefitType.GENERAL;
         this.State = "Success";
     }
     #endregion
