@@ -114,6 +114,7 @@ public class BenefitsTests : IClassFixture<AppFixture>, IDisposable
 			["OP1004"] = typeof(PixTransactionDetailView), ["OP1005"] = typeof(TransferTransactionDetailView),
 			["OP1006"] = typeof(ReceivedTransactionDetailView), ["OP1007"] = typeof(RescueTransactionDetailView),
 			["OP1008"] = typeof(SavingsTransactionDetailView), ["OP1009"] = typeof(WithdrawTransactionDetailView),
+			["OP1016"] = typeof(TransactionDetailView),
 		};
 		var sent = new BenefitExtract { Type = "Transfer", SendingUserName = "Ana Souza", ReceivingUserName = "Bruno Lima", Price = -5 };
 		var other = new BenefitExtract { Type = "Cashback", Service = "Cashback", Price = 3 };

@@ -68,6 +68,7 @@ public class TransactionDetailPage : ContentPage, IQueryAttributable
 			"Savings" => new SavingsTransactionDetailView(),
 			"Withdraw" => new WithdrawTransactionDetailView(),
 			"Rescue" => new RescueTransactionDetailView(),
+			"Default" when !string.IsNullOrEmpty(Extract.SendingUserName) => new TransactionDetailView(),
 			_ => new DefaultTransactionDetailView(),
 		};
 		Content = new ScrollView { Content = view };
