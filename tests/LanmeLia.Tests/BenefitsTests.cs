@@ -137,6 +137,10 @@ public class BenefitsTests : IClassFixture<AppFixture>, IDisposable
 		var refused = Assert.IsType<TransactionDetailPage>(Screen.CurrentPage);
 		Assert.True(refused.IsRefund && refused.ShowRefundHint && !refused.ShowShare);
 		Assert.Contains("Recusada Cartão **** 4821", Screen.Render());
+
+		Screen.Back();
+		Screen.Tap("Saldo guardado");
+		Assert.DoesNotContain("+ R$ 40,00", Screen.Render());
 	}
 
 	[Fact]

@@ -5,7 +5,7 @@ using LanmeLia.Models;
 namespace LanmeLia.Views.Benefits.Components;
 
 /// <summary>
-/// One side of a receipt: the category, the person and the amount, debited (Sign -1) or credited.
+/// One side of a receipt: the category, the person and the amount, debited (Sign -1, or Type "Savings") or credited.
 /// </summary>
 public class BenefitSimpleReceiptBag : ContentView, IRefresh
 {
@@ -52,8 +52,9 @@ public class BenefitSimpleReceiptBag : ContentView, IRefresh
 		avatar.Name = UserName;
 		avatar.Source = UserPhoto;
 		avatar.IsVisible = user.IsVisible;
-		amount.Text = string.IsNullOrEmpty(Value) ? "" : $"{(Sign < 0 ? "-" : "+")} {Value}";
-		amount.TextColor = Utils.GetAppColor(Sign < 0 ? Helpers.Enums.EAppColor.nMainRed : Helpers.Enums.EAppColor.nLightGreen);
+		var sign = Type == "Savings" ? -1 : Sign;
+		amount.Text = string.IsNullOrEmpty(Value) ? "" : $"{(sign < 0 ? "-" : "+")} {Value}";
+		amount.TextColor = Utils.GetAppColor(sign < 0 ? Helpers.Enums.EAppColor.nMainRed : Helpers.Enums.EAppColor.nLightGreen);
 	}
 }
 
