@@ -253,6 +253,9 @@ public class BenefitsTests : IClassFixture<AppFixture>, IDisposable
 		Screen.Tap("Transferir entre benefícios");
 		Assert.DoesNotContain("Refeição", Screen.Render());
 		Screen.Tap("Alimentação");
+		Screen.Type("1", "abc");
+		Screen.Tap("Transferir");
+		Assert.Contains("Informe um valor maior que zero", Screen.Render());
 		Screen.Type("1", "10");
 		Phone.Answers.Enqueue("OK");
 		Screen.Tap("Transferir");

@@ -89,7 +89,8 @@ public class BenefitTransfer : ContentPage, IQueryAttributable
 	{
 		var amount = new Entry { Placeholder = "0,00", Keyboard = Keyboard.Numeric };
 		var send = new Button { Text = "Transferir" };
-		send.Clicked += async (s, e) => await Send(amount.Text);
+		var error = new Label { Text = "Informe um valor maior que zero", TextColor = Utils.GetAppColor(Helpers.Enums.EAppColor.nMainRed), IsVisible = false };
+		send.Clicked += async (s, e) => await Send(amount.Text, error);
 		return new VerticalStackLayout
 		{
 			Padding = 24,
@@ -99,16 +100,19 @@ public class BenefitTransfer : ContentPage, IQueryAttributable
 				new Label { Text = $"De {source.Name} (R$ {source.FormattedBalance}) para {receiverName}" },
 				new Label { Text = "Qual o valor da transferência?", Style = (Style)Application.Current.Resources["SectionTitle"] },
 				amount,
+				error,
 				send,
 			},
 		};
 	}
 
-	async Task Send(string amount)
+	async Task Send(string amount, Label error)
 	{
 		try
 		{
-			double.TryParse(amount, out var value);
+			error.IsVisible = !double.TryParse(amount, out var value) || value <= 0;
+			if (error.IsVisible)
+				return;
 			var body = new { fromBagId = source.Id, toBagId = mode == "User" ? null : target.Id, cpf = mode == "User" ? CpfDigits : null, amount = value };
 			await ApiService.PostAsync(JsonConvert.SerializeObject(body), "v1/benefits/transfers", false);
 			await DisplayAlert("Transferência", $"Transferência de {value:C2} para {receiverName} realizada", "OK");
