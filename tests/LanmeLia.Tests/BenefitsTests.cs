@@ -191,7 +191,7 @@ public class BenefitsTests : IClassFixture<AppFixture>, IDisposable
 	}
 
 	[Fact]
-	public void Pix_amount_shifts_typed_digits_in_and_caps_at_the_balance()
+	public void Pix_amount_shifts_typed_digits_in_caps_at_the_balance_and_zero_gets_its_own_answer()
 	{
 		OpenStatement(1);
 		Screen.Tap("Transferir Saldo");
@@ -212,6 +212,14 @@ public class BenefitsTests : IClassFixture<AppFixture>, IDisposable
 		Assert.Equal(12.34, pix.TransferValue, 2);
 		Assert.Equal(pix.MaxValue.ToString("N2"), Typed("99999"));
 		Assert.Equal(pix.MaxValue, pix.TransferValue);
+
+		Assert.Equal("0,00", Typed("0,00"));
+		Screen.Tap("Confirmar");
+		AppFixture.WaitFor("Valor da transferência: R$ 0,00");
+		Phone.Answers.Enqueue("1234");
+		Phone.Answers.Enqueue("OK");
+		Screen.Tap("Transferir");
+		Assert.Equal("Pix: O valor deve ser maior que zero", Phone.Alerts[^1]);
 	}
 
 	[Fact]

@@ -56,7 +56,8 @@ public static class Benefits
                 if (bag == null) return Http.Message("Benefício não encontrado", 404);
                 if (pix == null) return Http.Message("Chave Pix não encontrada", 404);
                 if (!Store.Items(d, "cards").OfUser(userId).Any(c => (string)c["password"] == password)) return Http.Message("Senha do cartão incorreta", 400);
-                if (amount <= 0 || amount > (double)bag["balance"]) return Http.Message("Valor acima do saldo disponível", 400);
+                if (amount <= 0) return Http.Message("O valor deve ser maior que zero", 400);
+                if (amount > (double)bag["balance"]) return Http.Message("Valor acima do saldo disponível", 400);
                 bag["balance"] = Math.Round((double)bag["balance"] - amount, 2);
                 var entry = Statement(d, userId, bag, "Payment", -amount, "", (string)pix["name"], "Pix");
                 entry["paymentMethod"] = "Pix";
@@ -86,7 +87,8 @@ public static class Benefits
                     ? Store.Items(d, "bags").OfUser((string)receiver["id"]).FirstOrDefault(b => (string)b["flexibleCategory"] == (string)from["flexibleCategory"])
                     : OwnBag(d, userId, (string)body["toBagId"]);
                 if (to == null || to == from) return Http.Message(receiver != null ? "O colega não tem essa categoria" : "Destino não encontrado", 404);
-                if (amount <= 0 || amount > (double)from["balance"]) return Http.Message("Valor acima do saldo disponível", 400);
+                if (amount <= 0) return Http.Message("O valor deve ser maior que zero", 400);
+                if (amount > (double)from["balance"]) return Http.Message("Valor acima do saldo disponível", 400);
                 var sender = (string)Store.Items(d, "users").First(u => (string)u["id"] == userId)["name"];
                 var receiverName = (string)receiver?["name"] ?? sender;
                 from["balance"] = Math.Round((double)from["balance"] - amount, 2);
