@@ -182,6 +182,11 @@ public class BenefitsTests : IClassFixture<AppFixture>, IDisposable
 		Assert.Contains("Para: Padaria Pão Quente Ltda", overview);
 		Assert.Contains("Documento: 11.222.333/0001-**", overview);
 
+		// The password of Ana's other card (Cultura) does not pay from the Refeição bag.
+		Phone.Answers.Enqueue("5678");
+		Phone.Answers.Enqueue("OK");
+		Screen.Tap("Transferir");
+		Assert.Equal("Pix: Senha do cartão incorreta", Phone.Alerts[^1]);
 		Phone.Answers.Enqueue("1234");
 		Phone.Answers.Enqueue("OK");
 		Screen.Tap("Transferir");

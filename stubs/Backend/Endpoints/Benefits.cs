@@ -41,7 +41,7 @@ public static class Benefits
             return found != null ? Http.Json(found) : Http.Message("Chave Pix não encontrada", 404);
         });
 
-        // Pix from a bag: the card password must match, the amount fits the balance; the bag's balance drops and the statement gets the payment.
+        // Pix from a bag: the password of the bag's card must match, the amount fits the balance; the bag's balance drops and the statement gets the payment.
         app.MapPost("/api/v1/benefits/bags/{id}/pix", async (HttpContext http, string id) =>
         {
             var body = await http.Body();
@@ -55,7 +55,7 @@ public static class Benefits
                 var pix = PixKey(d, key);
                 if (bag == null) return Http.Message("Benefício não encontrado", 404);
                 if (pix == null) return Http.Message("Chave Pix não encontrada", 404);
-                if (!Store.Items(d, "cards").OfUser(userId).Any(c => (string)c["password"] == password)) return Http.Message("Senha do cartão incorreta", 400);
+                if (!Store.Items(d, "cards").OfUser(userId).Any(c => c["bagIds"]?.Values<string>().Contains(id) == true && (string)c["password"] == password)) return Http.Message("Senha do cartão incorreta", 400);
                 if (amount <= 0) return Http.Message("O valor deve ser maior que zero", 400);
                 if (amount > (double)bag["balance"]) return Http.Message("Valor acima do saldo disponível", 400);
                 bag["balance"] = Math.Round((double)bag["balance"] - amount, 2);
