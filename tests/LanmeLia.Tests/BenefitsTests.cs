@@ -45,6 +45,8 @@ public class BenefitsTests : IClassFixture<AppFixture>, IDisposable
 		Assert.Contains($"Saldo: {Balance("b4"):C2}", statement);
 		Assert.Contains("Padaria Pão Quente", statement);
 		Assert.Contains("terça-feira, 08/12/2026", statement);
+		Screen.Tap("Onde posso usar?");
+		Assert.Contains("Use o saldo de Alimentação nos estabelecimentos credenciados", Screen.Render());
 	}
 
 	[Fact]
@@ -79,6 +81,19 @@ public class BenefitsTests : IClassFixture<AppFixture>, IDisposable
 			page.ToggleFilter.Execute("Transfer");
 			Assert.Equal("Personalizado", page.SelectedFilter);
 		});
+
+		// Each period applied through the sheet shows its own entries.
+		Screen.Tap("nav_filter");
+		Screen.Tap("Últimos 30 dias");
+		Phone.Run(() => { page.StartDate = new DateTime(2026, 12, 5); page.EndDate = new DateTime(2026, 12, 10); });
+		Screen.Tap("Aplicar filtro");
+		Assert.Contains("Empório Central", Screen.Render());
+		Screen.Tap("05/12/2026 - 10/12/2026");
+		Phone.Run(() => { page.StartDate = new DateTime(2026, 12, 1); page.EndDate = new DateTime(2026, 12, 3); });
+		Screen.Tap("Aplicar filtro");
+		var shown = Screen.Render();
+		Assert.Contains("Supermercado Bom Preço", shown);
+		Assert.DoesNotContain("Empório Central", shown);
 	}
 
 	[Fact]
@@ -99,6 +114,7 @@ public class BenefitsTests : IClassFixture<AppFixture>, IDisposable
 			["OP1004"] = typeof(PixTransactionDetailView), ["OP1005"] = typeof(TransferTransactionDetailView),
 			["OP1006"] = typeof(ReceivedTransactionDetailView), ["OP1007"] = typeof(RescueTransactionDetailView),
 			["OP1008"] = typeof(SavingsTransactionDetailView), ["OP1009"] = typeof(WithdrawTransactionDetailView),
+			["OP1016"] = typeof(TransactionDetailView),
 		};
 		var sent = new BenefitExtract { Type = "Transfer", SendingUserName = "Ana Souza", ReceivingUserName = "Bruno Lima", Price = -5 };
 		var other = new BenefitExtract { Type = "Cashback", Service = "Cashback", Price = 3 };
@@ -121,6 +137,10 @@ public class BenefitsTests : IClassFixture<AppFixture>, IDisposable
 		var refused = Assert.IsType<TransactionDetailPage>(Screen.CurrentPage);
 		Assert.True(refused.IsRefund && refused.ShowRefundHint && !refused.ShowShare);
 		Assert.Contains("Recusada Cartão **** 4821", Screen.Render());
+
+		Screen.Back();
+		Screen.Tap("Saldo guardado");
+		Assert.DoesNotContain("+ R$ 40,00", Screen.Render());
 	}
 
 	[Fact]
@@ -162,6 +182,11 @@ public class BenefitsTests : IClassFixture<AppFixture>, IDisposable
 		Assert.Contains("Para: Padaria Pão Quente Ltda", overview);
 		Assert.Contains("Documento: 11.222.333/0001-**", overview);
 
+		// The password of Ana's other card (Cultura) does not pay from the Refeição bag.
+		Phone.Answers.Enqueue("5678");
+		Phone.Answers.Enqueue("OK");
+		Screen.Tap("Transferir");
+		Assert.Equal("Pix: Senha do cartão incorreta", Phone.Alerts[^1]);
 		Phone.Answers.Enqueue("1234");
 		Phone.Answers.Enqueue("OK");
 		Screen.Tap("Transferir");
@@ -171,7 +196,7 @@ public class BenefitsTests : IClassFixture<AppFixture>, IDisposable
 	}
 
 	[Fact]
-	public void Pix_amount_shifts_typed_digits_in_and_caps_at_the_balance()
+	public void Pix_amount_shifts_typed_digits_in_caps_at_the_balance_and_zero_gets_its_own_answer()
 	{
 		OpenStatement(1);
 		Screen.Tap("Transferir Saldo");
@@ -192,6 +217,14 @@ public class BenefitsTests : IClassFixture<AppFixture>, IDisposable
 		Assert.Equal(12.34, pix.TransferValue, 2);
 		Assert.Equal(pix.MaxValue.ToString("N2"), Typed("99999"));
 		Assert.Equal(pix.MaxValue, pix.TransferValue);
+
+		Assert.Equal("0,00", Typed("0,00"));
+		Screen.Tap("Confirmar");
+		AppFixture.WaitFor("Valor da transferência: R$ 0,00");
+		Phone.Answers.Enqueue("1234");
+		Phone.Answers.Enqueue("OK");
+		Screen.Tap("Transferir");
+		Assert.Equal("Pix: O valor deve ser maior que zero", Phone.Alerts[^1]);
 	}
 
 	[Fact]
@@ -233,6 +266,9 @@ public class BenefitsTests : IClassFixture<AppFixture>, IDisposable
 		Screen.Tap("Transferir entre benefícios");
 		Assert.DoesNotContain("Refeição", Screen.Render());
 		Screen.Tap("Alimentação");
+		Screen.Type("1", "abc");
+		Screen.Tap("Transferir");
+		Assert.Contains("Informe um valor maior que zero", Screen.Render());
 		Screen.Type("1", "10");
 		Phone.Answers.Enqueue("OK");
 		Screen.Tap("Transferir");

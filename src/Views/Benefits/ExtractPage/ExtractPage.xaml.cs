@@ -291,6 +291,7 @@ public partial class ExtractPage : ContentPage, IQueryAttributable
 
         InitializeComponent();
         BindingContext = this;
+        extractsList.ItemTemplate = CreateExtractItemTemplate();
         
         // Page Bindings
         statusBarEffect.StatusBarColor = Colors.White;
@@ -334,6 +335,7 @@ public partial class ExtractPage : ContentPage, IQueryAttributable
         this.Deposits = CurrentBag.Extract.FirstOrDefault(e => e.Type == "Deposit");
         SetValue(ShowDepositsProperty, Deposits != null);
         transferButton.IsVisible = CurrentBag.Enabled;
+        ShowWhereToUse = CurrentBag.FlexibleCategory != EBenefitType.GENERAL;
         this.State = "Success";
     }
     #endregion
@@ -362,6 +364,7 @@ public partial class ExtractPage : ContentPage, IQueryAttributable
         dateSheet.Close();
 
         this.SelectedFilter = "Personalizado";
+        OnPropertyChanged(nameof(DisplayExtracts));
     }
     
     /// <summary>
