@@ -55,6 +55,10 @@ public static class Http
     public static IEnumerable<JObject> OfUser(this JArray items, string userId) =>
         items.OfType<JObject>().Where(x => (string)x["userId"] == userId);
 
+    /// <summary>The user's days that are over: today's is still in progress and counts in no balance, absence or occurrence (call inside Lock).</summary>
+    public static IEnumerable<JObject> DaysOver(JObject doc, string userId) =>
+        Backend.Store.Items(doc, "days").OfUser(userId).Where(x => (string)x["date"] != DateTime.Today.ToString("yyyy-MM-dd"));
+
     /// <summary>The users whose manager is <paramref name="managerId"/>, by name (call inside Lock).</summary>
     public static IEnumerable<JObject> TeamOf(JObject doc, string managerId) =>
         Backend.Store.Items(doc, "users").OfType<JObject>().Where(u => (string)u["managerId"] == managerId).OrderBy(u => (string)u["name"]);

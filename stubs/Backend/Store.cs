@@ -12,8 +12,14 @@ public class Store
 
     public Store(JObject data) => this.data = data;
 
-    public static Store FromSeed(string path = null) =>
-        new(JObject.Parse(File.ReadAllText(path ?? Path.Combine(AppContext.BaseDirectory, "seed.json"))));
+    /// <summary>The store of seed.json, where a day without a date is today: the day the server starts.</summary>
+    public static Store FromSeed(string path = null)
+    {
+        var data = JObject.Parse(File.ReadAllText(path ?? Path.Combine(AppContext.BaseDirectory, "seed.json")));
+        foreach (var day in Items(data, "days").Where(x => x["date"] == null))
+            day["date"] = DateTime.Today.ToString("yyyy-MM-dd");
+        return new(data);
+    }
 
     /// <summary>Runs <paramref name="f"/> on the live document under the store's lock; use it for any read or change.</summary>
     public T Lock<T>(Func<JObject, T> f) { lock (gate) return f(data); }

@@ -49,7 +49,9 @@ public class DayDetailTests : IClassFixture<AppFixture>
 			Phone.Answers.Enqueue("Ok");
 			OpenDay("ana@lanmelia.test", DateTime.Today.ToString("yyyy-MM-dd"));
 			Assert.StartsWith("¡Completado!: Ya has registrado tu jornada de hoy", Phone.Alerts[^1]);
-			Assert.Contains("Nenhuma marcação neste dia", Screen.Render());
+			// Today's entry, as the team page reads it ("Trabalhando").
+			Assert.Contains("Incompleto", Screen.Render());
+			Assert.Contains("08:00\n     Entrada", Screen.Render().Replace("\r", ""));
 		}
 		finally
 		{
@@ -136,7 +138,7 @@ public class DayDetailTests : IClassFixture<AppFixture>
 	[Fact]
 	public void Adjustment_request_without_rows_or_abono_alerts_and_sends_nothing()
 	{
-		OpenDay("ana@lanmelia.test", "2026-12-14");
+		OpenDay("ana@lanmelia.test", "2026-12-06");
 		Screen.Tap("Solicitar ajuste");
 		var before = app.Store.Items("adjustmentRequests").Count;
 		Phone.Answers.Enqueue("OK");

@@ -22,7 +22,7 @@ public static class TeamRequests
                 ["id"] = u["id"],
                 ["name"] = u["name"],
                 ["photo"] = u["photo"],
-                ["actualStatus"] = Status(Store.Items(d, "clockIns").OfUser((string)u["id"]).Where(c => (string)c["date"] == today).ToList()),
+                ["actualStatus"] = Status(Store.Items(d, "days").OfUser((string)u["id"]).FirstOrDefault(x => (string)x["date"] == today)?["punches"].OfType<JObject>().ToList() ?? new()),
             });
             return Http.Json(new { users = new JArray(users), totalEmployee = team.Count, total = team.Count, totalPages = (team.Count + qtd - 1) / qtd });
         }));
@@ -31,7 +31,7 @@ public static class TeamRequests
         {
             var user = Visible(d, http.UserId(), id);
             if (user == null) return Http.Message("Perfil não encontrado", 404);
-            var days = Store.Items(d, "days").OfUser(id).OrderByDescending(x => (string)x["date"]).ToList();
+            var days = Http.DaysOver(d, id).OrderByDescending(x => (string)x["date"]).ToList();
             var minutes = days.Sum(x => (int)x["workedMinutes"] - (int)x["neededMinutes"]);
             var absences = days.Where(x => (int)x["neededMinutes"] > 0 && !x["punches"].Any()).ToList();
             var occurrences = days.Where(x => x["punches"].Any() && (int)x["workedMinutes"] < (int)x["neededMinutes"]).ToList();
