@@ -63,7 +63,10 @@ public static class Http
     public static IEnumerable<JObject> TeamOf(JObject doc, string managerId) =>
         Backend.Store.Items(doc, "users").OfType<JObject>().Where(u => (string)u["managerId"] == managerId).OrderBy(u => (string)u["name"]);
 
-    /// <summary>Whether <paramref name="me"/> is this user or the user's manager: what the signed-in user may see.</summary>
-    public static bool OwnOrManaged(JObject user, string me) =>
-        user != null && ((string)user["id"] == me || (string)user["managerId"] == me);
+    /// <summary>A copy of the user <paramref name="id"/> if the signed-in user is that user or their manager (what they may see), else null.</summary>
+    public static JObject VisibleUser(this HttpContext http, string id)
+    {
+        var user = http.Store().Find("users", id);
+        return user != null && ((string)user["id"] == http.UserId() || (string)user["managerId"] == http.UserId()) ? user : null;
+    }
 }

@@ -83,7 +83,7 @@ public static class AbsenceRefundDocuments
         app.MapGet("/api/v1/refund/{id}", (HttpContext http, string id) =>
         {
             var refund = http.Store().Find("refunds", id);
-            if (refund == null || !CanSee(http, (string)refund["userId"])) return Http.Message("Reembolso não encontrado", 404);
+            if (refund == null || http.VisibleUser((string)refund["userId"]) == null) return Http.Message("Reembolso não encontrado", 404);
             return Http.Json(RefundView(http, refund));
         });
 
@@ -136,7 +136,7 @@ public static class AbsenceRefundDocuments
         {
             var invite = http.Store().Find("invites", id);
             var signerIds = invite?["signers"]?.Select(s => (string)s["userId"]).ToList() ?? new List<string>();
-            if (invite == null || !signerIds.Any(u => CanSee(http, u))) return Http.Message("Convite não encontrado", 404);
+            if (invite == null || !signerIds.Any(u => http.VisibleUser(u) != null)) return Http.Message("Convite não encontrado", 404);
             return Http.Json(new JObject
             {
                 ["id"] = invite["id"],
@@ -158,15 +158,11 @@ public static class AbsenceRefundDocuments
         });
     }
 
-    /// <summary>The signed-in user sees their own items and those of the people they manage.</summary>
-    static bool CanSee(HttpContext http, string ownerId) =>
-        Http.OwnOrManaged(http.Store().Find("users", ownerId), http.UserId());
-
     /// <summary>Applies <paramref name="change"/> to the stored refund (it returns an error text, or null when done) and answers with the refund as the app sees it.</summary>
     static IResult ChangeRefund(HttpContext http, string id, Func<JObject, string> change)
     {
         var refund = http.Store().Find("refunds", id);
-        if (refund == null || !CanSee(http, (string)refund["userId"])) return Http.Message("Reembolso não encontrado", 404);
+        if (refund == null || http.VisibleUser((string)refund["userId"]) == null) return Http.Message("Reembolso não encontrado", 404);
         var error = change(refund);
         if (error != null) return Http.Message(error, 400);
         refund["updatedAt"] = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss");

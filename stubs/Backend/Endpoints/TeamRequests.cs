@@ -29,7 +29,7 @@ public static class TeamRequests
 
         app.MapGet("/api/v1/user/{id}/profile", (HttpContext http, string id) => http.Store().Lock(d =>
         {
-            var user = Visible(d, http.UserId(), id);
+            var user = http.VisibleUser(id);
             if (user == null) return Http.Message("Perfil não encontrado", 404);
             var days = Http.DaysOver(d, id).OrderByDescending(x => (string)x["date"]).ToList();
             var minutes = days.Sum(x => (int)x["workedMinutes"] - (int)x["neededMinutes"]);
@@ -63,14 +63,14 @@ public static class TeamRequests
         }));
 
         app.MapGet("/api/v1/adjustment-request/user/{userId}", (HttpContext http, string userId) => http.Store().Lock(d =>
-            Visible(d, http.UserId(), userId) == null
+            http.VisibleUser(userId) == null
                 ? Http.Message("Perfil não encontrado", 404)
                 : Http.Json(Rows(d, r => (string)r["userId"] == userId))));
 
         app.MapGet("/api/v1/adjustment-request/{id}", (HttpContext http, string id) => http.Store().Lock(d =>
         {
             var request = Find(d, id);
-            var user = request == null ? null : Visible(d, http.UserId(), (string)request["userId"]);
+            var user = request == null ? null : http.VisibleUser((string)request["userId"]);
             return user == null ? Http.Message("Solicitação não encontrada", 404) : Http.Json(Detail(request, user));
         }));
 
@@ -84,13 +84,6 @@ public static class TeamRequests
             if (string.IsNullOrEmpty(reason)) return Http.Message("Informe o motivo da recusa", 400);
             return Answer(http, id, "Recusado", reason, (bool?)body["notifyByEmail"] ?? false);
         });
-    }
-
-    /// <summary>The user <paramref name="id"/> if the signed-in user is that user or their manager, else null.</summary>
-    static JObject Visible(JObject d, string me, string id)
-    {
-        var user = Store.Items(d, "users").OfType<JObject>().FirstOrDefault(u => (string)u["id"] == id);
-        return Http.OwnOrManaged(user, me) ? user : null;
     }
 
     static JObject Find(JObject d, string id) =>
@@ -167,7 +160,7 @@ public static class TeamRequests
     static IResult Answer(HttpContext http, string id, string status, string reason, bool notifyByEmail) => http.Store().Lock(d =>
     {
         var request = Find(d, id);
-        var user = request == null ? null : Visible(d, http.UserId(), (string)request["userId"]);
+        var user = request == null ? null : http.VisibleUser((string)request["userId"]);
         if (user == null) return Http.Message("Solicitação não encontrada", 404);
         if ((string)user["managerId"] != http.UserId()) return Http.Message("Só o gestor do colaborador pode responder a solicitação", 403);
         if ((string)request["status"] != "Pendente") return Http.Message("A solicitação já foi respondida", 409);
