@@ -55,6 +55,10 @@ public static class Http
     public static IEnumerable<JObject> OfUser(this JArray items, string userId) =>
         items.OfType<JObject>().Where(x => (string)x["userId"] == userId);
 
+    /// <summary>Removes the notices that point at <paramref name="targetId"/>: what they tell of has been answered or reopened.</summary>
+    public static void DropNotices(this HttpContext http, string targetId) => http.Store().Lock(d =>
+        Backend.Store.Items(d, "notices").Where(n => (string)n["targetId"] == targetId).ToList().ForEach(n => n.Remove()));
+
     /// <summary>The user's days that are over: today's is still in progress and counts in no balance, absence or occurrence (call inside Lock).</summary>
     public static IEnumerable<JObject> DaysOver(JObject doc, string userId) =>
         Backend.Store.Items(doc, "days").OfUser(userId).Where(x => (string)x["date"] != DateTime.Today.ToString("yyyy-MM-dd"));

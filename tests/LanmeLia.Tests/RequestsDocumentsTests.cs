@@ -104,6 +104,7 @@ public class RequestsDocumentsTests : IClassFixture<AppFixture>
 		var stored = app.Store.Find("refunds", "r2");
 		Assert.Equal("Pendente", (string)stored["status"]);
 		Assert.Null((string)stored["deniedReason"]);
+		Assert.DoesNotContain(app.Store.Items("notices"), n => (string)n["targetId"] == "r2");
 		screen = Screen.Render();
 		Assert.Contains("Pendente", screen);
 		Assert.DoesNotContain("Reabrir solicitação", screen);
@@ -132,6 +133,7 @@ public class RequestsDocumentsTests : IClassFixture<AppFixture>
 		Assert.Equal("Recusado", (string)stored["status"]);
 		Assert.Equal("Nota sem CNPJ", (string)stored["deniedReason"]);
 		Assert.Contains(app.Store.Items("notices"), n => (string)n["userId"] == "u3" && (string)n["targetId"] == "r3");
+		Assert.DoesNotContain(app.Store.Items("notices"), n => (string)n["userId"] == "u1" && (string)n["targetId"] == "r3");
 		Assert.Contains("Motivo: Nota sem CNPJ", Screen.Render());
 
 		Choose("Alterar status para", "Pago");

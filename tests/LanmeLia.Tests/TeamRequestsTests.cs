@@ -92,6 +92,8 @@ public class TeamRequestsTests : IClassFixture<AppFixture>
 
 		Screen.Back();
 		Assert.Contains("Bruno Lima | 09/12/2026 • Ajuste de ponto • Aprovado", Screen.Render());
+		app.GoTo("//home");
+		Assert.DoesNotContain("Ajuste pendente", AppFixture.WaitFor("Assinatura pendente"));
 	}
 
 	[Fact]

@@ -93,6 +93,7 @@ public static class AbsenceRefundDocuments
             if ((string)refund["status"] != "Recusado") return "Só um reembolso recusado pode ser reaberto.";
             refund["status"] = "Pendente";
             refund["deniedReason"] = null;
+            http.DropNotices(id);
             return null;
         }));
 
@@ -121,6 +122,7 @@ public static class AbsenceRefundDocuments
                         ["data"] = Convert.ToBase64String(Encoding.UTF8.GetBytes(
                             $"Comprovante de reembolso {refund["id"]}\nSolicitante: {owner["name"]}\nValor: {Money((decimal)refund["value"])}\nPago em: {DateTime.Now:dd/MM/yyyy HH:mm}\n")),
                     }, "up")["id"];
+                http.DropNotices(id);
                 if ((bool)refund["notifyUser"])
                     http.Store().Add("notices", new JObject
                     {

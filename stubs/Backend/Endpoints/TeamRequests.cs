@@ -168,6 +168,7 @@ public static class TeamRequests
         request["refusedReason"] = reason;
         request["notifyByEmail"] = notifyByEmail;
         request["answeredAt"] = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss");
+        http.DropNotices(id);
         return Http.Json(Detail(request, user));
     });
 }
