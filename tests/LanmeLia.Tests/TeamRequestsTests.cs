@@ -53,6 +53,8 @@ public class TeamRequestsTests : IClassFixture<AppFixture>
 		Assert.Contains("Faltas | 0", screen);
 		Assert.Contains("Ocorrências | 5", screen);
 		Assert.Contains("Ajustes | 3", screen);
+		Screen.Tap("Ocorrências | 5");
+		Assert.Equal("ProfilePage", Screen.CurrentPage.GetType().Name); // the day detail is the signed-in user's
 
 		Screen.Tap("Histórico de solicitações");
 		screen = Screen.Render();

@@ -21,7 +21,8 @@ public partial class ProfilePage : ContentPage, IQueryAttributable
 	public List<GeneralMenuOption> Options { get => options; set { options = value; OnPropertyChanged(); } }
 
 	/// <summary>
-	/// Parameter "all" opens today, "absence" and "ocurrence" the latest day of that kind.
+	/// Parameter "all" opens today, "absence" and "ocurrence" the latest day of that kind; only on
+	/// one's own profile, as the day detail shows the signed-in user's days.
 	/// </summary>
 	public ICommand OpenPointHistoryCommand { get; }
 	public ICommand OpenRequestHistoryCommand { get; }
@@ -68,12 +69,14 @@ public partial class ProfilePage : ContentPage, IQueryAttributable
 
 	Task OpenPointHistory(string kind)
 	{
+		if (userId != Helpers.Settings.DisplayUserId)
+			return Task.CompletedTask;
 		var date = kind switch
 		{
 			"absence" => Profile?.OverviewData.LastAbsenceDate,
 			"ocurrence" => Profile?.OverviewData.LastOccurrenceDate,
 			_ => null,
 		} ?? DateTime.Today.ToString("yyyy-MM-dd");
-		return App.GoToAsync("DayDetailPage", new Dictionary<string, object> { { "Date", date }, { "userId", userId } });
+		return App.GoToAsync("DayDetailPage", new Dictionary<string, object> { { "Date", date } });
 	}
 }
