@@ -63,6 +63,16 @@ public class StartTests : IClassFixture<AppFixture>
 	}
 
 	[Fact]
+	public void Home_balance_opens_the_own_profile_whose_rows_open_the_own_days()
+	{
+		app.SignInAsEmployee();
+		Screen.Tap("Banco de horas");
+		Assert.Contains("ana@lanmelia.test", Screen.Render());
+		Screen.Tap("Saldo acumulado");
+		Assert.Equal("DayDetailPage", Screen.CurrentPage.GetType().Name);
+	}
+
+	[Fact]
 	public void Forgot_password_reaches_the_server_and_shows_the_email()
 	{
 		app.GoTo("//login");

@@ -109,6 +109,9 @@ public partial class HomePage : ContentPage
 	private async void PointHistory_Tapped(object sender, EventArgs e) =>
 		await App.GoToAsync("DayDetailPage", new Dictionary<string, object> { { "Date", DateTime.Today.ToString("yyyy-MM-dd") } });
 
+	private async void Balance_Tapped(object sender, TappedEventArgs e) =>
+		await Profile.ProfilePage.Open(Settings.DisplayUserId);
+
 	private async void MenuItem_Tapped(object sender, TappedEventArgs e)
 	{
 		if ((sender as BindableObject)?.BindingContext is not MenuItem item)
