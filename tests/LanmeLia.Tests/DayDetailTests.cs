@@ -21,6 +21,10 @@ public class DayDetailTests : IClassFixture<AppFixture>
 		app = fixture;
 	}
 
+	/// <summary>The numbers of the date fields on the screen, top to bottom.</summary>
+	static List<string> DateFields() =>
+		Screen.Render().Split('\n').Where(l => l.Contains(" date ")).Select(l => l.Split(']')[0].TrimStart('[')).ToList();
+
 	void OpenDay(string email, string date)
 	{
 		app.SignIn(email, "Senha@123");
@@ -83,9 +87,11 @@ public class DayDetailTests : IClassFixture<AppFixture>
 	}
 
 	[Fact]
-	public void Checkins_open_one_card_per_place_and_without_details_alert_and_go_back()
+	public void Checkins_of_a_chosen_day_open_one_card_per_place_and_without_details_alert_and_go_back()
 	{
-		OpenDay("ana@lanmelia.test", "2026-12-09");
+		app.SignInAsEmployee();
+		Screen.Tap("Ver meu histórico de ponto");
+		Screen.Type(DateFields()[0], "09/12/2026");
 		Screen.Tap("Visitas do dia");
 		Assert.IsType<CheckinDayDetailPage>(Screen.CurrentPage);
 		var screen = AppFixture.WaitFor("Fornecedor Beta");

@@ -17,9 +17,18 @@ namespace LanmeLia.ViewModels.DayDetail;
 /// </summary>
 public partial class DayDetailViewModel : ObservableObject
 {
-	public DayDetailViewModel(DateTime date) => Date = date.Date;
+	public DayDetailViewModel(DateTime date) => this.date = date.Date;
 
-	public DateTime Date { get; }
+	DateTime date;
+
+	/// <summary>
+	/// The day shown; choosing another day loads it.
+	/// </summary>
+	public DateTime Date
+	{
+		get => date;
+		set { if (SetProperty(ref date, value.Date)) RefreshCommand.Execute(null); }
+	}
 
 	[ObservableProperty]
 	[NotifyPropertyChangedFor(nameof(HasDay), nameof(HasPunches), nameof(HasReceipt), nameof(HasCheckins))]

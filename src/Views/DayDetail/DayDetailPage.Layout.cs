@@ -14,8 +14,8 @@ public partial class DayDetailPage
     private ReceiptContentView receiptView;
 
     /// <summary>
-    /// Builds the page in code: the day's status and hours, its timeline, the check-in and
-    /// adjustment buttons, then the receipt with its share and e-mail buttons.
+    /// Builds the page in code: the day's date to choose, its status and hours, its timeline, the
+    /// check-in and adjustment buttons, then the receipt with its share and e-mail buttons.
     /// </summary>
     private void InitializeComponent()
     {
@@ -24,6 +24,9 @@ public partial class DayDetailPage
         root.Children.Add(new PelbeTecNavigationBar { Title = AppResources.DayDetailTitle });
 
         var stack = new VerticalStackLayout { Spacing = 16d, Padding = new Thickness(24d, 16d) };
+        var datePicker = new PelbeTecDatePicker();
+        datePicker.SetBinding(PelbeTecDatePicker.DateProperty, new Binding("Date", BindingMode.TwoWay));
+        stack.Children.Add(datePicker);
 
         var dayStack = new VerticalStackLayout { Spacing = 8d };
         var dateLabel = new Label { Style = (Style)Resource("SectionTitle"), FontSize = 26d };
