@@ -13,11 +13,19 @@ namespace LanmeLia.Views.AdjustmentAbonoRequest;
 /// </summary>
 public class AdjustmentAbonoRequestPage : TabbedPage, IAdjustmentSource, IQueryAttributable
 {
-	readonly AdjustmentRequestPage requestPage = new();
+	readonly AdjustmentRequestPage requestPage = new()
+	{
+		DisplayAbonoOptions = true,
+		DisplayAbonoPartialSettings = true,
+		DisplaySporadicOptions = Settings.UseSporadic,
+	};
 	bool sent;
 
 	public AdjustmentAbonoRequestPage()
 	{
+		// The page bound itself as it was built, before these options were set: bind it again.
+		requestPage.BindingContext = null;
+		requestPage.BindingContext = requestPage;
 		Children.Add(requestPage);
 	}
 

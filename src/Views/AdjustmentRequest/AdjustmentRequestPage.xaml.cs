@@ -35,9 +35,9 @@ public partial class AdjustmentRequestPage : ContentPage, IQueryAttributable, IC
 
 
     public bool DisplayAdjustmentOptions { get; set; } = true;
-    public bool DisplayAbonoOptions { get; set; } = true;
-    public bool DisplayAbonoPartialSettings { get; set; } = true;
-    public bool DisplaySporadicOptions { get; set; } = Settings.UseSporadic;
+    public bool DisplayAbonoOptions { get; set; }
+    public bool DisplayAbonoPartialSettings { get; set; }
+    public bool DisplaySporadicOptions { get; set; }
     public AbonoOptions AbonoOptions { get; set; } = new() { DisplayHoursBlock = true };
     public string PageTitle { get; set; }
     public string[] DropdownValues { get; set; }
