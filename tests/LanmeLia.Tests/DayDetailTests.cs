@@ -118,6 +118,7 @@ public class DayDetailTests : IClassFixture<AppFixture>
 		var count = app.Store.Items("adjustmentRequests").Count;
 		Screen.Tap("Adicionar período");
 		AppFixture.Until(() => page.DraggablePointList.Count == 3);
+		Screen.Type(DateFields()[^1], "10/12/2026");
 
 		var photo = Path.Combine(Path.GetTempPath(), "adjustment-photo.jpg");
 		File.WriteAllBytes(photo, [1, 2, 3, 4]);
@@ -132,10 +133,11 @@ public class DayDetailTests : IClassFixture<AppFixture>
 		Assert.Equal(("u3", "Bruno Lima", "2026-12-09"), ((string)request["userId"], (string)request["userName"], (string)request["date"]));
 		Assert.Equal("Pendente", (string)request["status"]);
 		Assert.Equal("Ponto por exceção", (string)request["type"]);
-		Assert.Equal(["07:00", "08:00", "12:00"], request["after"].Select(p => (string)p["time"]));
+		Assert.Equal("Esqueci de marcar; Ponto por exceção", (string)request["reason"]);
+		Assert.Equal(["2026-12-09 08:00", "2026-12-09 12:00", "2026-12-10 07:00"], request["after"].Select(p => $"{p["date"]} {p["time"]}"));
 		Assert.Equal(["Entrada", "Saída", "Entrada"], request["after"].Select(p => (string)p["type"]));
 		Assert.Equal(2, request["before"].Count());
-		Assert.Equal(60, (int)request["totalMinutes"]);
+		Assert.Equal(240, (int)request["totalMinutes"]);
 		var file = await new HttpClient().GetByteArrayAsync((string)request["attachmentUrl"]);
 		Assert.Equal(new byte[] { 1, 2, 3, 4 }, file);
 		Assert.IsType<DayDetailPage>(Screen.CurrentPage);

@@ -38,8 +38,8 @@ public class AdjustmentAbonoRequestPage : TabbedPage, IAdjustmentSource, IQueryA
 	}
 
 	/// <summary>
-	/// Posts the request: the day, the rows' times in order (alternating entry and exit), the reason
-	/// and the abono. A refusal is shown and the page stays open.
+	/// Posts the request: the day, the rows' dates and times in order (alternating entry and exit),
+	/// the reason and the abono. A refusal is shown and the page stays open.
 	/// </summary>
 	public async Task SubmitAdjustment(Models.AdjustmentRequest.AdjustmentRequest request)
 	{
@@ -49,7 +49,7 @@ public class AdjustmentAbonoRequestPage : TabbedPage, IAdjustmentSource, IQueryA
 			date = request.DayDetail?.Date.ToString("yyyy-MM-dd"),
 			type = request.Type.GetResourceValue(),
 			reason = string.Join("; ", reasons.Where(r => !string.IsNullOrEmpty(r)).Distinct()),
-			after = request.Data.OrderBy(p => p.Hour).Select((p, i) => new { time = p.Hour.ToString(@"hh\:mm"), type = i % 2 == 0 ? "Entrada" : "Saída" }),
+			after = request.Data.OrderBy(p => p.Date.Date + p.Hour).Select((p, i) => new { date = p.Date.ToString("yyyy-MM-dd"), time = p.Hour.ToString(@"hh\:mm"), type = i % 2 == 0 ? "Entrada" : "Saída" }),
 			abono = request.AbonoInfo == null ? null : new
 			{
 				type = request.AbonoInfo.AbonoType.ToString(),

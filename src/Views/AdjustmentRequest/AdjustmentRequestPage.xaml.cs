@@ -470,6 +470,9 @@ public partial class AdjustmentRequestPage : ContentPage, IQueryAttributable, IC
 
     private Models.AdjustmentRequest.AdjustmentRequest? buildRequest()
     {
+        // A row whose reason was never chosen has the one the reason dropdown shows.
+        foreach (var point in DraggablePointList.Where(p => p.Type is null))
+            point.Type = (AdjustmentRequestType)reasonDropdown.SelectedIndex;
         var abonoType = SelectedAbonoType;
         Models.AdjustmentRequest.AdjustmentRequest request = new()
         {

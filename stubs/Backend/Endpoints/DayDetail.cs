@@ -95,10 +95,10 @@ public static class DayDetail
 
     static int Minutes(JToken time) => (int)TimeSpan.Parse((string)time, CultureInfo.InvariantCulture).TotalMinutes;
 
-    /// <summary>Minutes between each entry and the exit after it, the times taken in order.</summary>
+    /// <summary>Minutes between each entry and the exit after it, the rows taken in order of their date and time.</summary>
     static int PairedMinutes(JArray punches)
     {
-        var times = punches.Select(p => Minutes(p["time"])).Order().ToList();
+        var times = punches.Select(p => (DateTime.TryParse((string)p["date"], CultureInfo.InvariantCulture, out var day) ? (int)(day - DateTime.UnixEpoch).TotalMinutes : 0) + Minutes(p["time"])).Order().ToList();
         var total = 0;
         for (var i = 0; i + 1 < times.Count; i += 2)
             total += times[i + 1] - times[i];

@@ -138,12 +138,12 @@ public static class TeamRequests
 
     static string Hours(int minutes) => $"{minutes / 60:00}:{minutes % 60:00}";
 
-    /// <summary>Clock-ins paired as rows "1º | entry | exit"; an exit without an entry gets a row of its own.</summary>
+    /// <summary>Clock-ins in order of date and time paired as rows "1º | entry | exit"; an exit without an entry gets a row of its own.</summary>
     static JArray Combine(JToken punches)
     {
         var rows = new JArray();
         JObject open = null;
-        foreach (var p in (punches as JArray ?? new JArray()).OrderBy(p => (string)p["time"]))
+        foreach (var p in (punches as JArray ?? new JArray()).OrderBy(p => (string)p["date"]).ThenBy(p => (string)p["time"]))
         {
             if ((string)p["type"] == "Entrada" || open == null)
             {
