@@ -6,7 +6,8 @@ namespace LanmeLia.Components;
 
 /// <summary>
 /// Attaches an image through <see cref="AttachCommand"/>; while <see cref="Source"/> holds an
-/// image, a second button runs <see cref="RemoveCommand"/>.
+/// attached image (a stream; a page's placeholder is a file), a second button runs
+/// <see cref="RemoveCommand"/>.
 /// </summary>
 public class PelbeTecAttacherButton : ContentView
 {
@@ -46,6 +47,6 @@ public class PelbeTecAttacherButton : ContentView
         attachButton.Outlined = Outlined;
         removeButton.Command = RemoveCommand;
         removeButton.Outlined = Outlined;
-        removeButton.IsVisible = Source is not null && !Source.IsEmpty;
+        removeButton.IsVisible = Source is StreamImageSource;
     }
 }

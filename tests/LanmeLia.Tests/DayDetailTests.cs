@@ -40,6 +40,9 @@ public class DayDetailTests : IClassFixture<AppFixture>
 		Assert.Contains("08:00\n     Entrada\n     12:00\n     Saída", screen.Replace("\r", ""));
 		Assert.Contains("Ponto 2:09/12/2026 12:00 (Saída)", screen);
 		Assert.Contains("Bruno Lima (345.678.901-20)", screen);
+
+		Screen.Tap("Compartilhar");
+		Assert.Equal(2, Phone.Log[^1].Split("Comprovante de Registro de Ponto do Trabalhador").Length); // the title, once
 	}
 
 	[Fact]
@@ -122,9 +125,11 @@ public class DayDetailTests : IClassFixture<AppFixture>
 
 		var photo = Path.Combine(Path.GetTempPath(), "adjustment-photo.jpg");
 		File.WriteAllBytes(photo, [1, 2, 3, 4]);
+		Assert.DoesNotContain("Remover anexo", Screen.Render());
 		Phone.Answers.Enqueue("Tirar foto");
 		Phone.Answers.Enqueue(photo);
 		Screen.Tap("Adicionar anexo");
+		Assert.Contains("Remover anexo", Screen.Render());
 		Screen.Tap("Enviar solicitação de ajuste");
 
 		var requests = app.Store.Items("adjustmentRequests");

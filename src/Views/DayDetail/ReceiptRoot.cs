@@ -17,12 +17,13 @@ public class ReceiptRoot
 	public string Hash { get; set; }
 
 	/// <summary>
-	/// The receipt as plain text, in the order the view shows it.
+	/// The receipt below its header as plain text, in the order the view shows it (the header is
+	/// the share's title).
 	/// </summary>
 	public override string ToString()
 	{
 		var text = new StringBuilder()
-			.AppendLine(Header).AppendLine(Employer?.Name)
+			.AppendLine(Employer?.Name)
 			.AppendLine($"CNPJ: {Employer?.Document}").AppendLine($"Endereço: {Employer?.Address}")
 			.AppendLine($"Registro INPI: {Inpi}").AppendLine($"NSR: {Nsr}");
 		foreach (var punch in FormattedPunches)
