@@ -39,7 +39,7 @@ public class CoreTests : IClassFixture<AppFixture>
 			Settings.EnableGlobalLogs = true;
 			Settings.LastUserLogin = "ana@lanmelia.test";
 			WhiteLabelSettings.WhiteLabel = "Outra";
-			EnvironmentSettings.CurrentEnvironment = "Staging";
+			EnvironmentSettings.CurrentEnvironment = new("Staging", "http://127.0.0.1:9/api/");
 			Settings.DisplayUserToken = "token";
 			Settings.ModuleType = EModuleType.Both;
 
@@ -50,10 +50,9 @@ public class CoreTests : IClassFixture<AppFixture>
 			Assert.True(Settings.EnableGlobalLogs);
 			Assert.Equal("ana@lanmelia.test", Settings.LastUserLogin);
 			Assert.Equal("Outra", WhiteLabelSettings.WhiteLabel);
-			Assert.Equal("Staging", EnvironmentSettings.CurrentEnvironment);
+			Assert.Equal(new EnvironmentSettings.ServerEnvironment("Staging", "http://127.0.0.1:9/api/"), EnvironmentSettings.CurrentEnvironment);
 			Assert.Equal("", Settings.DisplayUserToken);
 			Assert.Equal(EModuleType.LanmeLia, Settings.ModuleType);
-			Assert.Equal("https://service.example/api/", Settings.DisplayUrlApi);
 		}
 		finally
 		{

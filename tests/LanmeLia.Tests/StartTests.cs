@@ -73,6 +73,22 @@ public class StartTests : IClassFixture<AppFixture>
 	}
 
 	[Fact]
+	public void Sign_out_asks_clears_the_session_and_signing_in_again_reaches_the_same_server()
+	{
+		app.SignInAsEmployee();
+		Phone.Answers.Enqueue("Sim");
+		Screen.Tap("Sair");
+		Assert.Equal("Sair: Deseja mesmo sair da sua conta?", Phone.Alerts[^1]);
+		Assert.Equal("LoginPage", Screen.CurrentPage.GetType().Name);
+		Assert.Equal("", Settings.DisplayUserToken);
+
+		Screen.Type("E-mail", "ana@lanmelia.test");
+		Screen.Type("Senha", "Senha@123");
+		Screen.Tap("Entrar");
+		Assert.Equal("HomePage", Screen.CurrentPage.GetType().Name);
+	}
+
+	[Fact]
 	public void Forgot_password_reaches_the_server_and_shows_the_email()
 	{
 		app.GoTo("//login");

@@ -41,7 +41,8 @@ public partial class HomePage : ContentPage
 	}
 
 	/// <summary>
-	/// One entry for each screen that no other screen opens, as far as the user's permissions go.
+	/// One entry for each screen that no other screen opens, as far as the user's permissions go,
+	/// and the sign-out.
 	/// </summary>
 	public static List<MenuGrouping> BuildMenu()
 	{
@@ -60,6 +61,7 @@ public partial class HomePage : ContentPage
 		var benefits = new List<MenuItem>();
 		if (Settings.HasBeneflex)
 			benefits.Add(new(EMenuItem.Benefits, "Carteira de benefícios", "\ue850"));
+		var account = new List<MenuItem> { new("\ue9ba", AppResources.MenuFeatureLogout, new Command(async () => await SignOut())) };
 
 		var groups = new List<MenuGrouping>
 		{
@@ -67,6 +69,7 @@ public partial class HomePage : ContentPage
 			new("Solicitações", requests),
 			new("Gestão", management),
 			new("Benefícios", benefits),
+			new("Conta", account),
 		};
 		return groups.Where(g => g.Count > 0).ToList();
 	}
@@ -109,6 +112,17 @@ public partial class HomePage : ContentPage
 	private async void PointHistory_Tapped(object sender, EventArgs e) =>
 		await App.GoToAsync("DayDetailPage", new Dictionary<string, object> { { "Date", DateTime.Today.ToString("yyyy-MM-dd") } });
 
+	/// <summary>
+	/// Asks, then clears the session's settings and returns to the sign-in page.
+	/// </summary>
+	static async Task SignOut()
+	{
+		if (!await Shell.Current.DisplayAlert(AppResources.AlertLogoutTitle, AppResources.AlertLogout, "Sim", "Não"))
+			return;
+		Settings.Clear();
+		await Shell.Current.GoToAsync("//login");
+	}
+
 	private async void Balance_Tapped(object sender, TappedEventArgs e) =>
 		await Profile.ProfilePage.Open(Settings.DisplayUserId);
 
@@ -116,6 +130,11 @@ public partial class HomePage : ContentPage
 	{
 		if ((sender as BindableObject)?.BindingContext is not MenuItem item)
 			return;
+		if (item.Command != null)
+		{
+			item.Command.Execute(null);
+			return;
+		}
 		var route = item.Tag switch
 		{
 			EMenuItem.Profile => "ProfilePage",
