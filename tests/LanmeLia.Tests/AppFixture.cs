@@ -9,6 +9,18 @@ using PhoneStandIn;
 namespace LanmeLia.Tests;
 
 /// <summary>
+/// The app on the phone stand-in, for a test class that calls no server.
+/// </summary>
+public sealed class PhoneFixture
+{
+	public PhoneFixture()
+	{
+		Phone.Echo = false;
+		PhoneHost.Start(null);
+	}
+}
+
+/// <summary>
 /// A fresh server stand-in on 127.0.0.1 for a test class, and the app on the phone stand-in
 /// (one phone per process) pointed at it.
 /// </summary>

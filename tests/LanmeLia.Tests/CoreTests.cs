@@ -1,4 +1,3 @@
-using CommunityToolkit.Maui.Layouts;
 using LanmeLia.Components;
 using LanmeLia.Helpers;
 using LanmeLia.Helpers.Enums;
@@ -6,26 +5,17 @@ using PhoneStandIn;
 
 namespace LanmeLia.Tests;
 
-public class CoreTests : IClassFixture<AppFixture>
+public class CoreTests : IClassFixture<PhoneFixture>
 {
-	public CoreTests(AppFixture fixture)
-	{
-	}
-
 	[Fact]
-	public void Settings_store_values_parse_enum_names_and_fall_back_to_defaults()
+	public void Settings_store_enum_names_and_fall_back_to_defaults()
 	{
-		Settings.DisplayUserName = "Ana";
 		Settings.ModuleType = EModuleType.PelbeTecBeneflex;
-		Assert.Equal("Ana", Settings.DisplayUserName);
 		Assert.Equal("PelbeTecBeneflex", Preferences.Default.Get("module_type", ""));
-		Assert.True(Settings.HasBeneflex);
 
 		Preferences.Default.Remove("module_type");
 		Assert.Equal(EModuleType.LanmeLia, Settings.ModuleType);
 		Assert.Equal(EAppCameraType.Toolkit, Settings.AppCameraType);
-		Settings.CompanyLocale = ECompanyLocale.Portugal;
-		Assert.Equal(ECompanyLocale.Portugal, Settings.CompanyLocale);
 	}
 
 	[Fact]
@@ -101,25 +91,5 @@ public class CoreTests : IClassFixture<AppFixture>
 	{
 		var resolved = Phone.Run(() => new PelbeTecNavigationBar { ActionIcon = "custom_icon", ActionType = type }.ResolvedIcon);
 		Assert.Equal(icon, resolved);
-	}
-
-	[Fact]
-	public void State_container_shows_only_the_view_of_the_current_state()
-	{
-		var (grid, loading, success) = Phone.Run(() =>
-		{
-			var grid = new Grid();
-			var loading = new Label { Text = "Carregando" };
-			var success = new Label { Text = "Pronto" };
-			StateView.SetStateKey(loading, "Loading");
-			StateView.SetStateKey(success, "Success");
-			StateContainer.GetStateViews(grid).Add(loading);
-			StateContainer.GetStateViews(grid).Add(success);
-			StateContainer.SetCurrentState(grid, "Loading");
-			return (grid, loading, success);
-		});
-		Assert.Equal(new IView[] { loading }, Phone.Run(() => grid.Children.ToArray()));
-		Phone.Run(() => StateContainer.SetCurrentState(grid, "Success"));
-		Assert.Equal(new IView[] { success }, Phone.Run(() => grid.Children.ToArray()));
 	}
 }

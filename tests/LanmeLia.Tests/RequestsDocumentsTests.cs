@@ -34,7 +34,7 @@ public class RequestsDocumentsTests : IClassFixture<AppFixture>
 	public void Vacation_request_uploads_the_file_and_posts_the_request()
 	{
 		var page = OpenVacationRequest();
-		var file = Path.Combine(Path.GetTempPath(), "atestado-issue6.pdf");
+		var file = Path.Combine(Path.GetTempPath(), "atestado-medico.pdf");
 		File.WriteAllBytes(file, "%PDF-1.4 atestado"u8.ToArray());
 
 		Choose("Tipo de afastamento", "Atestado médico");
@@ -48,7 +48,7 @@ public class RequestsDocumentsTests : IClassFixture<AppFixture>
 		Phone.Answers.Enqueue("Escolher arquivo");
 		Phone.Answers.Enqueue(file);
 		Screen.Tap("Adicionar arquivo");
-		Assert.Contains("atestado-issue6.pdf", Screen.Render());
+		Assert.Contains("atestado-medico.pdf", Screen.Render());
 		Phone.Answers.Enqueue("OK");
 		Screen.Tap("Enviar solicitação");
 
@@ -153,20 +153,28 @@ public class RequestsDocumentsTests : IClassFixture<AppFixture>
 	[Fact]
 	public void Refund_options_follow_the_user_and_the_status()
 	{
-		Settings.DisplayUserId = "u2";
-		Settings.DisplayUserRole = "Employee";
-		Assert.True(new VMRefundDetail(new() { UserId = "u2", Status = "Recusado" }).ShowUserOptions);
-		Assert.False(new VMRefundDetail(new() { UserId = "u2", Status = "Aprovado" }).ShowActionsTitle);
-		Assert.False(new VMRefundDetail(new() { UserId = "u3", Status = "Pendente" }).ShowManagerOptions);
+		var (userId, role) = (Settings.DisplayUserId, Settings.DisplayUserRole);
+		try
+		{
+			Settings.DisplayUserId = "u2";
+			Settings.DisplayUserRole = "Employee";
+			Assert.True(new VMRefundDetail(new() { UserId = "u2", Status = "Recusado" }).ShowUserOptions);
+			Assert.False(new VMRefundDetail(new() { UserId = "u2", Status = "Aprovado" }).ShowActionsTitle);
+			Assert.False(new VMRefundDetail(new() { UserId = "u3", Status = "Pendente" }).ShowManagerOptions);
 
-		Settings.DisplayUserId = "u1";
-		Settings.DisplayUserRole = "Manager";
-		var other = new VMRefundDetail(new() { UserId = "u3", Status = "Recusado" });
-		Assert.True(other.ShowManagerOptions);
-		Assert.False(other.ShowUserOptions);
-		Assert.False(new VMRefundDetail(new() { UserId = "u3", Status = "Pago" }).ShowActionsTitle);
-		other.SelectedStatus = (int)ERefundStatus.Refused;
-		Assert.True(other.DisplayReasonEditor);
+			Settings.DisplayUserId = "u1";
+			Settings.DisplayUserRole = "Manager";
+			var other = new VMRefundDetail(new() { UserId = "u3", Status = "Recusado" });
+			Assert.True(other.ShowManagerOptions);
+			Assert.False(other.ShowUserOptions);
+			Assert.False(new VMRefundDetail(new() { UserId = "u3", Status = "Pago" }).ShowActionsTitle);
+			other.SelectedStatus = (int)ERefundStatus.Refused;
+			Assert.True(other.DisplayReasonEditor);
+		}
+		finally
+		{
+			(Settings.DisplayUserId, Settings.DisplayUserRole) = (userId, role);
+		}
 	}
 
 	[Fact]
