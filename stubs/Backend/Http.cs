@@ -55,11 +55,22 @@ public static class Http
     public static IEnumerable<JObject> OfUser(this JArray items, string userId) =>
         items.OfType<JObject>().Where(x => (string)x["userId"] == userId);
 
+    /// <summary>Removes the notices that point at <paramref name="targetId"/>: what they tell of has been answered or reopened.</summary>
+    public static void DropNotices(this HttpContext http, string targetId) => http.Store().Lock(d =>
+        Backend.Store.Items(d, "notices").Where(n => (string)n["targetId"] == targetId).ToList().ForEach(n => n.Remove()));
+
+    /// <summary>The user's days that are over: today's is still in progress and counts in no balance, absence or occurrence (call inside Lock).</summary>
+    public static IEnumerable<JObject> DaysOver(JObject doc, string userId) =>
+        Backend.Store.Items(doc, "days").OfUser(userId).Where(x => (string)x["date"] != DateTime.Today.ToString("yyyy-MM-dd"));
+
     /// <summary>The users whose manager is <paramref name="managerId"/>, by name (call inside Lock).</summary>
     public static IEnumerable<JObject> TeamOf(JObject doc, string managerId) =>
         Backend.Store.Items(doc, "users").OfType<JObject>().Where(u => (string)u["managerId"] == managerId).OrderBy(u => (string)u["name"]);
 
-    /// <summary>Whether <paramref name="me"/> is this user or the user's manager: what the signed-in user may see.</summary>
-    public static bool OwnOrManaged(JObject user, string me) =>
-        user != null && ((string)user["id"] == me || (string)user["managerId"] == me);
+    /// <summary>A copy of the user <paramref name="id"/> if the signed-in user is that user or their manager (what they may see), else null.</summary>
+    public static JObject VisibleUser(this HttpContext http, string id)
+    {
+        var user = http.Store().Find("users", id);
+        return user != null && ((string)user["id"] == http.UserId() || (string)user["managerId"] == http.UserId()) ? user : null;
+    }
 }

@@ -21,6 +21,10 @@ public class DayDetailTests : IClassFixture<AppFixture>
 		app = fixture;
 	}
 
+	/// <summary>The numbers of the date fields on the screen, top to bottom.</summary>
+	static List<string> DateFields() =>
+		Screen.Render().Split('\n').Where(l => l.Contains(" date ")).Select(l => l.Split(']')[0].TrimStart('[')).ToList();
+
 	void OpenDay(string email, string date)
 	{
 		app.SignIn(email, "Senha@123");
@@ -36,6 +40,9 @@ public class DayDetailTests : IClassFixture<AppFixture>
 		Assert.Contains("08:00\n     Entrada\n     12:00\n     Saída", screen.Replace("\r", ""));
 		Assert.Contains("Ponto 2:09/12/2026 12:00 (Saída)", screen);
 		Assert.Contains("Bruno Lima (345.678.901-20)", screen);
+
+		Screen.Tap("Compartilhar");
+		Assert.Equal(2, Phone.Log[^1].Split("Comprovante de Registro de Ponto do Trabalhador").Length); // the title, once
 	}
 
 	[Fact]
@@ -49,7 +56,9 @@ public class DayDetailTests : IClassFixture<AppFixture>
 			Phone.Answers.Enqueue("Ok");
 			OpenDay("ana@lanmelia.test", DateTime.Today.ToString("yyyy-MM-dd"));
 			Assert.StartsWith("¡Completado!: Ya has registrado tu jornada de hoy", Phone.Alerts[^1]);
-			Assert.Contains("Nenhuma marcação neste dia", Screen.Render());
+			// Today's entry, as the team page reads it ("Trabalhando").
+			Assert.Contains("Incompleto", Screen.Render());
+			Assert.Contains("08:00\n     Entrada", Screen.Render().Replace("\r", ""));
 		}
 		finally
 		{
@@ -81,9 +90,11 @@ public class DayDetailTests : IClassFixture<AppFixture>
 	}
 
 	[Fact]
-	public void Checkins_open_one_card_per_place_and_without_details_alert_and_go_back()
+	public void Checkins_of_a_chosen_day_open_one_card_per_place_and_without_details_alert_and_go_back()
 	{
-		OpenDay("ana@lanmelia.test", "2026-12-09");
+		app.SignInAsEmployee();
+		Screen.Tap("Ver meu histórico de ponto");
+		Screen.Type(DateFields()[0], "09/12/2026");
 		Screen.Tap("Visitas do dia");
 		Assert.IsType<CheckinDayDetailPage>(Screen.CurrentPage);
 		var screen = AppFixture.WaitFor("Fornecedor Beta");
@@ -110,12 +121,15 @@ public class DayDetailTests : IClassFixture<AppFixture>
 		var count = app.Store.Items("adjustmentRequests").Count;
 		Screen.Tap("Adicionar período");
 		AppFixture.Until(() => page.DraggablePointList.Count == 3);
+		Screen.Type(DateFields()[^1], "10/12/2026");
 
 		var photo = Path.Combine(Path.GetTempPath(), "adjustment-photo.jpg");
 		File.WriteAllBytes(photo, [1, 2, 3, 4]);
+		Assert.DoesNotContain("Remover anexo", Screen.Render());
 		Phone.Answers.Enqueue("Tirar foto");
 		Phone.Answers.Enqueue(photo);
 		Screen.Tap("Adicionar anexo");
+		Assert.Contains("Remover anexo", Screen.Render());
 		Screen.Tap("Enviar solicitação de ajuste");
 
 		var requests = app.Store.Items("adjustmentRequests");
@@ -124,10 +138,11 @@ public class DayDetailTests : IClassFixture<AppFixture>
 		Assert.Equal(("u3", "Bruno Lima", "2026-12-09"), ((string)request["userId"], (string)request["userName"], (string)request["date"]));
 		Assert.Equal("Pendente", (string)request["status"]);
 		Assert.Equal("Ponto por exceção", (string)request["type"]);
-		Assert.Equal(["07:00", "08:00", "12:00"], request["after"].Select(p => (string)p["time"]));
+		Assert.Equal("Esqueci de marcar; Ponto por exceção", (string)request["reason"]);
+		Assert.Equal(["2026-12-09 08:00", "2026-12-09 12:00", "2026-12-10 07:00"], request["after"].Select(p => $"{p["date"]} {p["time"]}"));
 		Assert.Equal(["Entrada", "Saída", "Entrada"], request["after"].Select(p => (string)p["type"]));
 		Assert.Equal(2, request["before"].Count());
-		Assert.Equal(60, (int)request["totalMinutes"]);
+		Assert.Equal(240, (int)request["totalMinutes"]);
 		var file = await new HttpClient().GetByteArrayAsync((string)request["attachmentUrl"]);
 		Assert.Equal(new byte[] { 1, 2, 3, 4 }, file);
 		Assert.IsType<DayDetailPage>(Screen.CurrentPage);
@@ -136,7 +151,7 @@ public class DayDetailTests : IClassFixture<AppFixture>
 	[Fact]
 	public void Adjustment_request_without_rows_or_abono_alerts_and_sends_nothing()
 	{
-		OpenDay("ana@lanmelia.test", "2026-12-14");
+		OpenDay("ana@lanmelia.test", "2026-12-06");
 		Screen.Tap("Solicitar ajuste");
 		var before = app.Store.Items("adjustmentRequests").Count;
 		Phone.Answers.Enqueue("OK");

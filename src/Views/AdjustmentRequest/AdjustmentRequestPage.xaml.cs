@@ -35,9 +35,9 @@ public partial class AdjustmentRequestPage : ContentPage, IQueryAttributable, IC
 
 
     public bool DisplayAdjustmentOptions { get; set; } = true;
-    public bool DisplayAbonoOptions { get; set; } = true;
-    public bool DisplayAbonoPartialSettings { get; set; } = true;
-    public bool DisplaySporadicOptions { get; set; } = Settings.UseSporadic;
+    public bool DisplayAbonoOptions { get; set; }
+    public bool DisplayAbonoPartialSettings { get; set; }
+    public bool DisplaySporadicOptions { get; set; }
     public AbonoOptions AbonoOptions { get; set; } = new() { DisplayHoursBlock = true };
     public string PageTitle { get; set; }
     public string[] DropdownValues { get; set; }
@@ -470,6 +470,9 @@ public partial class AdjustmentRequestPage : ContentPage, IQueryAttributable, IC
 
     private Models.AdjustmentRequest.AdjustmentRequest? buildRequest()
     {
+        // A row whose reason was never chosen has the one the reason dropdown shows.
+        foreach (var point in DraggablePointList.Where(p => p.Type is null))
+            point.Type = (AdjustmentRequestType)reasonDropdown.SelectedIndex;
         var abonoType = SelectedAbonoType;
         Models.AdjustmentRequest.AdjustmentRequest request = new()
         {

@@ -22,16 +22,16 @@ public static class TeamRequests
                 ["id"] = u["id"],
                 ["name"] = u["name"],
                 ["photo"] = u["photo"],
-                ["actualStatus"] = Status(Store.Items(d, "clockIns").OfUser((string)u["id"]).Where(c => (string)c["date"] == today).ToList()),
+                ["actualStatus"] = Status(Store.Items(d, "days").OfUser((string)u["id"]).FirstOrDefault(x => (string)x["date"] == today)?["punches"].OfType<JObject>().ToList() ?? new()),
             });
             return Http.Json(new { users = new JArray(users), totalEmployee = team.Count, total = team.Count, totalPages = (team.Count + qtd - 1) / qtd });
         }));
 
         app.MapGet("/api/v1/user/{id}/profile", (HttpContext http, string id) => http.Store().Lock(d =>
         {
-            var user = Visible(d, http.UserId(), id);
+            var user = http.VisibleUser(id);
             if (user == null) return Http.Message("Perfil não encontrado", 404);
-            var days = Store.Items(d, "days").OfUser(id).OrderByDescending(x => (string)x["date"]).ToList();
+            var days = Http.DaysOver(d, id).OrderByDescending(x => (string)x["date"]).ToList();
             var minutes = days.Sum(x => (int)x["workedMinutes"] - (int)x["neededMinutes"]);
             var absences = days.Where(x => (int)x["neededMinutes"] > 0 && !x["punches"].Any()).ToList();
             var occurrences = days.Where(x => x["punches"].Any() && (int)x["workedMinutes"] < (int)x["neededMinutes"]).ToList();
@@ -63,14 +63,14 @@ public static class TeamRequests
         }));
 
         app.MapGet("/api/v1/adjustment-request/user/{userId}", (HttpContext http, string userId) => http.Store().Lock(d =>
-            Visible(d, http.UserId(), userId) == null
+            http.VisibleUser(userId) == null
                 ? Http.Message("Perfil não encontrado", 404)
                 : Http.Json(Rows(d, r => (string)r["userId"] == userId))));
 
         app.MapGet("/api/v1/adjustment-request/{id}", (HttpContext http, string id) => http.Store().Lock(d =>
         {
             var request = Find(d, id);
-            var user = request == null ? null : Visible(d, http.UserId(), (string)request["userId"]);
+            var user = request == null ? null : http.VisibleUser((string)request["userId"]);
             return user == null ? Http.Message("Solicitação não encontrada", 404) : Http.Json(Detail(request, user));
         }));
 
@@ -84,13 +84,6 @@ public static class TeamRequests
             if (string.IsNullOrEmpty(reason)) return Http.Message("Informe o motivo da recusa", 400);
             return Answer(http, id, "Recusado", reason, (bool?)body["notifyByEmail"] ?? false);
         });
-    }
-
-    /// <summary>The user <paramref name="id"/> if the signed-in user is that user or their manager, else null.</summary>
-    static JObject Visible(JObject d, string me, string id)
-    {
-        var user = Store.Items(d, "users").OfType<JObject>().FirstOrDefault(u => (string)u["id"] == id);
-        return Http.OwnOrManaged(user, me) ? user : null;
     }
 
     static JObject Find(JObject d, string id) =>
@@ -145,12 +138,12 @@ public static class TeamRequests
 
     static string Hours(int minutes) => $"{minutes / 60:00}:{minutes % 60:00}";
 
-    /// <summary>Clock-ins paired as rows "1º | entry | exit"; an exit without an entry gets a row of its own.</summary>
+    /// <summary>Clock-ins in order of date and time paired as rows "1º | entry | exit"; an exit without an entry gets a row of its own.</summary>
     static JArray Combine(JToken punches)
     {
         var rows = new JArray();
         JObject open = null;
-        foreach (var p in (punches as JArray ?? new JArray()).OrderBy(p => (string)p["time"]))
+        foreach (var p in (punches as JArray ?? new JArray()).OrderBy(p => (string)p["date"]).ThenBy(p => (string)p["time"]))
         {
             if ((string)p["type"] == "Entrada" || open == null)
             {
@@ -167,7 +160,7 @@ public static class TeamRequests
     static IResult Answer(HttpContext http, string id, string status, string reason, bool notifyByEmail) => http.Store().Lock(d =>
     {
         var request = Find(d, id);
-        var user = request == null ? null : Visible(d, http.UserId(), (string)request["userId"]);
+        var user = request == null ? null : http.VisibleUser((string)request["userId"]);
         if (user == null) return Http.Message("Solicitação não encontrada", 404);
         if ((string)user["managerId"] != http.UserId()) return Http.Message("Só o gestor do colaborador pode responder a solicitação", 403);
         if ((string)request["status"] != "Pendente") return Http.Message("A solicitação já foi respondida", 409);
@@ -175,6 +168,7 @@ public static class TeamRequests
         request["refusedReason"] = reason;
         request["notifyByEmail"] = notifyByEmail;
         request["answeredAt"] = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss");
+        http.DropNotices(id);
         return Http.Json(Detail(request, user));
     });
 }
