@@ -16,5 +16,5 @@ public partial class App : Application
 	protected override Window CreateWindow(IActivationState activationState) => new Window(new AppShell());
 
 	public static Task GoToAsync(string route, IDictionary<string, object> query = null) =>
-		query == null ? Shell.Current.GoToAsync(route) : Shell.Current.GoToAsync(route, query);
+		query == null ? Shell.Current.GoToAsync(route) : Shell.Current.GoToAsync(route, new ShellNavigationQueryParameters(query));
 }

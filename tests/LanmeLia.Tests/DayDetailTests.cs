@@ -110,6 +110,10 @@ public class DayDetailTests : IClassFixture<AppFixture>
 		Phone.Answer("OK");
 		AppFixture.Until(() => Shell.Current.CurrentPage == visits);
 		Assert.Contains("Fornecedor Beta", Screen.Render());
+
+		// Back on the day detail, the chosen day stays.
+		Screen.Back();
+		Assert.Contains("09/12/2026 - quarta-feira", Screen.Render());
 	}
 
 	[Fact]
