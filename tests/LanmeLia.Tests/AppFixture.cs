@@ -1,12 +1,36 @@
+using System.Reflection;
 using Backend;
 using LanmeLia.Helpers;
 using LanmeLia.Helpers.Security;
 using Microsoft.AspNetCore.Builder;
 using PhoneStandIn;
+using Xunit.Sdk;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
+[assembly: LanmeLia.Tests.FailOnCrash]
 
 namespace LanmeLia.Tests;
+
+/// <summary>
+/// Fails a test whose run left a crash on the phone: an exception no app code caught on the main
+/// thread (an async event handler, say), which on a phone would have closed the app.
+/// </summary>
+[AttributeUsage(AttributeTargets.Assembly)]
+public sealed class FailOnCrashAttribute : BeforeAfterTestAttribute
+{
+	public override void After(MethodInfo methodUnderTest)
+	{
+		Phone.WaitIdle();
+		Exception[] crashes;
+		lock (Phone.Crashes)
+		{
+			crashes = Phone.Crashes.ToArray();
+			Phone.Crashes.Clear();
+		}
+		if (crashes.Length > 0)
+			throw new AggregateException("The app crashed on the phone.", crashes);
+	}
+}
 
 /// <summary>
 /// The app on the phone stand-in, for a test class that calls no server.
