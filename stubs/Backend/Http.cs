@@ -46,6 +46,9 @@ public static class Http
         catch (JsonException) { return new JObject(); }
     }
 
+    /// <summary>The property <paramref name="name"/> of a request body, whatever its case (the app sends some bodies PascalCase).</summary>
+    public static JToken Field(this JObject body, string name) => body.GetValue(name, StringComparison.OrdinalIgnoreCase);
+
     public static IResult Json(object value, int status = 200) =>
         Results.Content(JsonConvert.SerializeObject(value, settings), "application/json; charset=utf-8", null, status);
 

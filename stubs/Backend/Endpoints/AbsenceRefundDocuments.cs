@@ -50,15 +50,14 @@ public static class AbsenceRefundDocuments
         app.MapPost("/v1/absence/request", async (HttpContext http) =>
         {
             var body = await http.Body();
-            JToken Field(string name) => body.GetValue(name, StringComparison.OrdinalIgnoreCase);
             var user = http.SignedInUser();
-            var type = Field("userVacationType")?.Type == JTokenType.Integer ? (int)Field("userVacationType") : 0;
-            var init = Field("initDate")?.Type == JTokenType.Date ? ((DateTime)Field("initDate")).Date : (DateTime?)null;
-            var end = Field("endDate")?.Type == JTokenType.Date ? ((DateTime)Field("endDate")).Date : (DateTime?)null;
+            var type = body.Field("userVacationType")?.Type == JTokenType.Integer ? (int)body.Field("userVacationType") : 0;
+            var init = body.Field("initDate")?.Type == JTokenType.Date ? ((DateTime)body.Field("initDate")).Date : (DateTime?)null;
+            var end = body.Field("endDate")?.Type == JTokenType.Date ? ((DateTime)body.Field("endDate")).Date : (DateTime?)null;
             if (type <= 0) return Http.Message("Tipo de afastamento não informado.", 400);
             if (init == null || end == null) return Http.Message("Informe o período.", 400);
             if (init > end) return Http.Message("Data de início não pode ser posterior à data final.", 400);
-            var categoryId = (string)Field("sporadicCategoryId");
+            var categoryId = (string)body.Field("sporadicCategoryId");
             if ((bool?)user["permissions"]?["useSporadic"] == true &&
                 !http.Store().Items("sporadicCategories").Any(c => (string)c["id"] == categoryId && (string)c["companyId"] == (string)user["companyId"]))
                 return Http.Message("Categoria do ponto por exceção inválida.", 400);
@@ -70,9 +69,9 @@ public static class AbsenceRefundDocuments
                 ["initDate"] = init.Value.ToString("yyyy-MM-dd"),
                 ["endDate"] = end.Value.ToString("yyyy-MM-dd"),
                 ["days"] = (end.Value - init.Value).Days + 1,
-                ["notes"] = (string)Field("requestNotes") ?? "",
-                ["imageUri"] = (string)Field("imageUri") ?? "",
-                ["fromWhere"] = Field("fromWhere"),
+                ["notes"] = (string)body.Field("requestNotes") ?? "",
+                ["imageUri"] = (string)body.Field("imageUri") ?? "",
+                ["fromWhere"] = body.Field("fromWhere"),
                 ["sporadicCategoryId"] = categoryId,
                 ["status"] = "Pendente",
                 ["createdAt"] = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss"),

@@ -45,9 +45,9 @@ public static class Benefits
         app.MapPost("/api/v1/benefits/bags/{id}/pix", async (HttpContext http, string id) =>
         {
             var body = await http.Body();
-            var amount = Math.Round((double?)Field(body, "amount") ?? 0, 2);
-            var key = (string)Field(Field(body, "verifyKeyResult") as JObject ?? new JObject(), "key");
-            var password = (string)Field(body, "cardPassword");
+            var amount = Math.Round((double?)body.Field("amount") ?? 0, 2);
+            var key = (string)(body.Field("verifyKeyResult") as JObject ?? new JObject()).Field("key");
+            var password = (string)body.Field("cardPassword");
             return http.Store().Lock(d =>
             {
                 var userId = http.UserId();
@@ -103,8 +103,6 @@ public static class Benefits
             });
         });
     }
-
-    static JToken Field(JObject o, string name) => o.GetValue(name, StringComparison.OrdinalIgnoreCase);
 
     static JObject OwnBag(JObject d, string userId, string id) =>
         Store.Items(d, "bags").OfUser(userId).FirstOrDefault(b => (string)b["id"] == id);
