@@ -172,14 +172,13 @@ public static class Phone
 	}
 
 	/// <summary>
-	/// Shows a dialog (kind: alert, sheet, picker) and asks the user to choose one of its buttons, by text or
+	/// Shows a dialog (kind: alert, sheet) and asks the user to choose one of its buttons, by text or
 	/// number; gives the button chosen. Alerts and sheets are recorded in <see cref="Alerts"/>.
 	/// </summary>
 	public static void Choose(string kind, string title, string message, IList<string> buttons, Action<string> chosen)
 	{
-		if (kind != "picker")
-			lock (Alerts)
-				Alerts.Add(title + ": " + message);
+		lock (Alerts)
+			Alerts.Add(title + ": " + message);
 		var text = $"[{kind}] {title}" + (string.IsNullOrEmpty(message) ? "" : "\n  " + message) + "\n  "
 			+ string.Join("   ", buttons.Select((b, i) => $"{i + 1}) {b}"));
 		Ask(text, answer =>

@@ -41,7 +41,7 @@ public static class Screen
 
 	public static void Tap(Page page, string what) => Act(page, what, t => t.Tap != null, t => t.Tap());
 
-	/// <summary>Types into the entry, editor, picker... with this number or placeholder/title; waits until the app settles.</summary>
+	/// <summary>Types into the entry, editor, date or time field with this number or placeholder/title; waits until the app settles.</summary>
 	public static void Type(string what, string text) => Type(null, what, text);
 
 	public static void Type(Page page, string what, string text) => Act(page, what, t => t.Type != null, t => t.Type(text));
@@ -92,7 +92,6 @@ public static class Screen
 			{
 				Shell shell => CurrentOf(shell),
 				NavigationPage navigation => navigation.CurrentPage,
-				FlyoutPage flyout => flyout.Detail,
 				TabbedPage tabs => tabs.CurrentPage,
 				_ => null,
 			};
@@ -170,12 +169,6 @@ public static class Screen
 			case Button b:
 				Add("button", b.Text, tap: b.SendClicked);
 				return;
-			case ImageButton b:
-				Add("image button", Describe(b), tap: b.SendClicked);
-				return;
-			case SearchBar s:
-				Add("search", s.Placeholder, $" = \"{s.Text}\"", type: t => { Typing(s, t); s.OnSearchButtonPressed(); });
-				return;
 			case Entry en:
 				Add("entry", en.Placeholder, $" = \"{(en.IsPassword ? new string('•', en.Text?.Length ?? 0) : en.Text)}\"", type: t => Typing(en, t));
 				return;
@@ -185,33 +178,11 @@ public static class Screen
 			case Switch s:
 				Add("switch", s.AutomationId, s.IsToggled ? " on" : " off", tap: () => s.IsToggled = !s.IsToggled);
 				return;
-			case CheckBox c:
-				Add("checkbox", c.AutomationId, c.IsChecked ? " [x]" : " [ ]", tap: () => c.IsChecked = !c.IsChecked);
-				return;
-			case RadioButton r:
-				Add("radio", r.Content?.ToString(), r.IsChecked ? " (o)" : " ( )", tap: () => r.IsChecked = true);
-				return;
 			case DatePicker d:
 				Add("date", d.AutomationId, $" {d.Date:dd/MM/yyyy}", type: t => d.Date = DateTime.Parse(t, brazil));
 				return;
 			case TimePicker tp:
 				Add("time", tp.AutomationId, $" {tp.Time:hh\\:mm}", type: t => tp.Time = TimeSpan.Parse(t, CultureInfo.InvariantCulture));
-				return;
-			case Picker p:
-				var options = p.Items.ToList();
-				void Pick(string t)
-				{
-					int i = int.TryParse(t, out int n) && n >= 1 && n <= options.Count ? n - 1 : options.FindIndex(o => string.Equals(o, t, StringComparison.OrdinalIgnoreCase));
-					p.SelectedIndex = i >= 0 ? i : throw new ArgumentException($"\"{t}\" is not one of: {string.Join(", ", options)}");
-				}
-				Add("picker", p.Title, $" = \"{(p.SelectedIndex >= 0 && p.SelectedIndex < options.Count ? options[p.SelectedIndex] : "")}\" ({string.Join(" | ", options)})",
-					tap: () => Phone.Choose("picker", p.Title, null, options.Append("Cancelar").ToList(), o => { if (o != "Cancelar" || options.Contains(o)) Pick(o); }), type: Pick);
-				return;
-			case Slider s:
-				Add("slider", s.AutomationId, $" {s.Value}", type: t => s.Value = double.Parse(t, CultureInfo.InvariantCulture));
-				return;
-			case Stepper s:
-				Add("stepper", s.AutomationId, $" {s.Value}", type: t => s.Value = double.Parse(t, CultureInfo.InvariantCulture));
 				return;
 			case ListView list:
 				WalkList(list, depth, things);
