@@ -63,8 +63,8 @@ public static class Http
         Backend.Store.Items(d, "notices").Where(n => (string)n["targetId"] == targetId).ToList().ForEach(n => n.Remove()));
 
     /// <summary>The user's days that are over: today's is still in progress and counts in no balance, absence or occurrence (call inside Lock).</summary>
-    public static IEnumerable<JObject> DaysOver(JObject doc, string userId) =>
-        Backend.Store.Items(doc, "days").OfUser(userId).Where(x => (string)x["date"] != DateTime.Today.ToString("yyyy-MM-dd"));
+    public static IEnumerable<JObject> DaysOver(this HttpContext http, JObject doc, string userId) =>
+        Backend.Store.Items(doc, "days").OfUser(userId).Where(x => (string)x["date"] != http.Store().Today);
 
     /// <summary>The users whose manager is <paramref name="managerId"/>, by name (call inside Lock).</summary>
     public static IEnumerable<JObject> TeamOf(JObject doc, string managerId) =>

@@ -12,13 +12,16 @@ public class Store
 
     public Store(JObject data) => this.data = data;
 
-    /// <summary>The store of seed.json, where a day without a date is today: the day the server starts.</summary>
+    /// <summary>The server's today (yyyy-MM-dd): the day it started.</summary>
+    public string Today { get; } = DateTime.Today.ToString("yyyy-MM-dd");
+
+    /// <summary>The store of seed.json, where a day without a date is <see cref="Today"/>.</summary>
     public static Store FromSeed(string path = null)
     {
-        var data = JObject.Parse(File.ReadAllText(path ?? Path.Combine(AppContext.BaseDirectory, "seed.json")));
-        foreach (var day in Items(data, "days").Where(x => x["date"] == null))
-            day["date"] = DateTime.Today.ToString("yyyy-MM-dd");
-        return new(data);
+        var store = new Store(JObject.Parse(File.ReadAllText(path ?? Path.Combine(AppContext.BaseDirectory, "seed.json"))));
+        foreach (var day in Items(store.data, "days").Where(x => x["date"] == null))
+            day["date"] = store.Today;
+        return store;
     }
 
     /// <summary>Runs <paramref name="f"/> on the live document under the store's lock; use it for any read or change.</summary>

@@ -10,7 +10,7 @@ public static class Home
         app.MapGet("/api/v1/home", (HttpContext http) => http.Store().Lock(d =>
         {
             var userId = http.UserId();
-            var minutes = Http.DaysOver(d, userId).Sum(x => (int)x["workedMinutes"] - (int)x["neededMinutes"]);
+            var minutes = http.DaysOver(d, userId).Sum(x => (int)x["workedMinutes"] - (int)x["neededMinutes"]);
             var notices = Store.Items(d, "notices").OfUser(userId).Select(n =>
             {
                 var copy = (JObject)n.DeepClone();

@@ -16,7 +16,7 @@ public static class TeamRequests
             var qtd = Math.Max(pageQtd ?? 999, 1);
             var number = Math.Max(pageNumber ?? 1, 1);
             var team = Http.TeamOf(d, http.UserId()).ToList();
-            var today = DateTime.Today.ToString("yyyy-MM-dd");
+            var today = http.Store().Today;
             var users = team.Skip((number - 1) * qtd).Take(qtd).Select(u => new JObject
             {
                 ["id"] = u["id"],
@@ -31,7 +31,7 @@ public static class TeamRequests
         {
             var user = http.VisibleUser(id);
             if (user == null) return Http.Message("Perfil não encontrado", 404);
-            var days = Http.DaysOver(d, id).OrderByDescending(x => (string)x["date"]).ToList();
+            var days = http.DaysOver(d, id).OrderByDescending(x => (string)x["date"]).ToList();
             var minutes = days.Sum(x => (int)x["workedMinutes"] - (int)x["neededMinutes"]);
             var absences = days.Where(x => (int)x["neededMinutes"] > 0 && !x["punches"].Any()).ToList();
             var occurrences = days.Where(x => x["punches"].Any() && (int)x["workedMinutes"] < (int)x["neededMinutes"]).ToList();
