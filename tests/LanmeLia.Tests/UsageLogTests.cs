@@ -58,7 +58,7 @@ public class UsageLogTests : IClassFixture<AppFixture>
 	public async Task Pending_point_is_sent_stored_and_logged_and_a_refused_one_stays()
 	{
 		var db = await EmptyDatabase();
-		var sent = new PointEntity { Date = DateTime.Today.AddMinutes(1), IsEntry = true };
+		var sent = new PointEntity { Date = DateTime.Today.AddDays(-1).AddHours(8), IsEntry = true };
 		await db.InsertAsync(sent);
 		await db.InsertAsync(new PointEntity { Date = DateTime.Now.AddDays(2) });
 		app.SignInAsEmployee();

@@ -25,7 +25,14 @@ public partial class CardDetailsPage : ContentPage, IQueryAttributable
     private readonly IPopupService _popupService;
     private readonly IRegionSettingsService _regionService;
     private readonly IUserDialogs _userDialogs;
-    private MyBenefitsModel _benefitItem;
+    private bool _cardLoaded;
+
+    /// <summary>
+    /// Read when "Detalhes" is tapped, so it does not matter whether the card or the benefit
+    /// arrived first.
+    /// </summary>
+    private MyBenefitsModel _benefitItem =>
+        _cardLoaded ? (BindingContext as CardDetailsViewModel)?.SelectedHealthWalletCard : null;
 
     #endregion
 
@@ -71,8 +78,7 @@ public partial class CardDetailsPage : ContentPage, IQueryAttributable
     /// <summary>
     /// The card has loaded: the benefit it belongs to is what "Detalhes" shows.
     /// </summary>
-    void OnCardCompleted(object sender, EventArgs e) =>
-        _benefitItem = (BindingContext as CardDetailsViewModel)?.SelectedHealthWalletCard;
+    void OnCardCompleted(object sender, EventArgs e) => _cardLoaded = true;
 
     #endregion
 }
