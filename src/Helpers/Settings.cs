@@ -180,7 +180,7 @@ namespace LanmeLia.Helpers
 
 		static readonly string UrlReportDefault = "https://statements.example/api/";
 
-		static readonly string UrlFlexDefault = "http://benefits-service.example/";
+		static readonly string UrlFlexDefault = "https://benefits-service.example/";
 		static readonly string UrlCoreKeyDefault = "https://central.example/api/";
 
 		static readonly int SecondaryCameraRotationDefault = 0;
