@@ -201,6 +201,12 @@ public partial class PelbeTecDropdown : ContentView
 
             DropdownValues = enumValues.ToArray();
         }
+        else if (e.PropertyName == nameof(IsOutline))
+        {
+            // The frame colors are computed from IsOutline, so their bindings must re-read them.
+            OnPropertyChanged(nameof(FrameBackgroundColor));
+            OnPropertyChanged(nameof(FrameBorderColor));
+        }
     }
 
     private async void Content_Tapped(object? sender, EventArgs e)
@@ -216,9 +222,10 @@ public partial class PelbeTecDropdown : ContentView
             // The stored index adds the SkipFirst offset back, matching what SelectItem expects.
             SelectedIndex = DropdownValues.ToList().IndexOf(SelectedItem) + (SkipFirst ? 1 : 0);
             DropdownChanged?.Invoke(SelectedIndex, SelectedItem);
-
-            Unfocused?.Invoke(this, new FocusEventArgs(this, true));
         }
+
+        // Raised however the sheet closed, so listeners always leave the focused state.
+        Unfocused?.Invoke(this, new FocusEventArgs(this, true));
     }
 
     public void SelectItem(int index)

@@ -153,7 +153,8 @@ public partial class PelbeTecNavigationBar : ContentView
 
         var parentPage = GetParentPage();
 
-        Shell.SetNavBarIsVisible(parentPage, false); // hide nav bar
+        if (parentPage != null)
+            Shell.SetNavBarIsVisible(parentPage, false); // hide nav bar
 
         // The page's title is used only when no Title was set and the page title is not blank.
         if (string.IsNullOrWhiteSpace(Title))

@@ -53,14 +53,14 @@ public partial class PelbeTecTimePicker : ContentView
         // With AnchorX 0, the title shrinks from its left edge and lifts 24 up onto the 48-high
         // outline. Its cutout background hides the stroke behind it.
         labelFill.TranslationY = HasValue ? -24 : 0;
-        label.TextColor = IsFocused ? FocusedColor : UnfocusedColor;
+        label.TextColor = entry.IsFocused ? FocusedColor : UnfocusedColor;
         labelFill.Scale = HasValue ? .85 : 1;
         RefreshColors();
     }
     void RefreshColors()
     {
-        frame.Stroke = IsFocused ? FocusedColor : UnfocusedColor;
-        label.TextColor = IsFocused ? FocusedColor : UnfocusedColor;
+        frame.Stroke = entry.IsFocused ? FocusedColor : UnfocusedColor;
+        label.TextColor = entry.IsFocused ? FocusedColor : UnfocusedColor;
     }
     async void AnimatedFocusView()
     {

@@ -78,8 +78,38 @@ public class CoreTests : IClassFixture<PhoneFixture>
 		Screen.Tap("Situação");
 		Assert.Equal((3, "Pendente"), chosen);
 		Assert.Equal(3, dropdown.SelectedIndex);
+
+		// Cancelling the sheet leaves the selection and still ends the focus.
+		int unfocused = 0;
+		dropdown.Unfocused += (s, e) => unfocused++;
+		Phone.Answers.Enqueue("Cancelar");
+		Screen.Tap("Situação");
+		Assert.Equal((1, 3), (unfocused, dropdown.SelectedIndex));
 		Phone.Run(() => Shell.Current.Navigation.PopAsync());
 		Phone.WaitIdle();
+	}
+
+	[Fact]
+	public void Time_picker_outline_takes_the_focused_color_while_its_field_has_focus()
+	{
+		Phone.Run(() =>
+		{
+			var picker = new PelbeTecTimePicker();
+			var field = (IView)picker.GetVisualTreeDescendants().OfType<TimePicker>().Single();
+			var outline = picker.GetVisualTreeDescendants().OfType<Border>().Single();
+			field.IsFocused = true;
+			Assert.Equal(picker.FocusedColor, ((SolidColorBrush)outline.Stroke).Color);
+			field.IsFocused = false;
+			Assert.Equal(picker.UnfocusedColor, ((SolidColorBrush)outline.Stroke).Color);
+		});
+	}
+
+	[Fact]
+	public void Navigation_bar_takes_a_handler_before_it_is_under_a_page()
+	{
+		var bar = Phone.Run(() => new PelbeTecNavigationBar { Title = "Equipe" });
+		Phone.Run(() => PhoneHost.Attach(bar));
+		Assert.NotNull(bar.Handler);
 	}
 
 	[Theory]
