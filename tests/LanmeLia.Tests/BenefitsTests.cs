@@ -80,6 +80,11 @@ public class BenefitsTests : IClassFixture<AppFixture>, IDisposable
 			Assert.All(page.DisplayExtracts[0], e => Assert.Contains(e.Type, new[] { "Transfer", "BalanceRelease" }));
 			page.ToggleFilter.Execute("Transfer");
 			Assert.Equal("Personalizado", page.SelectedFilter);
+			// Switching from one type to another keeps the period saved by the first.
+			page.ToggleFilter.Execute("Deposit");
+			page.ToggleFilter.Execute("Spend");
+			page.ToggleFilter.Execute("Spend");
+			Assert.Equal("Personalizado", page.SelectedFilter);
 		});
 
 		// Each period applied through the sheet shows its own entries.
