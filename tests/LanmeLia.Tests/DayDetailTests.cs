@@ -214,5 +214,14 @@ public class DayDetailTests : IClassFixture<AppFixture>
 		AppFixture.Until(() => page.DraggablePointList[0] == b);
 		Assert.Equal([b, a, d], page.DraggablePointList);
 		Assert.Equal([0L, 1L, 2L], page.DraggablePointList.Select(p => p.Index));
+
+		// A drop right after a drag-over finds the list as the drag-over left it.
+		Phone.Run(() =>
+		{
+			page.ItemDragged.Execute(a);
+			page.ItemDraggedOver.Execute(b);
+			page.ItemDropped.Execute(b);
+			Assert.Equal([a, d, b], page.DraggablePointList);
+		});
 	}
 }

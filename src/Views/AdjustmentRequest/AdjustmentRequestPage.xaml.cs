@@ -77,7 +77,7 @@ public partial class AdjustmentRequestPage : ContentPage, IQueryAttributable, IC
         // per Id. Afterwards every Index is renumbered to match its position.
         ItemDropped = new Command<DraggableAdjustmentPoint>(point =>
         {
-            Task.Run(async () =>
+            MainThread.InvokeOnMainThreadAsync(() =>
             {
                 DraggablePointList.Remove(draggedObject);
                 int? idx = point is null
@@ -100,8 +100,8 @@ public partial class AdjustmentRequestPage : ContentPage, IQueryAttributable, IC
                     listPoint.Index = i;
                 }
             });
-            // The bottom drop rectangle is collapsed on the main thread because this command can
-            // finish while the list is still being updated in the background task.
+            // The list changes and the collapse of the bottom drop rectangle run on the main thread,
+            // in the order of the drag events.
             MainThread.BeginInvokeOnMainThread(() => lastRectangle.HeightRequest = 0);
         });
 
@@ -113,7 +113,7 @@ public partial class AdjustmentRequestPage : ContentPage, IQueryAttributable, IC
             DraggableAdjustmentPoint itemOver = itemOverObj as DraggableAdjustmentPoint;
             if (DraggablePointList.Contains(draggedObject))
             {
-                await Task.Run(() =>
+                await MainThread.InvokeOnMainThreadAsync(() =>
                 {
                     // With a single point there is nothing to reorder.
                     if (DraggablePointList.Count > 1)
@@ -194,7 +194,7 @@ public partial class AdjustmentRequestPage : ContentPage, IQueryAttributable, IC
     /// </summary>
     private async Task<DraggableAdjustmentPoint> RenewDragData(DraggableAdjustmentPoint point)
     {
-        await Task.Run(() =>
+        await MainThread.InvokeOnMainThreadAsync(() =>
         {
             int? idx = point is null
                 ? null
@@ -485,7 +485,8 @@ public partial class AdjustmentRequestPage : ContentPage, IQueryAttributable, IC
                 AdjusmentAbonoType.PartialDay ?
                 new(AbonoType: abonoType, StartTime: StartTime, EndTime: EndTime) :
                 null,
-            AttachmentBase64 = AttachmentImageSource?.IsEmpty == false ? AttachmentImageSource.ToBase64String() : null
+            // Only a photo taken or picked is a stream; the placeholder is a file.
+            AttachmentBase64 = AttachmentImageSource is StreamImageSource ? AttachmentImageSource.ToBase64String() : null
         };
         // The request is an Abono only when a whole, remaining or partial abono type is selected;
         // every other case is sent as Sporadic.
