@@ -88,12 +88,12 @@ public partial class TeamPage : ContentPage
 
             string response = await ApiService.GetAsync($"v1/user/myTeam?pageQtd={pageAmount}&pageNumber={page}", false);
             EmployeeListResponse teamList = JsonConvert.DeserializeObject<EmployeeListResponse>(response);
-            List<TeamMember> members = teamList?.Users.Select(e => new TeamMember(e)).ToList();
+            List<TeamMember> members = teamList?.Users?.Select(e => new TeamMember(e)).ToList();
             if (members?.Count > 0)
             {
                 members.Last().ShowSeparator = false;
             }
-            members.ForEach(Employees.Add);
+            members?.ForEach(Employees.Add);
 
             // With no filter argument, every load shows the full list.
             await FilterEmployees();
