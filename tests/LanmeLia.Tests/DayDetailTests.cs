@@ -158,6 +158,8 @@ public class DayDetailTests : IClassFixture<AppFixture>
 		OpenDay("ana@lanmelia.test", "2026-12-06");
 		Screen.Tap("Solicitar ajuste");
 		var before = app.Store.Items("adjustmentRequests").Count;
+		Phone.Answers.Enqueue("Esqueci de marcar");
+		Screen.Tap("Motivo");
 		Phone.Answers.Enqueue("OK");
 		Screen.Tap("Enviar solicitação de ajuste");
 		Assert.Equal("Atenção: Não é possivel criar uma solicitação com os dados fornecidos", Phone.Alerts[^1]);

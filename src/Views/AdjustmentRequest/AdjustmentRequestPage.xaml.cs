@@ -277,7 +277,9 @@ public partial class AdjustmentRequestPage : ContentPage, IQueryAttributable, IC
     /// </summary>
     private async void DropdownItem_Changed(int index, string text)
     {
-        var point = DraggablePointList[draggableGotFocusIndex];
+        // Without rows (a day with no punches) there is no point to give the reason to.
+        if (DraggablePointList.ElementAtOrDefault(draggableGotFocusIndex) is not { } point)
+            return;
         var newType = (AdjustmentRequestType)index;
         point.Type = newType;
 
