@@ -370,8 +370,8 @@ public partial class ExtractPage : ContentPage, IQueryAttributable
     /// <summary>
     /// Runs after a type button's bound flag has been toggled. If any flag is now set, it hides the
     /// date button, saves the current period choice in Filter (unless a type filter was already
-    /// active) and forces "Últimos 30 dias". If none
-    /// is set, it restores the saved period, unless the date button still reads "Personalizado".
+    /// active) and forces "Últimos 30 dias". If none is set, it restores the saved period, unless
+    /// the date button still reads "Personalizado".
     /// </summary>
     public void OnToggleFilter(string filterType)
     {
