@@ -139,7 +139,7 @@ public partial class TeamPage : ContentPage
             // "38%" by the N0 format.
             float percentage = (float)(Employees.Count == 0 ? 0d : usersInStatus / (double)Employees.Count * 100);
 
-            return new StatusRatio(percentage, status.ToString());
+            return new StatusRatio(percentage, status);
         }).ToList();
 
         // The last row hides its separator, as the last member does.
@@ -159,7 +159,7 @@ public partial class TeamPage : ContentPage
         var count = Employees.Count(u => string.Equals(u.Status, status, StringComparison.OrdinalIgnoreCase));
         var percentage = (float)(Employees.Count == 0 ? 0d : count / (double)Employees.Count * 100);
 
-        return new StatusRatio(percentage, status.ToString());
+        return new StatusRatio(percentage, status);
     }
 
     private void StatusType_Tapped(object sender, TappedEventArgs e)
