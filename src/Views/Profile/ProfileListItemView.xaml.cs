@@ -6,7 +6,7 @@ using Microsoft.Maui.Controls.Xaml;
 namespace LanmeLia.Views.Profile;
 
 /// <summary>
-/// View präsentačnej komponenty reprezentujúcej jeden položku v zozname možností profilu.
+/// The view of one entry in the profile's list of options.
 /// </summary>
 public partial class ProfileListItemView : ContentView
 {
