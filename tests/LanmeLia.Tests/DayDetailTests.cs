@@ -198,23 +198,23 @@ public class DayDetailTests : IClassFixture<AppFixture>
 	public void Dropping_or_focusing_a_dragged_row_keeps_one_row_per_id()
 	{
 		var page = PageWith(new(17, 0, 0), new(13, 0, 0), new(8, 0, 0));
-		var (a, b, d) = (page.DraggablePointList[0], page.DraggablePointList[1], page.DraggablePointList[2]);
+		var (a, b, c) = (page.DraggablePointList[0], page.DraggablePointList[1], page.DraggablePointList[2]);
 
 		Phone.Run(() =>
 		{
-			page.ItemDragged.Execute(d);
+			page.ItemDragged.Execute(c);
 			page.OnDownFocused(new BorderView { BindingContext = a }, EventArgs.Empty);
 		});
-		AppFixture.Until(() => page.DraggablePointList[0] == d);
-		Assert.Equal([d, a, b], page.DraggablePointList);
+		AppFixture.Until(() => page.DraggablePointList[0] == c);
+		Assert.Equal([c, a, b], page.DraggablePointList);
 
 		Phone.Run(() =>
 		{
 			page.ItemDragged.Execute(b);
-			page.ItemDropped.Execute(d);
+			page.ItemDropped.Execute(c);
 		});
 		AppFixture.Until(() => page.DraggablePointList[0] == b);
-		Assert.Equal([b, a, d], page.DraggablePointList);
+		Assert.Equal([b, a, c], page.DraggablePointList);
 		Assert.Equal([0L, 1L, 2L], page.DraggablePointList.Select(p => p.Index));
 
 		// A drop right after a drag-over finds the list as the drag-over left it.
@@ -223,7 +223,7 @@ public class DayDetailTests : IClassFixture<AppFixture>
 			page.ItemDragged.Execute(a);
 			page.ItemDraggedOver.Execute(b);
 			page.ItemDropped.Execute(b);
-			Assert.Equal([a, d, b], page.DraggablePointList);
+			Assert.Equal([a, c, b], page.DraggablePointList);
 		});
 	}
 }
