@@ -53,11 +53,7 @@ public class CoreTests : IClassFixture<PhoneFixture>
 	[Fact]
 	public void Dropdown_lists_enum_descriptions_and_reports_the_index_with_the_skipped_first()
 	{
-		var values = Phone.Run(() =>
-		{
-			var all = new PelbeTecDropdown { DropdownEnum = typeof(ELogPointStatus) };
-			return all.DropdownValues;
-		});
+		var values = Phone.Run(() => new PelbeTecDropdown { DropdownEnum = typeof(ELogPointStatus) }.DropdownValues);
 		Assert.Equal(new[] { "Enviado", "Recusado pelo servidor", "Erro de conexão", "Pendente" }, values);
 
 		var dropdown = Phone.Run(() => new PelbeTecDropdown { Title = "Situação", SkipFirst = true, DropdownEnum = typeof(ELogPointStatus) });
