@@ -56,8 +56,7 @@ public class BenefitsTests : IClassFixture<AppFixture>, IDisposable
 		Phone.Run(() =>
 		{
 			page.SearchText = "PADARIA";
-			var found = page.DisplayExtracts;
-			Assert.Equal(["1_1_-34,6", "08/12/2026"], found.Select(g => g.GroupTitle));
+			Assert.Equal(["1_1_-34,6", "08/12/2026"], page.DisplayExtracts.Select(g => g.GroupTitle));
 			page.SearchText = "";
 
 			page.ToggleFilter.Execute("Deposit");
