@@ -13,7 +13,7 @@ public partial class PelbeTecDropdown : ContentView
     public static readonly BindableProperty UnfocusedColorProperty = BindableProperty.Create(nameof(UnfocusedColor), typeof(Color), typeof(PelbeTecDropdown), Utils.GetAppColor(EAppColor.nMediumGray), BindingMode.TwoWay);
     public static readonly BindableProperty BackgroundCutoutColorProperty = BindableProperty.Create(nameof(BackgroundCutoutColor), typeof(Color), typeof(PelbeTecDropdown), Colors.White, BindingMode.TwoWay);
     public static readonly BindableProperty IsRequiredProperty = BindableProperty.Create(nameof(IsRequired), typeof(bool), typeof(PelbeTecDropdown), false, BindingMode.TwoWay);
-    public static readonly BindableProperty SkipFirstProperty = BindableProperty.Create("SkipFirstValue", typeof(bool), typeof(PelbeTecDropdown), false, BindingMode.TwoWay);
+    public static readonly BindableProperty SkipFirstProperty = BindableProperty.Create(nameof(SkipFirst), typeof(bool), typeof(PelbeTecDropdown), false, BindingMode.TwoWay);
     /// <summary>
     /// These three flow only from the control out to the bound source.
     /// </summary>
