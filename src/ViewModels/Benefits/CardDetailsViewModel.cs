@@ -30,8 +30,8 @@ public class CardDetailsViewModel : ObservableObject
 	public ObservableCollection<Dependent> Dependents { get; } = new();
 	public ObservableCollection<string> Images { get; } = new();
 
-	public async Task InitializeCardAsync(string card) =>
-		Card = JsonConvert.DeserializeObject<CardDetail>(await ApiService.GetAsync($"v1/benefits/cards/{card}", false));
+	public async Task InitializeCardAsync(string cardId) =>
+		Card = JsonConvert.DeserializeObject<CardDetail>(await ApiService.GetAsync($"v1/benefits/cards/{cardId}", false));
 
 	public async Task LoadAdditionalImagesAsync() =>
 		Fill(Images, await ApiService.GetAsync($"v1/benefits/cards/{SelectedHealthWalletCard.Id}/images", false));
