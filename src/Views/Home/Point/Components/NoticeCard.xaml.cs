@@ -18,7 +18,7 @@ public partial class NoticeCard : ContentView
         if (BindingContext is HomeNoticeCard card)
         {
             // Repeat taps within 3000 ms are ignored; a card without a Command does nothing.
-            await TapGuard.RunAsync(this, async () => card.Command?.Execute(null), 3000);
+            await TapGuard.RunAsync(this, async () => card.Command?.Execute(null), Settings.TAP_DELAY);
         }
     }
 }
