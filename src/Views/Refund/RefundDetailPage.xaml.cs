@@ -347,9 +347,7 @@ public partial class RefundDetailPage : ContentPage, IQueryAttributable
             // is bound, so a revisited page starts with an empty container.
             cameraContainer.Children.Clear();
 
-            VMRefundDetail viewModel = new VMRefundDetail(model);
-
-            this.BindingContext = viewModel;
+            this.BindingContext = new VMRefundDetail(model);
         }
     }
     public async void ViewUserProfile_Tapped(object sender, EventArgs e)
