@@ -10,10 +10,3 @@ public interface ICameraController
 	/// </summary>
 	Task<byte[]?> ShowAsync();
 }
-
-/// <summary>
-/// A card whose BindingContext is the row it shows; taps on it focus that row.
-/// </summary>
-public class BorderView : Border
-{
-}
