@@ -286,17 +286,17 @@ namespace LanmeLia.Views.AdjustmentRequest {
                     new ColumnDefinition(GridLength.Star)),
                 ColumnSpacing = 16,
             };
-            var approveButton = new PelbeTecThinButton();
-            approveButton.SetValue(PelbeTecThinButton.TextProperty, AppResources.AdjustmentDetailRefuse);
-            approveButton.SetValue(PelbeTecThinButton.ColorProperty, StaticResource("nMainRed"));
-            approveButton.Clicked += RefuseRequest_Clicked;
-            buttonsGrid.Children.Add(approveButton);
             var refuseButton = new PelbeTecThinButton();
-            refuseButton.SetValue(PelbeTecThinButton.TextProperty, AppResources.AdjustmentDetailApprove);
-            Grid.SetColumn(refuseButton, 1);
-            refuseButton.SetValue(PelbeTecThinButton.ColorProperty, StaticResource("nLightGreen"));
-            refuseButton.Clicked += AcceptRequest_Clicked;
+            refuseButton.SetValue(PelbeTecThinButton.TextProperty, AppResources.AdjustmentDetailRefuse);
+            refuseButton.SetValue(PelbeTecThinButton.ColorProperty, StaticResource("nMainRed"));
+            refuseButton.Clicked += RefuseRequest_Clicked;
             buttonsGrid.Children.Add(refuseButton);
+            var approveButton = new PelbeTecThinButton();
+            approveButton.SetValue(PelbeTecThinButton.TextProperty, AppResources.AdjustmentDetailApprove);
+            Grid.SetColumn(approveButton, 1);
+            approveButton.SetValue(PelbeTecThinButton.ColorProperty, StaticResource("nLightGreen"));
+            approveButton.Clicked += AcceptRequest_Clicked;
+            buttonsGrid.Children.Add(approveButton);
             optionsStack.Children.Add(buttonsGrid);
             statusStack.Children.Add(optionsStack);
 
