@@ -286,7 +286,7 @@ public partial class AdjustmentRequestPage : ContentPage, IQueryAttributable, IC
 
         reasonDropdown.IsVisible = newType != AdjustmentRequestType.Sporadic;
         reasonEditor.IsVisible = newType == AdjustmentRequestType.Sporadic;
-        sporadicDropdown.IsVisible = index == 7;
+        sporadicDropdown.IsVisible = index == (int)AdjustmentRequestType.Sporadic;
 
         if (index == (int)AdjustmentRequestType.Sporadic)
         {
