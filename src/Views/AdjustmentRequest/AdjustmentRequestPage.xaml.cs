@@ -96,8 +96,7 @@ public partial class AdjustmentRequestPage : ContentPage, IQueryAttributable, IC
 
                 for (int i = 0; i < DraggablePointList.Count; i++)
                 {
-                    var listPoint = DraggablePointList[i];
-                    listPoint.Index = i;
+                    DraggablePointList[i].Index = i;
                 }
             });
             // The list changes and the collapse of the bottom drop rectangle run on the main thread,
@@ -226,8 +225,7 @@ public partial class AdjustmentRequestPage : ContentPage, IQueryAttributable, IC
 
             for (int i = 0; i < DraggablePointList.Count; i++)
             {
-                var newPoint = DraggablePointList[i];
-                newPoint.Index = i;
+                DraggablePointList[i].Index = i;
             }
         });
         return point;
