@@ -426,11 +426,11 @@ public partial class AdjustmentRequestPage : ContentPage, IQueryAttributable, IC
 
     public void ApplyQueryAttributes(IDictionary<string, object> query)
     {
-        if (query.TryGetValue(nameof(DraggablePointList), out object schedule) && schedule is IEnumerable<Schedule> geometricSchedule)
+        if (query.TryGetValue(nameof(DraggablePointList), out object schedule) && schedule is IEnumerable<Schedule> schedules)
         {
             // This replaces the collection instance, so the view only sees the new list because of
             // the explicit OnPropertyChanged that follows.
-            DraggablePointList = geometricSchedule.OrderByDescending(sh => sh.Started).Select((sh, i) => new DraggableAdjustmentPoint()
+            DraggablePointList = schedules.OrderByDescending(sh => sh.Started).Select((sh, i) => new DraggableAdjustmentPoint()
             {
                 Index = i,
                 Type = sh.Type,
