@@ -457,7 +457,7 @@ public partial class AdjustmentRequestPage : ContentPage, IQueryAttributable, IC
         // This assumes the page's Parent implements IAdjustmentSource; any other parent throws an
         // InvalidCastException here.
         var parent = (IAdjustmentSource)Parent;
-        var request = buildRequest()!;
+        var request = buildRequest();
         if (request is null)
         {
             await DisplayAlert(AppResources.Alert, "Não é possivel criar uma solicitação com os dados fornecidos", AppResources.Ok);
